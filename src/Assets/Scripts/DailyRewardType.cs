@@ -1,0 +1,14 @@
+public enum DailyRewardType
+{
+    Dragon,
+    Coin,
+    Jade,
+    Wind,
+    Fire,
+    Thunder,
+    Paper,
+    OpenRush,
+    Hammer,
+    Feather,
+    Fame
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using ClientProvider.ClientAssistant;
+using ServerProvider.ServerAssistant;
+using ServerProvider.LogModule;
+using DataFormat;
+
+public class CSRankRewardNum : MonoBehaviour
+{
+	public Vector3 vPosOnCamera;
+	// Use this for initialization
+	void Start ()
+	{
+		transform.parent = Camera.mainCamera.transform;
+ 		transform.localPosition = vPosOnCamera;
+	}
+	
+	void ClickCloseSelf()
+	{
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using ClientProvider.ClientAssistant;
+using ClientProvider;
+
+public class CSReceiveUnit : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {}
+	
+	// Update is called once per frame
+	void Update () {}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+using System.Security.Cryptography;
+
+public class CSData : MonoBehaviour
+{
+}

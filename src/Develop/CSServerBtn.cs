@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class CSServerBtn : MonoBehaviour {
+
+    public SpriteText STServerBtnName;
+}

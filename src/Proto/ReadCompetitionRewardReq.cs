@@ -1,0 +1,35 @@
+using ProtoBuf;
+using System;
+
+namespace GameProto
+{
+    [ProtoContract(Name="ReadCompetitionRewardReq")]
+    [Serializable]
+    public class ReadCompetitionRewardReq : IExtensible
+    {
+        private uint _id;
+        private IExtension extensionObject;
+
+        public ReadCompetitionRewardReq()
+        {
+        }
+
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        {
+            return Extensible.GetExtensionObject(ref this.extensionObject, createIfMissing);
+        }
+
+        [ProtoMember(1, IsRequired=true, Name="id", DataFormat=DataFormat.TwosComplement)]
+        public uint id
+        {
+            get
+            {
+                return this._id;
+            }
+            set
+            {
+                this._id = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class CSLimitGiftBtnForAppCheck : MonoBehaviour {
+	
+	public Transform TrBtn;
+	
+	public SpriteText STPrice;
+}

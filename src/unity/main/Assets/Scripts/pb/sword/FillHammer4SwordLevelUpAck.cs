@@ -1,0 +1,19 @@
+using System;
+using ProtoBuf;
+
+namespace GameProto
+{
+		[ProtoContract(Name="FillHammer4SwordLevelUpAck")]
+	[global::System.Serializable]
+	public partial class FillHammer4SwordLevelUpAck : global::ProtoBuf.IExtensible
+		{
+				
+			private global::ProtoBuf.IExtension extensionObject;
+			global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+				{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+
+				
+		
+	}
+
+}

@@ -1,0 +1,19 @@
+using System;
+using ProtoBuf;
+
+namespace GameProto
+{
+		[ProtoContract(Name="OperateSwordAck")]
+	[global::System.Serializable]
+	public partial class OperateSwordAck : global::ProtoBuf.IExtensible
+		{
+				
+			private global::ProtoBuf.IExtension extensionObject;
+			global::ProtoBuf.IExtension global::ProtoBuf.IExtensible.GetExtensionObject(bool createIfMissing)
+				{ return global::ProtoBuf.Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+
+				
+		
+	}
+
+}
