@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using Network;
-using JsonFx.Json;
 using System.Runtime.InteropServices;
 
 public partial class CSNinja : MonoBehaviour

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ClientProvider;
 using DataFormat;
-using JsonFx.Json;
 using System.Text;
 using GameProto;
 using CitrusUafEngine;

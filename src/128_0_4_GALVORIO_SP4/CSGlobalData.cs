@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using JsonFx.Json;
 using System.Collections;
 using System.Collections.Generic;
 using DataFormat;

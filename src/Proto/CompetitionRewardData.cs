@@ -4,6 +4,7 @@ using System.ComponentModel;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="CompetitionRewardData")]
     [Serializable]
     public class CompetitionRewardData : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="ExecSystemActivityReq")]
     [Serializable]
     public class ExecSystemActivityReq : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="FinishVirtualRankAck")]
     [Serializable]
     public class FinishVirtualRankAck : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="FinishVirtualRankReq")]
     [Serializable]
     public class FinishVirtualRankReq : IExtensible

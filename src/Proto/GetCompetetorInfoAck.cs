@@ -4,6 +4,7 @@ using System.ComponentModel;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="GetCompetitorInfoAck")]
     [Serializable]
     public class GetCompetitorInfoAck : IExtensible

@@ -4,6 +4,7 @@ using System.ComponentModel;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="GetCompetitionRewardAck")]
     [Serializable]
     public class GetCompetitionRewardAck : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="GetCompetitionRewardReq")]
     [Serializable]
     public class GetCompetitionRewardReq : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="GetCompetitionStatusAck")]
     [Serializable]
     public class GetCompetitionStatusAck : IExtensible

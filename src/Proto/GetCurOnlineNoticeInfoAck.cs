@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="GetCurOnlineNoticeInfoAck")]
     [Serializable]
     public class GetCurOnlineNoticeInfoAck : IExtensible

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="GetInvitedFriendIdAck")]
     [Serializable]
     public class GetInvitedFriendIdAck : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="GetInvitedFriendIdReq")]
     [Serializable]
     public class GetInvitedFriendIdReq : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="GetVirtualRankInfoAck")]
     [Serializable]
     public class GetVirtualRankInfoAck : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="GetVirtualRankInfoReq")]
     [Serializable]
     public class GetVirtualRankInfoReq : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="InviteFriendToGameAck")]
     [Serializable]
     public class InviteFriendToGameAck : IExtensible

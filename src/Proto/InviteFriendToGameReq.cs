@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="InviteFriendToGameReq")]
     [Serializable]
     public class InviteFriendToGameReq : IExtensible

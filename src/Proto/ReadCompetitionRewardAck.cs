@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="ReadCompetitionRewardAck")]
     [Serializable]
     public class ReadCompetitionRewardAck : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="ReadCompetitionRewardReq")]
     [Serializable]
     public class ReadCompetitionRewardReq : IExtensible

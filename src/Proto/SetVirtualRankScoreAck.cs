@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="SetVirtualRankScoreAck")]
     [Serializable]
     public class SetVirtualRankScoreAck : IExtensible

@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="SetVirtualRankScoreReq")]
     [Serializable]
     public class SetVirtualRankScoreReq : IExtensible

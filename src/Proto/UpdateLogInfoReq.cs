@@ -3,6 +3,7 @@ using System;
 
 namespace GameProto
 {
+    using ProtoBuf;
     [ProtoContract(Name="UpdateLogInfoReq")]
     [Serializable]
     public class UpdateLogInfoReq : IExtensible

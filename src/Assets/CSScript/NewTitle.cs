@@ -1,7 +1,6 @@
 using UnityEngine;
 using ClientProvider;
 using DataFormat;
-using JsonFx.Json;
 
 public class CSNewTitle : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Security.Cryptography;
-using JsonFx.Json;
 using System.Xml.Serialization;
 
 

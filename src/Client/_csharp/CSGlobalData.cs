@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using SmoothMoves;
 using DataFormat;
-using JsonFx.Json;
 using ClientProvider;
 using GameProto;
 

@@ -1,5 +1,3 @@
-using pbc = global::Google.ProtocolBuffers;
-using pbd = global::Google.ProtocolBuffers.Descriptors;
 using scg = global::System.Collections.Generic;
 
 namespace GameProto

@@ -1,7 +1,4 @@
-using pbc = global::Google.ProtocolBuffers;
-using pbd = global::Google.ProtocolBuffers.Descriptors;
 using scg = global::System.Collections.Generic;
-using _1._1.Other_System;
 using System.Xml.Serialization;
 namespace GameProto
 {

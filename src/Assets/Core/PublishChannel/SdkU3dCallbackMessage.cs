@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using LitJson;
 using PlatformInvoker;
 
 public class SdkU3dCallbackMessage : MonoBehaviour

@@ -140,7 +140,7 @@ namespace DataFormat
         /// </summary>
         /// <returns><c>true</c>, if using the enter key add record, <c>false</c> otherwise.</returns>
         /// <param name="_record">record.</param>
-        public bool AddRecord(string[] _record)
+        public bool AddRecord(params string[] _record)
         {
             if (_record == null || _record.Length != mFieldCount)
             {

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using SmoothMoves;
-using JsonFx;
-using JsonFx.Json;
 
 public partial class CSNinja : MonoBehaviour
 {

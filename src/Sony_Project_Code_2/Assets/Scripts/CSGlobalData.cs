@@ -5,7 +5,6 @@ using System.IO.Compression;
 using System.Security.Cryptography;
 using System.Linq;
 using UnityEngine;
-using JsonFx.Json;
 
 public partial class CSGlobalData : MonoBehaviour {
     #region Bank System

@@ -1,7 +1,6 @@
 using System.Security.Cryptography;
 using UnityEngine;
 using SmoothMoves;
-using JsonFx.Json;
 
 public class ChannelOrderInfo
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using GameProto;
 using MobileClient;
-using JsonFx.Json;
 
 public class CSBtnManager : MonoBehaviour
 {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using System.ComponentModel;
 namespace GameProto {
+    using ProtoBuf;
 
     [ProtoContract(Name = @"GetLinkInfo")]
     [global::System.Serializable]

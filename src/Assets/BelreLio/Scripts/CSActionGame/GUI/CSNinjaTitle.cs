@@ -3,7 +3,6 @@ using DataFormat;
 using ClientProvider;
 using System;
 using System.Security.Cryptography.X509Certificates;
-using JsonFx.Json;
 
 public class CSNinjaTitle : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using ClientProvider;
 using GameProto;
-using JsonFx.Json;
 
 public partial class CSGlobalData : MonoBehaviour
 {
