@@ -1,0 +1,62 @@
+using System.IO;
+using DataFormat;
+using GameProto;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The wire layer: the DataFormat table codec that every request and reply travels in, and the protobuf messages.
+	public class WireTableTests
+	{
+		[Fact]
+		public void RequestTablePacksAndReadsBack()
+		{
+			Table tab = new Table();
+			tab.QuickSet(DataSignal.NormalWithReturn, 110);
+			tab.InitTable(3, true);
+			tab.SetFieldName(0, "id");
+			tab.SetFieldName(2, "名字");
+			tab.AddRecord("10001", "", "忍者");
+			tab.AddRecord("10002", "7", "x");
+
+			Table back = Table.CreateTable(tab.Pack());
+
+			Assert.Equal(DataSignal.NormalWithReturn, back.Signal);
+			Assert.Equal(110, back.FuncId);
+			Assert.True(back.HasFieldName);
+			Assert.Equal(new[] { "id", "", "名字" }, back.Field);
+			Assert.Equal(2, back.RecordCount);
+			Assert.Equal(new[] { "10001", "", "忍者" }, back.Value[0]);
+			Assert.Equal("7", back.Value[1][1]);
+		}
+
+		[Fact]
+		public void BrokenTablesAreRefused()
+		{
+			Table tab = new Table();
+			tab.InitTable(2, false);
+			Assert.False(tab.AddRecord("only one"));
+			Assert.Null(Table.CreateTable(new byte[] { 5, 0, 1 }));
+			// a header that claims more fields than the bytes can hold
+			Assert.Null(Table.CreateTable(new byte[] { 5, 0, 1, 0, 0, 0, 9, 0, 0, 1, 0, 0 }));
+		}
+
+		[Fact]
+		public void ProtobufMessageRoundTrips()
+		{
+			CompetitionRewardData data = new CompetitionRewardData();
+			data.id = 7;
+			data.nickName = System.Text.Encoding.UTF8.GetBytes("小忍");
+			data.fame = 1200;
+			MemoryStream stream = new MemoryStream();
+			ProtoBuf.Serializer.Serialize(stream, data);
+			stream.Position = 0;
+
+			CompetitionRewardData back = ProtoBuf.Serializer.Deserialize<CompetitionRewardData>(stream);
+
+			Assert.Equal(7u, back.id);
+			Assert.Equal("小忍", System.Text.Encoding.UTF8.GetString(back.nickName));
+			Assert.Equal(1200u, back.fame);
+		}
+	}
+}
