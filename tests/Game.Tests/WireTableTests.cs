@@ -19,7 +19,10 @@ namespace Game.Tests
 			tab.AddRecord("10001", "", "忍者");
 			tab.AddRecord("10002", "7", "x");
 
-			Table back = Table.CreateTable(tab.Pack());
+			byte[] frame = tab.Pack();
+			// the first three bytes are the frame length that the socket layer reads off before CreateTable
+			Assert.Equal(frame.Length - 3, frame[0] * 65536 + frame[1] * 256 + frame[2]);
+			Table back = Table.CreateTable(frame[3..]);
 
 			Assert.Equal(DataSignal.NormalWithReturn, back.Signal);
 			Assert.Equal(110, back.FuncId);
