@@ -1,18 +1,291 @@
-// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour.
+// Stand-in for UnityEngine.Component, Behaviour and MonoBehaviour (Invoke, coroutines, messages by name).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
+	public enum SendMessageOptions
+	{
+		RequireReceiver = 0,
+		DontRequireReceiver = 1
+	}
+
 	public partial class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
-		public Transform transform { get { return gameObject == null ? null : gameObject.transform; } }
+
+		public Transform transform
+		{
+			get { return gameObject == null ? null : gameObject.transform; }
+		}
+
+		/// <summary>A component's name is its object's name.</summary>
+		public override string name
+		{
+			get { return gameObject == null ? base.name : gameObject.name; }
+			set
+			{
+				if (gameObject == null)
+				{
+					base.name = value;
+				}
+				else
+				{
+					gameObject.name = value;
+				}
+			}
+		}
+
+		public string tag
+		{
+			get { return gameObject.tag; }
+			set { gameObject.tag = value; }
+		}
+
+		public bool CompareTag(string tag)
+		{
+			return gameObject.CompareTag(tag);
+		}
+
+		public T GetComponent<T>()
+		{
+			return gameObject.GetComponent<T>();
+		}
+
+		public Component GetComponent(Type type)
+		{
+			return gameObject.GetComponent(type);
+		}
+
+		public Component GetComponent(string type)
+		{
+			return gameObject.GetComponent(type);
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return gameObject.GetComponents<T>();
+		}
+
+		public Component[] GetComponents(Type type)
+		{
+			return gameObject.GetComponents(type);
+		}
+
+		public T GetComponentInChildren<T>()
+		{
+			return gameObject.GetComponentInChildren<T>();
+		}
+
+		public Component GetComponentInChildren(Type type)
+		{
+			return gameObject.GetComponentInChildren(type);
+		}
+
+		public T[] GetComponentsInChildren<T>()
+		{
+			return gameObject.GetComponentsInChildren<T>(false);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			return gameObject.GetComponentsInChildren<T>(includeInactive);
+		}
+
+		public Component[] GetComponentsInChildren(Type type)
+		{
+			return gameObject.GetComponentsInChildren(type, false);
+		}
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
+		{
+			return gameObject.GetComponentsInChildren(type, includeInactive);
+		}
+
+		public void SendMessage(string methodName)
+		{
+			gameObject.SendMessage(methodName);
+		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			gameObject.SendMessage(methodName, value);
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options)
+		{
+			gameObject.SendMessage(methodName, options);
+		}
+
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			gameObject.SendMessage(methodName, value, options);
+		}
+
+		public void SendMessageUpwards(string methodName)
+		{
+			gameObject.SendMessageUpwards(methodName);
+		}
+
+		public void SendMessageUpwards(string methodName, object value)
+		{
+			gameObject.SendMessageUpwards(methodName, value);
+		}
+
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+		{
+			gameObject.SendMessageUpwards(methodName, value, options);
+		}
+
+		public void BroadcastMessage(string methodName)
+		{
+			gameObject.BroadcastMessage(methodName);
+		}
+
+		public void BroadcastMessage(string methodName, object value)
+		{
+			gameObject.BroadcastMessage(methodName, value);
+		}
+
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
+		{
+			gameObject.BroadcastMessage(methodName, options);
+		}
+
+		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		{
+			gameObject.BroadcastMessage(methodName, value, options);
+		}
 	}
 
 	public partial class Behaviour : Component
 	{
-		public bool enabled { get; set; } = true;
+		internal bool mEnabled = true;
+
+		/// <summary>Switching a script calls its OnEnable/OnDisable (when its object is active).</summary>
+		public bool enabled
+		{
+			get { return mEnabled; }
+			set
+			{
+				if (mEnabled != value)
+				{
+					mEnabled = value;
+					Player.EnabledChanged(this);
+				}
+			}
+		}
+
+		public bool isActiveAndEnabled
+		{
+			get { return mEnabled && gameObject != null && gameObject.activeInHierarchy; }
+		}
 	}
 
 	public partial class MonoBehaviour : Behaviour
 	{
+		// the life of a script in the scene (see Player)
+		internal bool mRegistered;
+		internal bool mAwoken;
+		internal bool mStarted;
+		/// <summary>OnEnable has been called and OnDisable not since: the script runs (Update etc.).</summary>
+		internal bool mRunning;
+		/// <summary>Added inside Player.Build: waits for the builder to finish before placeholders and Awake.</summary>
+		internal bool mPending;
+
+		public bool useGUILayout { get; set; } = true;
+
+		public static void print(object message)
+		{
+			Debug.Log(message);
+		}
+
+		// ---- Invoke: calls by name after game time (follows Time.timeScale) ----
+
+		public void Invoke(string methodName, float time)
+		{
+			Player.AddInvoke(this, methodName, time, -1f);
+		}
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		{
+			Player.AddInvoke(this, methodName, time, repeatRate);
+		}
+
+		public void CancelInvoke()
+		{
+			Player.CancelInvoke(this, null);
+		}
+
+		public void CancelInvoke(string methodName)
+		{
+			Player.CancelInvoke(this, methodName);
+		}
+
+		public bool IsInvoking()
+		{
+			return Player.IsInvoking(this, null);
+		}
+
+		public bool IsInvoking(string methodName)
+		{
+			return Player.IsInvoking(this, methodName);
+		}
+
+		// ---- coroutines ----
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Player.StartCoroutine(this, routine, null);
+		}
+
+		public Coroutine StartCoroutine_Auto(IEnumerator routine)
+		{
+			return Player.StartCoroutine(this, routine, null);
+		}
+
+		public Coroutine StartCoroutine(string methodName)
+		{
+			return StartCoroutine(methodName, null, false);
+		}
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			return StartCoroutine(methodName, value, true);
+		}
+
+		Coroutine StartCoroutine(string methodName, object value, bool hasValue)
+		{
+			object result = Player.CallByName(this, methodName, value, hasValue);
+			IEnumerator routine = result as IEnumerator;
+			if (routine == null)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			return Player.StartCoroutine(this, routine, methodName);
+		}
+
+		/// <summary>Stops the coroutines started by that method name.</summary>
+		public void StopCoroutine(string methodName)
+		{
+			Player.StopCoroutines(this, c => c.mMethodName == methodName);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Player.StopCoroutines(this, c => c.mRoot == routine);
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			Player.StopCoroutines(this, c => c == routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Player.StopCoroutines(this, c => true);
+		}
 	}
 }
