@@ -186,26 +186,4 @@ public partial class CSNinja : MonoBehaviour
         }
     }
     #endregion
-
-    public class ContinueNinjaInfo
-    {
-        public uint Distance = 0;
-
-        public byte NinjaID = 0;
-
-        public byte NInjaLv = 0;
-
-        public uint NinjaSword = 0;
-
-        public byte NinjaSwordLv = 0;
-
-        public ContinueNinjaInfo(uint _distance, byte _ninjaIndex, byte _ninjaLv, uint _swordIndex, byte _swordLv)
-        {
-            Distance = _distance;
-            NinjaID = _ninjaIndex;
-            NInjaLv = _ninjaLv;
-            NinjaSword = _swordIndex;
-            NinjaSwordLv = _swordLv;
-        }
-    }
 }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Network;
 using System.Runtime.InteropServices;
 
 public partial class CSNinja : MonoBehaviour

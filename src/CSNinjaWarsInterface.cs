@@ -6,7 +6,6 @@ using ClientProvider;
 using DataFormat;
 using System.Text;
 using GameProto;
-using CitrusUafEngine;
 using MobileClient;
 
 public class CSNinjaWarsInterface : MonoBehaviour {

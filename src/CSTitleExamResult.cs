@@ -1,6 +1,5 @@
 using UnityEngine;
 using ClientProvider;
-using PC_Tools;
 using DataFormat;
 
 public class CSTitleExamResult : MonoBehaviour {

@@ -30,7 +30,7 @@ public class CSTitleMission : CCListItem {
         
         iTitleMissionIndex = tMission.Index ;
         PSTitleName .DoAnim(iTitleMissionIndex);
-        if (tMission.State == TutorialState.UnLock)
+        if (tMission.State == TutorialState.Locked)
         {
             TrLocked .localScale = Vector3.one ;
             TrNotFinish .localScale = Vector3.zero ;

@@ -18,7 +18,7 @@ public class CSToiletPaperFall : MonoBehaviour {
 			ExistTime -= CSNinja.adjustDeltaTime;
 			this.transform.Translate(Vector3.down*500*(2-ExistTime)*CSNinja.adjustDeltaTime, Space.World);
 		}
-		if (PublicHolder.Instance.GlobalData.theGameState == GameState.Pausing)
+		if (PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
 		{
 			Destroy(this.gameObject);	
 		}

@@ -3,7 +3,6 @@ using System;
 using System.Xml.XPath;
 
 using DataFormat;
-using Util;
 using ClientProvider;
 
 public class CSContinueNinjaLogic : MonoBehaviour

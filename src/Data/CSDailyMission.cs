@@ -127,7 +127,7 @@ public class CSDailyMission : MonoBehaviour
                     STEmergencyTimeLeft.Text = string.Empty;
 
                     // Check if need to update
-						if (theData.MissionIndex < theData.MaxDailyNum && isUpdateEmergencyFromServer && PublicHolder.Instance.GlobalData.theGameState == GameState.StandManu)
+						if (theData.MissionIndex < theData.MaxDailyNum && isUpdateEmergencyFromServer && PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
                     {
 						isForceShowDailyMission = true;
 

@@ -162,7 +162,7 @@ public partial class CSNinja : MonoBehaviour
             {
                 CSGlobalData.NinjaProperty ninja = PublicHolder.Instance.GlobalData.NinjaList[i];
                 starIndex = PublicHolder.Instance.GlobalData.GetWeaponStarByID(ninja.Weapon.weaponID);
-                _CharDetails.ListFriendDetail.Add(new CSGlobalData.FriendDetail((uint)i, ninja.Level, ninja.SkinIndex, (uint)ninja.Weapon.weaponID, (uint)ninja.Weapon.curLevel, starIndex));
+                _CharDetails.ListFriendDetail.Add(new CSGlobalData.FriendDetail((uint)i, (uint)ninja.Level, ninja.SkinIndex, (uint)ninja.Weapon.weaponID, (uint)ninja.Weapon.curLevel, starIndex));
             }
         }
 
@@ -271,7 +271,7 @@ public partial class CSNinja : MonoBehaviour
 
     void ShowFriendNinja()
     {
-        if (PublicHolder.Instance.GlobalData.theGameMode != CSGlobalData.GameMode.Normal)
+        if (PublicHolder.Instance.GlobalData.theGameMode != GameMode.Normal)
         {
             return;
         }
@@ -460,7 +460,7 @@ public partial class CSNinja : MonoBehaviour
 
         uint coin = ListOpenCost[_idx];
 
-        if ((int)PublicHolder.Instance.GlobalData.Title.Title >= (int)TitleName.Jounin)
+        if ((int)PublicHolder.Instance.GlobalData.Title.Title >= (int)TitleName.ShangRen)
         {
             coin = (uint)((float)coin * 0.8f);
         }
@@ -594,7 +594,7 @@ public partial class CSNinja : MonoBehaviour
     {
         for (int i = 0; i < CCOpenItems.Length; i++)
         {
-            if ((int)PublicHolder.Instance.GlobalData.Title.Title < (int)TitleName.Jounin)
+            if ((int)PublicHolder.Instance.GlobalData.Title.Title < (int)TitleName.ShangRen)
             {
                 STOpenItemPrice[i].Text = ListOpenCost[i].ToString();
             }

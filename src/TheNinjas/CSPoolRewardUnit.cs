@@ -13,7 +13,7 @@ public class CSPoolRewardUnit : MonoBehaviour
 
 	public void ShowPoolRewardUnit(int _fame, int _coin, int _index, int _currentPool)
 	{
-		if(PublicHolder.Instance.GlobalData.Title.Title >= TitleType.Jonin)
+		if(PublicHolder.Instance.GlobalData.Title.Title >= TitleName.ShangRen)
 		{
 			_fame = (int)(_fame * 1.2f);
 		}

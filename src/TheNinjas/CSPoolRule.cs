@@ -213,7 +213,7 @@ public class CSPoolRule : MonoBehaviour
 				
 				STPoolName[iI].Text = PublicHolder.Instance.GlobalData.PoolName[iI];
 				
-				if(PublicHolder.Instance.GlobalData.Title.Title >= TitleType.Jonin)
+				if(PublicHolder.Instance.GlobalData.Title.Title >= TitleName.ShangRen)
 				{
 					iFame = (int)(iFame * 1.2f);
 				}

@@ -123,7 +123,6 @@ public partial class CSGlobalData : MonoBehaviour {
         ListAllCharacter.Sort(new CharacterPropertyComparedByScore());
     }
       
-    public   string   myNickName;
     
     public int  iCurRank {
         get {
@@ -236,8 +235,6 @@ public partial class CSGlobalData : MonoBehaviour {
     }
     
     public delegate   void   LogoutCallback();
-    private event Int64EventHandler FrozenAccountEvent;
-    private event LogoutCallback NotNetEvent;
     
     /// <summary>
     /// 开始载入时产生的消息，使系统显示释放继续使用的按钮
@@ -407,8 +404,6 @@ public partial class CSGlobalData : MonoBehaviour {
         }
     }
     
-    DateTime mNextOpenCompetitionTime;
-    DateTime mNextCompetitionBonusTime;
     
     public   DateTime   NextOpenCompetitionTime {
         get {
@@ -428,15 +423,12 @@ public partial class CSGlobalData : MonoBehaviour {
         }
     }
     
-    private   DateTime   mSystemInitTime;
-    private   float   mInitStartUpTime;
     public   DateTime   ServerTime {
         get {
             return   mSystemInitTime.AddSeconds(Time.realtimeSinceStartup - mInitStartUpTime);
         }
     }
     
-    private   bool   mIsNeedInitAgain;
     public   bool   IsNeedInitAgain {
         get {
             return   mIsNeedInitAgain;

@@ -138,7 +138,7 @@ public partial class CSNinja : MonoBehaviour {
 		float flBoostTime = 2;
 
 		if (!isWeaponTrigger)
-			flBoostTime = PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillTime(MySecret.SkillName.Boost);
+			flBoostTime = PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillTime(SkillName.Boost);
 		else
 			flBoostTime = PublicHolder.Instance.GlobalData.ninjaInUse.GetWeaponSkillTime();
 		

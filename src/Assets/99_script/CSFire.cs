@@ -26,7 +26,7 @@ public class CSFire : MonoBehaviour {
 			}
 			
 			if(PublicHolder.Instance.GlobalData.AllSmallEnemys.Contains(collider.gameObject)){
-				TrNinja.GetComponent<CSNinja>().EnemyTurnToEnergy(transform.position, 3);
+				TrNinja.GetComponent<CSNinja>().EnemyTurnToEnergy(transform.position, 3, false);
 			} else {
 				TrNinja.GetComponent<CSNinja>().EnemyTurnToEnergy(transform.position, 3, true); // boss is true
 			}

@@ -99,7 +99,7 @@ public class CSNameNinja : MonoBehaviour
         if (CSBtnManager.singleBtnManager.isBtnNotWork)
             return;
 
-        CSBtnManager.singleBtnManager.DisableBtn();
+        CSBtnManager.singleBtnManager.DisableBtn(1);
         
         if (!isKeyBoard)
         {

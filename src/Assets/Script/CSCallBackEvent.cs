@@ -1,6 +1,5 @@
 using UnityEngine;
 using ClientProvider;
-using ProtoEnums;
 
 public class CSCallBackEvent : MonoBehaviour {
 

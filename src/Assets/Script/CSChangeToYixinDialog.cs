@@ -10,7 +10,7 @@ public class CSChangeToYixinDialog : MonoBehaviour {
 	}
 
     private void ClickTransferCancel() {
-        ClientProvider.PublishChannelHandler.Singleton.ClearLocalSettings();
+        PublishChannelHandler.Singleton.ClearLocalSettings();
         Destroy(gameObject);
     }
 

@@ -101,7 +101,7 @@ public partial class CSNinja : MonoBehaviour
 		
 		#endregion
 
-		InitialIIDCoin ();
+		UpdateCoinNum ();	UpdateJadeNum ();	// InitialIIDCoin: first show of the coin and jade labels
 
 		#region 设置雾化
 		//雾化设置
@@ -134,7 +134,7 @@ public partial class CSNinja : MonoBehaviour
 
 		#region 是否是第一次玩
 		PublicHolder.Instance.GlobalData.Tutorial.InitTutorialSystem ();		
-		SelectedTP = (TutorialProperty)PublicHolder.Instance.GlobalData.Tutorial.ListOfTutorials [0];		
+		SelectedTP = (CSGlobalData.TutorialProperty)PublicHolder.Instance.GlobalData.Tutorial.ListOfTutorials [0];		
 		isFirstPlayGame = SelectedTP.State == TutorialState.Passed ? false : true;
 
 

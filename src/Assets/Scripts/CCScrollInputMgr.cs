@@ -19,7 +19,7 @@ public class CCScrollInputMgr : MonoBehaviour {
 
         RemoveNullReferences();
 
-        if (PublicHolder.Instance.GlobalData.theGameState != EGameState.EGS_Start)
+        if (PublicHolder.Instance.GlobalData.theGameState != GameState.GameMenu)
         {
             return;
         }

@@ -208,7 +208,7 @@ public partial class CSNinja : MonoBehaviour
             {
                 NinjaSkillType index = PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillLevelIndex(
                     PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex);
-                if (index >= NinjaSkillType.ThreeSkill)
+                if (index >= NinjaSkillType.ThirdSkill)
                 {
                     if (PublicHolder.Instance.GlobalData.Treasure.TreasureAmount(ListTreasureName[i]) > 0)
                     {
@@ -324,7 +324,7 @@ public partial class CSNinja : MonoBehaviour
                 else
                 {
                     if (PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillLevelIndex(
-                        PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex) > NinjaSkillType.ThreeSkill)
+                        PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex) > NinjaSkillType.ThirdSkill)
                     {
                         ResetBaifaGodSkill();
                         initBaifaGodSkill(BaifaGodSkillTime, false);
@@ -350,7 +350,7 @@ public partial class CSNinja : MonoBehaviour
             case 3:
                 if (PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName == NinjaName.XiaoShimei &&
                     PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillLevelIndex(
-                        PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex) > NinjaSkillType.ThreeSkill)
+                        PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex) > NinjaSkillType.ThirdSkill)
                 {
                     AddSkillAmount(DictionarySkillTime.ShuiJian);
                     CheckWaterBlade(false,

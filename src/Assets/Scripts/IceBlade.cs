@@ -78,7 +78,7 @@ public class CSIceBlade : MonoBehaviour
 			myTrans.position += Vector3.right * CSNinja.adjustDeltaTime * (100f - (PublicHolder.Instance.GlobalData.flBaseMoveRate * PublicHolder.Instance.GlobalData.flmoveRate));
 		}
 		
-		if(myTrans.position.x < Camera.mainCamera.transform.position.x - 300 || PublicHolder.Instance.GlobalData.theGameState == GameState.Complete)
+		if(myTrans.position.x < Camera.mainCamera.transform.position.x - 300 || PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
 		{
 			Destroy(this.gameObject);
 		}

@@ -67,7 +67,7 @@ public partial class CSNinja : MonoBehaviour
 	{
 		AddGetAmount(DictionarySkillTime.Boost);
 		AddSkillAmount(DictionarySkillTime.Boost);
-		if (PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName == NinjaName.Baifa && PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillLevelIndex(PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex) >= NinjaSkillType.Lev4)
+		if (PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName == NinjaName.Baifa && PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillLevelIndex(PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex) >= NinjaSkillType.ThirdSkill)
 		{
 			ResetBaifaGodSkill();
 			initBaifaGodSkill(BaifaGodSkillTime, false);
@@ -99,7 +99,7 @@ public partial class CSNinja : MonoBehaviour
 
 	private void MeetWaterSkillBall()
 	{
-		if (!isFiveYuanJian && PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName == NinjaName.XiaoShimei && PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillLevelIndex(PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex) >= NinjaSkillType.Lev4)
+		if (!isFiveYuanJian && PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName == NinjaName.XiaoShimei && PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillLevelIndex(PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex) >= NinjaSkillType.ThirdSkill)
 		{
 			AddSkillAmount(DictionarySkillTime.ShuiJian);
 			CheckWaterBlade(false, PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillTime(SkillName.Water));
@@ -145,7 +145,7 @@ public partial class CSNinja : MonoBehaviour
 		if (collider.CompareTag("item_fire") && !isChangingBG)
 		{
 			CSAudioControl.singleAudio.PlayAu_NinjaGetSkillball();
-			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.GameMode_0)
+			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.Normal)
 			{
 				PublicHolder.Instance.GlobalData.CurrentDailyMission.AddCurAmount(DMType.SkillBall, 1u);
 			}
@@ -159,7 +159,7 @@ public partial class CSNinja : MonoBehaviour
 		}
 		else if (collider.CompareTag("item_boost") && !isChangingBG)
 		{
-			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.GameMode_0)
+			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.Normal)
 			{
 				PublicHolder.Instance.GlobalData.CurrentDailyMission.AddCurAmount(DMType.SkillBall, 1u);
 			}
@@ -173,7 +173,7 @@ public partial class CSNinja : MonoBehaviour
 		}
 		else if (collider.CompareTag("item_thunder") && !isChangingBG)
 		{
-			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.GameMode_0)
+			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.Normal)
 			{
 				PublicHolder.Instance.GlobalData.CurrentDailyMission.AddCurAmount(DMType.SkillBall, 1u);
 			}
@@ -191,7 +191,7 @@ public partial class CSNinja : MonoBehaviour
 		{
 			UnityEngine.Object.Destroy(collider.gameObject);
 			NinjaSkillType skillLevelIndex = PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillLevelIndex(PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex);
-			if (skillLevelIndex >= NinjaSkillType.Lev4 && PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName == NinjaName.RuiQi)
+			if (skillLevelIndex >= NinjaSkillType.ThirdSkill && PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName == NinjaName.XiaoHei)
 			{
 				GenerateScroll(true);
 			}
@@ -204,7 +204,7 @@ public partial class CSNinja : MonoBehaviour
 		}
 		else if (collider.CompareTag("item_water"))
 		{
-			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.GameMode_0)
+			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.Normal)
 			{
 				PublicHolder.Instance.GlobalData.CurrentDailyMission.AddCurAmount(DMType.SkillBall, 1u);
 			}
@@ -218,7 +218,7 @@ public partial class CSNinja : MonoBehaviour
 		}
 		else if (collider.CompareTag("item_autoCoin"))
 		{
-			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.GameMode_0)
+			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.Normal)
 			{
 				PublicHolder.Instance.GlobalData.CurrentDailyMission.AddCurAmount(DMType.SkillBall, 1u);
 			}
@@ -299,7 +299,7 @@ public partial class CSNinja : MonoBehaviour
 			scoreEffect.GetComponent<CSEnemyToScore>().iScoreAdd = 10;
 			CoinNum += 10f;
 			CoinTotal += 10f * (1f + (float)Add_Coin * 0.01f);
-			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.GameMode_0)
+			if (PublicHolder.Instance.GlobalData.theGameMode == GameMode.Normal)
 			{
 				PublicHolder.Instance.GlobalData.CurrentDailyMission.AddCurAmount(DMType.Friend, 1u);
 			}

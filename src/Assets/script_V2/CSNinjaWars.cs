@@ -3,7 +3,6 @@ using System.Text;
 using UnityEngine;
 using DataFormat;
 using ClientProvider;
-using DataFormat.SqliteAssistantInUnity;
 using GameProto;
 
 public class CSNinjaWars : MonoBehaviour {

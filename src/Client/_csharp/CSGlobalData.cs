@@ -742,7 +742,7 @@ public partial class CSGlobalData : MonoBehaviour
         {
             PublicHolder.Instance.NetworkCallback.Callback_ReadSystemActivity_Event -= OnReadSystemActivity;
             PublicHolder.Instance.NetworkCallback.Callback_ReadSystemActivity_Event += OnReadSystemActivity;
-            client.ReadSystemActivity(myId);
+            client.ReadSystemActivity(myId, 0);
         }
         if (IsNewSystemLoading)
         {
@@ -750,7 +750,7 @@ public partial class CSGlobalData : MonoBehaviour
             PublicHolder.Instance.NetworkCallback.Callback_ReadSystemActivity_Event += OnReadSystemActivity;
             CSCallBackEvent.singleCallBack.isShowWaitCircle = true;
 
-            client.ReadSystemActivity(myId);
+            client.ReadSystemActivity(myId, 0);
         }
     }
     private void OnReadCompetitionReward(bool isSuccess, Table tab)

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Text;
-using CrownTokenMobileClient;
 using ClientProvider;
 using GameProto;
 

@@ -52,7 +52,7 @@ public class CSEndObject : MonoBehaviour {
 		if(PublicHolder.Instance.GlobalData.theGameState == GameState.Gaming)
 			myTrans.position += Vector3.right*CSNinja.adjustDeltaTime*(100-PublicHolder.Instance.GlobalData.flBaseMoveRate*PublicHolder.Instance.GlobalData.flmoveRate);
 		
-		if(myTrans.position.x < Camera.mainCamera.transform.position.x -300 || PublicHolder.Instance.GlobalData.theGameState == GameState.none)
+		if(myTrans.position.x < Camera.mainCamera.transform.position.x -300 || PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
 		   RemoveFromList();
 		
 	}

@@ -348,7 +348,7 @@ public class CSLimitGift : MonoBehaviour
                     if (DicReward.Count > 0)
                     {
                         GameObject newDialog = (GameObject)Instantiate(ObjReward);
-                        newDialog.GetComponent<CSRewardDialog>().ShowReward(DicReward);
+                        newDialog.GetComponent<CSRewardDialog>().ShowReward(DicReward, string.Empty, string.Empty, string.Empty);
                     }
                     gfd.EndDateTime = DateTime.Now;
                     ShowTimeGift();
@@ -519,7 +519,7 @@ public class CSLimitGift : MonoBehaviour
                 {
                     //创建奖励面板
                     GameObject rewardObj = (GameObject)Instantiate(ObjReward);
-                    rewardObj.GetComponent<CSRewardDialog>().ShowReward(DicReward);
+                    rewardObj.GetComponent<CSRewardDialog>().ShowReward(DicReward, string.Empty, string.Empty, string.Empty);
                 }
                 ShowTimeGift();
                 //这个定时礼包同样是没有按时间来消失的所以也要强制购置按时间变换

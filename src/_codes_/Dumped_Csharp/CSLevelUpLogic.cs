@@ -166,7 +166,7 @@ public class CSLevelUpLogic : MonoBehaviour {
 		
 		if(PublicHolder.Instance.GlobalData.Title.CurrentLevelIndex == 5)
 		{
-			if(PublicHolder.Instance.GlobalData.Title.Title == TitleName.ChuRen)
+			if(PublicHolder.Instance.GlobalData.Title.Title == TitleName.BuRuLiu)
 			{
 				isTitleUp = true;
 			}

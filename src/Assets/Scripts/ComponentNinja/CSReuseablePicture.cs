@@ -17,7 +17,7 @@ public class CSReuseablePicture : MonoBehaviour
 		{
 			DoAnim(iDefaultIndex);
 		}
-		if(theSwordName != SwordName.None)
+		if(theSwordName != SwordName.Default)
 		{
 			DoAnim((int)theSwordName);
 		}

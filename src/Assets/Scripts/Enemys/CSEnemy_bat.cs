@@ -306,7 +306,7 @@ public class CSEnemy_bat : MonoBehaviour {
 			}
 		}
 		
-		if(PublicHolder.Instance.GlobalData.theGameState == GameState.Loading)
+		if(PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
 		{
 			RemoveFromList();
 		}

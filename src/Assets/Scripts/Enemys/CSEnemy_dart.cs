@@ -75,7 +75,7 @@ public class CSEnemy_dart : MonoBehaviour {
 				}
 			}
 		}
-		if(myTrans.position.x < Camera.mainCamera.transform.position.x - 450 || PublicHolder.Instance.GlobalData.theGameState == GameState.Loading)
+		if(myTrans.position.x < Camera.mainCamera.transform.position.x - 450 || PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
 		{
 			RemoveFromList();
 		}

@@ -162,7 +162,7 @@ public class CSEnemy_flyBamAim : MonoBehaviour {
 		}
 
 		
-		if(PublicHolder.Instance.GlobalData.theGameState == GameState.Loading
+		if(PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu
 			|| PublicHolder.Instance.GlobalData.theGameState == GameState.GameOver)	
 		{
 			Destroy(gameObject);

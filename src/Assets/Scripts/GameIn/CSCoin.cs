@@ -213,7 +213,7 @@ public class CSCoin : MonoBehaviour {
             }
         }
 
-        if (PublicHolder.Instance.GlobalData.theGameState == GameState.Die)
+        if (PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
         {
             DestroySelf();
         }

@@ -30,7 +30,7 @@ public class CSCoinMove : MonoBehaviour
             myTrans.position -= new Vector3(PublicHolder.Instance.GlobalData.flmoveRate * CSNinja.adjustDeltaTime * PublicHolder.Instance.GlobalData.flBaseMoveRate, 0, 0);
         }
         //如果这个物体被移除掉摄像机看的视野
-        if (Camera.mainCamera.transform.position.x - myTrans.position.x > flDestroyDis || PublicHolder.Instance.GlobalData.theGameState == GameState.Die)
+        if (Camera.mainCamera.transform.position.x - myTrans.position.x > flDestroyDis || PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
         {
             DestroySelf();
         }

@@ -62,7 +62,7 @@ public class CSCoin_Trail : MonoBehaviour {
                 }
             }
 
-            if (PublicHolder.Instance.GlobalData.theGameState == GameState.Die)
+            if (PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
             {
                 InsertToPool();
             }

@@ -485,7 +485,7 @@ public partial class CSGlobalData : MonoBehaviour
 
         public byte GetLevelAdd()    //获得比当前层级高出多少个阶段，下忍和中忍比中忍下忍都会相差10阶段
         {          
-            if (PublicHolder.Instance.GlobalData.Title.Title >= TitleName.HuoJiangShi)
+            if (PublicHolder.Instance.GlobalData.Title.Title >= TitleName.ZhongRen)
                 return (byte)(CurrentLevelIndex - 1 + 20);
             else if (PublicHolder.Instance.GlobalData.Title.Title >= TitleName.XiaRen)
                 return (byte)(CurrentLevelIndex - 1 + 10);
@@ -1212,9 +1212,9 @@ public partial class CSGlobalData : MonoBehaviour
             if (CurrentAmount >= target)
                 state = DMState.NormalReward;
             else
-                state = DMState.WaitForNormal;
+                state = DMState.OnProgress;
             if (mHasCompleteMission)
-                state = DMState.Completed;
+                state = DMState.Nothing;
         }
 
         public string GetMissionDescribe()

@@ -53,7 +53,7 @@ public class CSI_horn: MonoBehaviour {
             }
             myTrans.position += Vector3.right * CSNinja.adjustDeltaTime * (100 - (PublicHolder.Instance.GlobalData.flBaseMoveRate * PublicHolder.Instance.GlobalData.flmoveRate));
         }
-        if(myTrans.position.x < Camera.mainCamera.transform.position.x - 300 && !isToNinja || PublicHolder.Instance.GlobalData.theGameState == GameState.MainMenu){
+        if(myTrans.position.x < Camera.mainCamera.transform.position.x - 300 && !isToNinja || PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu){
             Destroy(gameObject);
         }
 	}

@@ -1,7 +1,5 @@
 using UnityEngine;
-using ClientProvider.ClientAssistant;
-using ServerProvider.ServerAssistant;
-using ServerProvider.LogModule;
+using ClientProvider;
 using DataFormat;
 
 public class CSRankNextBonusCD : MonoBehaviour {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientProvider.ClientAssistant;
 using ClientProvider;
 /// <summary>
 /// 领取奖励

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientProvider.ClientAssistant;
 using ClientProvider;
 
 public class CSReceiveUnit : MonoBehaviour {

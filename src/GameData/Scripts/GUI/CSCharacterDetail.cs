@@ -14,7 +14,7 @@ public class CSCharacterDetail : MonoBehaviour
 		PSNinjaProperty.DoAnim((int)PublicHolder.Instance.GlobalData.ninjaHandler.Property);
 
 		STNinjaDescribe.Text=_describe;
-		string strSkiill=PublicHolder.Instance.GlobalData.ninjaHandler.GetSkillDescribeOnMenu(_skin,true);
+		string strSkiill=PublicHolder.Instance.GlobalData.ninjaHandler.GetSkillDescribeOnMenu(_skin,true,true);
 		if(string.IsNullOrEmpty(strSkiill))
 		{
 			strSkiill=sNoSkillDes;

@@ -57,7 +57,7 @@ public class CSCiWei : MonoBehaviour
 				}
 			}
 		}
-		if(myTrans.position.x < Camera.mainCamera.transform.position.x-260f||PublicHolder.Instance.GlobalData.theGameState==GameState.GameOverExit)
+		if(myTrans.position.x < Camera.mainCamera.transform.position.x-260f||PublicHolder.Instance.GlobalData.theGameState==GameState.GameMenu)
 		{
 			RemoveFromList();
 		}

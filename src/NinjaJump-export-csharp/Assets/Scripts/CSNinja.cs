@@ -869,19 +869,6 @@ public partial class CSNinja : MonoBehaviour
 
     private int iSyncBankIndex;
     public PerformName Curpn;
-    private float mGameTime;
-    private int mPauseCount;
-    private float mPauseTime;
-    private int mKillEnemy;
-    private int mKillEnemyScore;
-    private int mObstacle;
-    private int mObstacleScore;
-    private int mCoinScore;
-    private int mCoinCount;
-    private int mCoinTotalNum;
-    private int mTotalJumpCount;
-    private int mTotalRollDownCount;
-    private float mTotalFlyTime;
 
 
     // character

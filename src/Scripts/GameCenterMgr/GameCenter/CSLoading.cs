@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using PN;
 using System.Collections.Generic;
 using System;
 
@@ -318,7 +317,7 @@ public class CSLoading : MonoBehaviour
         }
     }
 
-    void OnGetServerInfo(bool isSuccess, PN.DataFormat.Table tab)
+    void OnGetServerInfo(bool isSuccess, DataFormat.Table tab)
     {
         bool needClose = false;
         PublicHolder.Instance.NetworkCallback.Callback_GetServerInfo_Event -= OnGetServerInfo;
@@ -409,7 +408,7 @@ public class CSLoading : MonoBehaviour
         isCheckDialogType = true;
     }
 
-    void OnCheckMaintenance(bool isSuccess, PN.DataFormat.Table tab)
+    void OnCheckMaintenance(bool isSuccess, DataFormat.Table tab)
     {
         PublicHolder.Instance.NetworkCallback.Callback_CheckMaintenance_Event -= OnCheckMaintenance;
         if (isSuccess)
@@ -441,7 +440,7 @@ public class CSLoading : MonoBehaviour
     bool mIsXmlReady = false;
     float RequestTime = 0f;
     public string NewVerUrl = string.Empty;
-    void OnGetVersionInfo(bool isSuccess, PN.DataFormat.Table tab)
+    void OnGetVersionInfo(bool isSuccess, DataFormat.Table tab)
     {
         PublicHolder.Instance.NetworkCallback.Callback_GetVersionInfo_Event -= OnGetVersionInfo;
         if (isSuccess)
@@ -767,7 +766,7 @@ public class CSLoading : MonoBehaviour
 
 
 
-    void OnPlayerLoginCompleted(bool isSuccess, PN.DataFormat.Table tab)
+    void OnPlayerLoginCompleted(bool isSuccess, DataFormat.Table tab)
     {
         PublicHolder.Instance.NetworkCallback.Callback_PlayerLogin_Event -= OnPlayerLoginCompleted;
         if (isSuccess && tab != null && tab.Value != null && tab.Value.Count > 0 && tab.FieldCount >= 2 && tab.Value[0][1].Trim().Equals("0"))
@@ -781,7 +780,7 @@ public class CSLoading : MonoBehaviour
         }
     }
 
-    void OnLoadGameFromServerCompleted(bool isSuccess, PN.DataFormat.Table tab)
+    void OnLoadGameFromServerCompleted(bool isSuccess, DataFormat.Table tab)
     {
         PublicHolder.Instance.NetworkCallback.Callback_GetCompetitionStatus_Event -= OnLoadGameFromServerCompleted;
         if (isSuccess)

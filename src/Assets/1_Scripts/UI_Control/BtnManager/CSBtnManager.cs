@@ -2809,7 +2809,7 @@ public class CSBtnManager : MonoBehaviour
 
 		if (!PublicHolder.Instance.GlobalData.Tutorial.IsTitleMissionInit)
 		{
-			if (PublicHolder.Instance.GlobalData.Title.Title >= Title.Clear_2)
+			if (PublicHolder.Instance.GlobalData.Title.Title >= TitleName.XiaRen)
 			{
 				//下载教学信息
 				PublicHolder.Instance.GlobalData.Tutorial.GetTitleMission -= OnGetTitleMission;

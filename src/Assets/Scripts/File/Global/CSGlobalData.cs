@@ -4,8 +4,6 @@ using System.Security;
 using System.Collections.Generic;
 using System.Text;
 using System.Collections;
-using Debuger = Engine.Utility.Log.Logger;
-using GameDefine;
 using ProtoBuf;
 using GameProto;
 
@@ -187,10 +185,8 @@ public partial class CSGlobalData : MonoBehaviour{
 
 
     #region Delegate
-    public delegate void OnFronzenAccount(BanFrozenType eFType, uint ulUnFrozenTime);
     public event Action TransferGuestPropertyEvent;
     public event OnFronzenAccount FrozenAccountEvent;
-    public delegate void EventOnReadMessage(Msg _msg);
     public event EventOnReadMessage OnReadMsg;
     public event Action MsgReadyEvent;
     public event Action OnTitleLevelChange;
@@ -720,11 +716,11 @@ public partial class CSGlobalData : MonoBehaviour{
     {
         bool flag = false;
 
-        if (this.ninjaInUse.curWeaponOne == _typeIndex)
+        if (this.ninjaInUse.Weapon.weaponID == _typeIndex)
         {
             flag = true;
         }
-        else if (this.ninjaInUse.curWeaponTwo == _typeIndex)
+        else if (this.ninjaInUse.Weapon.weaponID == _typeIndex)
         {
             flag = true;
         }
@@ -1457,7 +1453,7 @@ public partial class CSGlobalData : MonoBehaviour{
 
     public bool isNinjaHasUpDress(NinjaName _ninja)
     {
-        return _ninja == NinjaName.XiaoLin || _ninja == NinjaName.XiaoShimei || _ninja == NinjaName.Baifa;
+        return _ninja == NinjaName.XiaoHei || _ninja == NinjaName.XiaoShimei || _ninja == NinjaName.Baifa;
     }
 
 

@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using CSCommon;
 using DataFormat;
-using DataFormat.MobileClient;
 using MobileClient;
 using ClientProvider;
 

@@ -1,5 +1,145 @@
 using System;
 
+/// Activity kind of an ActivityUnit (the server sends 0..10). Only the names the code uses; the numbers are not fixed by the code
+/// (1 = single-run distance, as the game server stand-in sends).
+public enum ActivityType
+{
+    Distance_Single = 1,
+    Distance_Total = 2,
+    LevelUp = 3,
+    Loading = 4,
+    FillEnergy = 5,
+    FeedDragon = 6,
+    PurchaseEvent = 7,
+    ShareForYXWX = 8,
+}
+
+/// CSCoin.coinValue (Random.Range(1, 4); coin animation = value - 1; 10/20/30 bonus points in this order).
+public enum CoinType
+{
+    GoldCoin = 1,
+    SilverCoin = 2,
+    StoneCoin = 3,
+}
+
+/// Account kinds (CSGlobalData.mySnType): 0 = guest (IsNeedToChangeYixin), 1 = Yixin (ChannelYixin.ChannelCode); the others are not fixed by the code.
+public static class CommondHeader
+{
+    public enum Sntype
+    {
+        Guest = 0,
+        Weibo = 2,
+        Device = 3,
+    }
+}
+
+/// CSQuickLoadingYixin.iCustomerTag: 0 = Yixin sign-in page (default), 2 = customer service (set by CSLoading), 1 = forum.
+public enum CSQuickLoadingType
+{
+    Authorization = 0,
+    FeedBack = 1,
+    yixin = 2,
+}
+
+/// CSLoading dialogs; the value is the index into CSLoading.TrTypeOfDialog (and CSCallBackEvent.TrTypeOfDialog).
+public enum DialogType
+{
+    NotNetBeforeMaintenance = 0,
+    SystemMaintenance = 1,
+    NotNetAfterMaintenance = 2,
+    NewVersion = 3,
+    FrozenAccount = 4,
+    TransferGuestToYixin = 5,
+    CoverYixinAccount = 6,
+    YixinTimeNotCorrect = 7,
+}
+
+/// Index into CSNinja.itemAmount/itemTime[19] and buyAmount/getAmount[7], in the order FinishGame4 sends them:
+/// paper, open rush, wind, fire, thunder, magnet, the swords sw0..sw10 (SwordName 0..10), water sword, water.
+public enum DictionarySkillTime
+{
+    OpenRush = 0,
+    Scroll = 1,
+    Thunder = 2,
+    Fire = 3,
+    Boost = 4,
+    Magnet = 5,
+    Water = 6,
+    WuMingDao = 7,
+    BingJian = 8,
+    LieYanDao = 9,
+    YiLeiJian = 10,
+    GuangJian = 11,
+    LongHaoBi = 12,
+    FanZunJian = 13,
+    Iphone20 = 14,
+    MoYanDao = 15,
+    HeiFengJian = 16,
+    FengMoJian = 17,
+    ShuiJian = 18,
+}
+
+/// Daily mission kind (DMTypeKind = 12, index into SingleDailyAmout): order of DailyUnit.GetMissionDescribe and MissionTarget;
+/// [3] is sent as the friend kills and [6] as the dragon rides by FinishGame4.
+public enum DMType
+{
+    Distance = 0,
+    Score = 1,
+    Enemy = 2,
+    Friend = 3,
+    Coin = 4,
+    SkillBall = 5,
+    RideDragonCount = 6,
+    UseContinueCount = 7,
+    DeathTime = 8,
+    RollingTime = 9,
+    KillBatCount = 10,
+    UseToiletPaper = 11,
+}
+
+/// DragonList index (DragonKind = 6; dragons are (DragonName)(i + 1)).
+public enum DragonName
+{
+    Nothing = 0,
+    BlackDragon = 1,
+    GreenDragon = 2,
+    CuteDragon = 3,
+    Phenix = 4,
+    Satan = 5,
+}
+
+/// Index into CSNinja.enemyAmount[7].
+public enum EnemyType
+{
+    Ball = 0,
+    Bat = 1,
+    Blade = 2,
+    Dart = 3,
+    FlyBamBoo = 4,
+    GroundBamboo = 5,
+    Spider = 6,
+}
+
+/// CSBtnManager.ShowPurchaseView page: 1 = coins.
+public static class EPurchaseTyp
+{
+    public const int EPT_MONEY = 1;
+}
+
+/// CsNinjaWarError.errorMessages index (below 5: the Ninja Wars errors).
+public static class errorMessage
+{
+    public const int Fail_To_Match = 0;
+}
+
+/// CSGlobalData.theGameMode (0 = Normal).
+public enum GameMode
+{
+    Normal = 0,
+    Tutorial = 1,
+    Battle = 2,
+}
+
 public enum GameState
 {
     GameMenu = 0,
@@ -25,6 +165,20 @@ public enum ItemName
     Scroll = 3,
     OpenRush = 4,
     Water = 5,
+}
+
+/// MessageSystem.AddAmount kinds: 2 = a share (reported with ExecSystemActivity).
+public static class MessageName
+{
+    public const uint ShareTimes = 2;
+}
+
+/// MessageSystem.AddAmount kinds sent at the end of a run and on a level up (none of them is 2).
+public enum MessageType
+{
+    NEW_CHALLENGE = 3,
+    Receive_Distance = 4,
+    DistanceBreakThrough = 5,
 }
 
 public enum MissionBonusName
@@ -68,6 +222,18 @@ public enum MsgType
     AddFriendConfirm = 11,
     ContinueBonus = 12,
     TextOnly = 13,
+}
+
+/// Energy that a killed enemy gives (EnemyTurnToEnergy; every other caller passes 3).
+public enum NinjaEnergyOpt
+{
+    BottleValue = 3,
+}
+
+/// CSNinja.PlayNinjaHeadAnim index (0 normal, 1 eat/get, 2 dying, 3 roar).
+public enum NinjaHeadAnim
+{
+    eat = 1,
 }
 
 public enum NinjaName
@@ -123,6 +289,13 @@ public enum PropertyName
     Thunder = 1,
     Fire = 2,
     Water = 3,
+}
+
+/// NinjaSkillType levels that unlock XiaoShimei's perks: 1 = silver coins to gold, 2 = water skills to energy.
+public enum SkillLevelIndex
+{
+    onlySkill = 1,
+    xiaoshimeiScrollFire = 2,
 }
 
 public enum SkillName
@@ -189,6 +362,8 @@ public enum TreasureName
     Hammer_Thunder = 203,
     Hammer_Fire = 204,
     Hammer_Water = 205,
+    BanWeapon_Gold = 501,       // weapons held as treasures: ids 501..999 (weapon ids, as CS7DaysReward takes them)
+    BanWeapon_ShenLan = 999,
     Meat = 1001,
     Milk = 1002,
     ZhiHunShi = 1101,

@@ -17,6 +17,48 @@ public enum OSTYPE
     ANDROID_OS = 2,
 }
 
+public enum CaptureScreenRequestType
+{
+    SendToFriend = 0,
+    SendToFriendCircle = 1,
+    SendToFriendWX = 2,
+    SendToFriendCircleWX = 3,
+}
+
+public enum CCChannelLoginStatus
+{
+    Status_OK = 0,
+    Status_ValidateFailFromGAS = 1,
+    Status_NetworkError = 2,
+    Status_DateTimeWrong = 3,
+    Status_AppNotInstalled = 4,
+    Status_AppNotSupported = 5,
+    Status_AuthUserCancel = 6,
+    Status_WebAuthCancel = 7,
+    Status_AuthUserDenied = 8,
+    Status_Failed = 9,
+}
+
+public enum CCChannelPayStatus
+{
+    PayStatus_GenTradeFail = 0,
+    PayStatus_NetworkError = 1,
+    PayStatus_PayCancel = 2,
+    PayStatus_PayFail = 3,
+    PayStatus_PaySuccess = 4,
+    PayStatus_PayWaitingSuccess = 5,
+    PayStatus_Unknow = 6,
+    PayStatus_Unsupport = 7,
+    PayStatus_ShowContinueWaitTips = 8,
+}
+
+// account types as the server's snType (CSPassFriendLogic tests the same two accounts as mySnType 1 and 2)
+public enum ChannelSNType
+{
+    TYPE_TRIYUN = 1,
+    TYPE_FACEBOOK = 2,
+}
+
 public delegate void OnCaptureScreenEvent(CaptureScreenRequestType eventRequestType);
 public delegate void OnCompleteSendChannelMessage(string sourceGuyId, int code, string descrp);
 public delegate void OnCompleteSendMessage(CSSocialGuyInfo sourceGuyInfo, int code, string descrp);
@@ -57,6 +99,7 @@ public enum PublishChannelTypes
     Channel_IOS_JailBreak_91 = 28,
     Channel_IOS_JailBreak_kuaiyong = 29,
     Channel_IOS_JailBreak_tongbutui = 30,
+    Channel_Ourplay = 31,
 }
 
 public enum ServerType

@@ -55,7 +55,7 @@ public class CSWindBullet : MonoBehaviour
             transform.position += Nor3 * speed * CSNinja.adjustDeltaTime;
 
             if (Mathf.Abs(transform.position.x - Camera.mainCamera.transform.position.x) >= 300f ||
-                Mathf.Abs(transform.position.y - Camera.mainCamera.transform.position.y) >= 200f || PublicHolder.Instance.GlobalData.theGameState == PublicHolder.GameState.GameOver)
+                Mathf.Abs(transform.position.y - Camera.mainCamera.transform.position.y) >= 200f || PublicHolder.Instance.GlobalData.theGameState == GameState.GameOver)
             {
                 Destroy(gameObject);
             }

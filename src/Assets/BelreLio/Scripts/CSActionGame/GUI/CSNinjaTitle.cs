@@ -331,7 +331,7 @@ public class CSNinjaTitle : MonoBehaviour
 
         if (isSuccess)
         {
-            if ((int)CSNinja.singleNinja.SelectedTP.State == (int)TutorialState.CanBeChallenge)
+            if ((int)CSNinja.singleNinja.SelectedTP.State == (int)TutorialState.Locked)
             {
                 PublicHolder.Instance.GlobalData.Title.UnlockTitleExam();
             }
@@ -375,7 +375,7 @@ public class CSNinjaTitle : MonoBehaviour
                     PublicHolder.Instance.GlobalData.theGameMode = GameMode.Tutorial;
                     PublicHolder.Instance.GlobalData.isTitleExam = true;
 
-                    if (CSNinja.singleNinja.SelectedTP.State == TutorialState.CanBeChallenge)
+                    if (CSNinja.singleNinja.SelectedTP.State == TutorialState.Locked)
                     {
                         CSNinja.singleNinja.SelectedTP.State = TutorialState.NotPassed;
                     }

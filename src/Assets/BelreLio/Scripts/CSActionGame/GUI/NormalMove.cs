@@ -21,7 +21,7 @@ public class CSNormalMove : MonoBehaviour {
 			myTrans.position+=Vector3.right*CSNinja.adjustDeltaTime*(100f - PublicHolder.Instance.GlobalData.flBaseMoveRate*PublicHolder.Instance.GlobalData.flmoveRate);
 		}
 		//distance more than 300f destroy this
-        if (Camera.mainCamera.transform.position.x - myTrans.position.x > 300f || PublicHolder.Instance.GlobalData.theGameState == GameState.End)
+        if (Camera.mainCamera.transform.position.x - myTrans.position.x > 300f || PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
 		{
             Destroy(gameObject);
 		}

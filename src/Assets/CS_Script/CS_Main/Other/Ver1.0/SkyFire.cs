@@ -20,7 +20,7 @@ public class SkyFire : MonoBehaviour
         }
 		transform.position += Velocity * Direction.normalized * CSNinja.adjustDeltaTime;
 		if (transform.position.y < Camera.mainCamera.transform.position.y - 200
-			|| PublicHolder.Instance.GlobalData.theGameState == GameState.Pause)
+			|| PublicHolder.Instance.GlobalData.theGameState == GameState.GameMenu)
 		{
 			Destroy(gameObject);
 		}

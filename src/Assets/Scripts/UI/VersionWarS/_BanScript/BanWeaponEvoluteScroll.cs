@@ -14,7 +14,7 @@ public class BanWeaponEvoluteScroll : ScrollSystem
 	
 	public override void OnReadIcon (BanWeaponIcon icon, BanWeapon weapon)
 	{
-		icon.Read(weapon, false, false, weapon.evoluteInfo, true, weapon.owner);
+		icon.Read(weapon, false, false, weapon.evoluteInfo, true, weapon.owner, false);
 		icon.transform.localScale = prefab_Cube.transform.localScale;
 	}
 	

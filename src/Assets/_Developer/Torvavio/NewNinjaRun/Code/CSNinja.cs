@@ -364,7 +364,7 @@ public partial class CSNinja : MonoBehaviour
 					this.initBaifaGodSkill(this.BaifaGodSkillTime, false);
 				}
 			}
-			if (PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName == NinjaName.Hanzo)
+			if (PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName == NinjaName.XiaoHei)
 			{
 				NinjaSkillType skillLevelIndex = PublicHolder.Instance.GlobalData.ninjaInUse.GetSkillLevelIndex(PublicHolder.Instance.GlobalData.ninjaInUse.SkinIndex);
 				if (skillLevelIndex >= NinjaSkillType.ThirdSkill)

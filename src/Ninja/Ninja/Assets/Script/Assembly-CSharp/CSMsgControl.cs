@@ -1,6 +1,5 @@
 using UnityEngine;
 using DataFormat;
-using MsgFormat;
 using System.Collections.Generic;
 
 public class CSMsgControl : MonoBehaviour

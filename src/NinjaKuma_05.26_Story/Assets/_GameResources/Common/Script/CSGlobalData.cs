@@ -974,7 +974,6 @@ public partial class CSGlobalData : MonoBehaviour
     
     public delegate void BeginLoad();
 
-    public delegate void EnemyHide(GameObject obj);
 
     public delegate void EventOnReadMessage(int num);
 

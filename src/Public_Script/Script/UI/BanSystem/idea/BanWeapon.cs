@@ -85,7 +85,7 @@ public class BanWeapon
 			{
 				return -1;
 			}
-			else if(property==PropertyName.Metal)
+			else if(property==PropertyName.Wind)
 			{
 				return 0;
 			}

@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.syravia.graphics;
-using com.syravia.graphics.Shapes;
 using System;
-using com.syravia.graphics.Individual;
 
 public class CCScrollList : MonoBehaviour {
     public float DragFix = 1;

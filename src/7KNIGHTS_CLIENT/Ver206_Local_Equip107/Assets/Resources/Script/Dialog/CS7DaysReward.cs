@@ -88,9 +88,9 @@ public class CS7DaysReward : MonoBehaviour {
 					tNum = 0 ;
 				}
 				PublicHolder.Instance.GlobalData.Logger(" type is "+((TreasureName)tType).ToString()+" amount is "+tNum.ToString(),false) ;
-				if ( tType == (int)TreasureName.COIN) {
+				if ( tType == (int)TreasureName.Coin) {
 					PublicHolder.Instance.GlobalData.Bank.AddCoin((ulong)tNum,"0");
-				} else if ( tType == (int)TreasureName.JADE) {
+				} else if ( tType == (int)TreasureName.Jade) {
 					PublicHolder.Instance.GlobalData.Bank.AddJade((ulong)tNum,"9");
 				} else if ( tType > 500 && tType < 1000) {
 					uint tEquId ;
