@@ -782,7 +782,7 @@ public class CSLoading : MonoBehaviour
 
     void OnLoadGameFromServerCompleted(bool isSuccess, DataFormat.Table tab)
     {
-        PublicHolder.Instance.NetworkCallback.Callback_GetCompetitionStatus_Event -= OnLoadGameFromServerCompleted;
+        PublicHolder.Instance.NetworkCallback.Callback_GetNinjaSkinInfo_Event -= OnLoadGameFromServerCompleted;
         if (isSuccess)
         {
             mIsReady = true;
