@@ -2,11 +2,13 @@
 using System;
 
 /// 续命与护盾的称号门槛 (compared with GlobalData.Title.Title, a TitleName).
-/// Guessed ladder, one perk per title step: 1st own-ninja continue and money continue at 中忍, 5 s shield at 真.中忍,
-/// 2nd continue at 上忍, 8 s shield at 真.上忍, 3rd continue at 狂忍 (HalfMaster <= Asura <= Thunder, Wanted <= Legend).
+/// HalfMaster (1st own-ninja continue, money continue) needs no title: the loading tip "拥有2名角色后，就可以接力闯关哦！"
+/// (WordInNinja.cs StrTips) offers the relay to anyone with a second ninja. The code names no title for the others;
+/// they keep the order the continue code needs (HalfMaster <= Asura <= Thunder, Wanted <= Legend): 2nd continue at 上忍,
+/// 3rd at 狂忍, 5 s shield at 真.中忍, 8 s shield at 真.上忍.
 public static class FinalTitle
 {
-	public const TitleName HalfMaster = TitleName.ZhongRen;
+	public const TitleName HalfMaster = TitleName.BuRuLiu;
 	public const TitleName Wanted = TitleName.ZhongRenZhen;
 	public const TitleName Asura = TitleName.ShangRen;
 	public const TitleName Legend = TitleName.ShangeRenZhen;

@@ -262,7 +262,6 @@ public class CSLevelUpLogic : MonoBehaviour {
 	
 	private void OnRefreshTitleByFame(bool isSuccess, Table tab)
 	{
-		print(" on refresh title by fame " + tab.Value[0][0]);
 		CSCallBackEvent.singleCallBack.isHideWaitCircle = true;
 		PublicHolder.Instance.NetworkCallback.Callback_RefreshTitleByFame_Event -= OnRefreshTitleByFame;
 		if(isSuccess)
@@ -272,6 +271,7 @@ public class CSLevelUpLogic : MonoBehaviour {
 			{
 				if(tab.Value.Count > 0)
 				{
+					print(" on refresh title by fame " + tab.Value[0][0]);
 					uint fame = 0;
 					
 					if(!uint.TryParse(tab.Value[0][0], out fame))

@@ -42,7 +42,7 @@ public class CSWeaponGuide : MonoBehaviour {
 
 	public void ShowNewWeaponGuideWithStep(Transform _Trans, int _step)
 	{
-		_step = step;
+		step = (byte)_step;
 		CSBtnManager.singleBtnManager.DisableBtn(1.2f);
 		if(TrCurrentGuide != null)
 		{
