@@ -1,5 +1,5 @@
 // Stand-in for the phone SDKs behind the game's Android plug-in: Yixin sign-in and share, SMS and channel billing.
-// They are not rebuilt: sign-in answers "not signed in", share "cancelled", every purchase "unpaid".
+// They are not rebuilt: sign-in answers "not signed in", share "cancelled", every purchase "unpaid" (unless a test says otherwise).
 using System.Collections.Generic;
 
 namespace Sdk
@@ -8,6 +8,7 @@ namespace Sdk
 	{
 		private static readonly object mSyncRoot = new object();
 		private static readonly List<string> mPaidProducts = new List<string>();
+		private static string mSignedInAccount;
 
 		// the SDK's app (Yixin) is there, so sign-in and share go to it
 		public static bool IsAppInstalled()
@@ -15,10 +16,24 @@ namespace Sdk
 			return true;
 		}
 
-		// the SDK's sign-in: the account id, or null when not signed in (always here)
+		// the SDK's sign-in: the account id, or null when not signed in (always here, unless a test set an account)
 		public static string SignIn()
 		{
-			return null;
+			lock (mSyncRoot)
+			{
+				string account = mSignedInAccount;
+				mSignedInAccount = null;
+				return account;
+			}
+		}
+
+		// For tests only: the next sign-in answers with this account (once).
+		public static void SetSignedIn(string accountId)
+		{
+			lock (mSyncRoot)
+			{
+				mSignedInAccount = accountId;
+			}
 		}
 
 		// the SDK's share view: true when shared, false when the user cancelled (always here)

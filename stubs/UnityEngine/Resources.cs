@@ -70,7 +70,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>A blank asset of that type: made with its smallest constructor, numbers 8, others default.</summary>
-		static Object Blank(Type type, string name)
+		internal static Object Blank(Type type, string name)
 		{
 			if (!typeof(Object).IsAssignableFrom(type) || type.IsAbstract || typeof(Component).IsAssignableFrom(type))
 			{

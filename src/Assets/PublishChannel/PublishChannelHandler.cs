@@ -24,6 +24,7 @@ public class PublishChannelHandler : MonoBehaviour
 	void Awake()
 	{
 		Singleton = this;
+		DontDestroyOnLoad(gameObject);
 		AnrdoidPlguinInstance = new AndroidJavaObject("com.ninja.publishchannel.PublishChannelPlugin");
 	}
 

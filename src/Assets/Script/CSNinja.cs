@@ -101,7 +101,7 @@ public partial class CSNinja : MonoBehaviour
 		
 		#endregion
 
-		UpdateCoinNum ();	UpdateJadeNum ();	// InitialIIDCoin: first show of the coin and jade labels
+		InitialIIDCoin ();
 
 		#region 设置雾化
 		//雾化设置

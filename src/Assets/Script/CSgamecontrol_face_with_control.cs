@@ -635,6 +635,13 @@ public partial class CSNinja : MonoBehaviour
         STJade.Text = PublicHolder.Instance.GlobalData.Bank.Jades.ToString();
     }
 
+    // first show of the coin and jade labels
+    void InitialIIDCoin()
+    {
+        UpdateCoinNum();
+        UpdateJadeNum();
+    }
+
     private void CoinBonusReward(uint ibonus)
     {
         if (isChangingBG)
