@@ -495,7 +495,7 @@ public partial class CSNinja : MonoBehaviour
 
     public void ChangeNinjaOutLook(int _pos, bool isNinjaInUse, byte skinIndex, bool isNotBandageBaifa = false)
     {
-        if (_pos < 0 || _pos > PublicHolder.Instance.GlobalData.NinjaKind)
+        if (_pos < 0 || _pos >= PublicHolder.Instance.GlobalData.NinjaKind)
         {
             return;
         }

@@ -381,7 +381,10 @@ public class CSContinueNinjaLogic : MonoBehaviour
 		PublicHolder.Instance.NetworkCallback.NetStatusChangedEvent -= BeforeContinueCharacter;
 		
 		if(!isSuccess)
+		{
+			CSNinja.singleNinja.isContinueForCoin = false;
 			return;
+		}
 		
 		CSCallBackEvent.singleCallBack.isShowWaitCircle = true;
 		

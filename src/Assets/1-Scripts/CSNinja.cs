@@ -273,9 +273,9 @@ public partial class CSNinja : MonoBehaviour {
 		fSpecialKillRate = PublicHolder.Instance.GlobalData.ninjaInUse.GetSpecialKillRate() * 0.01f;
 
 		if (PublicHolder.Instance.GlobalData.iFanTuanIndex == 1) {
-			Add_Other += 5;
+			if (iContinueNum == 0) Add_Other += 5;
 		} else if (PublicHolder.Instance.GlobalData.iFanTuanIndex == 2) {
-			Add_Other += 10;
+			if (iContinueNum == 0) Add_Other += 10;
 		} else if (PublicHolder.Instance.GlobalData.iFanTuanIndex == 3) {
 			fSpecialKillRate+=0.2f;
 		}

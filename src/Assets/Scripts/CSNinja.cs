@@ -102,7 +102,7 @@ public partial class CSNinja : MonoBehaviour
 
                 if (PublicHolder.Instance.GlobalData.iOperationMode != 0 &&
                     PublicHolder.Instance.GlobalData.Tutorial.CheckIfTutorial() &&
-                    !PublicHolder.Instance.GlobalData.isTitleExam && !SelectedTP.Name.Contains("考试\u0095"))
+                    !PublicHolder.Instance.GlobalData.isTitleExam && !SelectedTP.Name.Contains("考试"))
                 {
                     isChangeOperationModeWhenTutorial = true;
                     PublicHolder.Instance.GlobalData.iOperationMode = 0;

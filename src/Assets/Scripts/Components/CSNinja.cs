@@ -953,7 +953,7 @@ public partial class CSNinja : MonoBehaviour
                         Ray ray = Camera.mainCamera.ScreenPointToRay(prePos);
                         RaycastHit hit;
 
-                        if (Physics.Raycast(ray, out hit, Mathf.Infinity, ~LayerMask.NameToLayer("screenArea")))
+                        if (Physics.Raycast(ray, out hit, Mathf.Infinity, 1 << LayerMask.NameToLayer("screenArea")))
                         {
                             if (hit.collider.tag == "screenArea")
                             {

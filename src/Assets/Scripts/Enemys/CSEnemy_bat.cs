@@ -341,7 +341,6 @@ public class CSEnemy_bat : MonoBehaviour {
 			gameObject.SetActive(false);
 			PublicHolder.Instance.GlobalData.HideEnemy(this.gameObject);
 			CSEnemyInit.qBat.Enqueue(gameObject);
-			AddAmountToDailyAmount();
 		}else{
 			Destroy(this.gameObject);
 		}

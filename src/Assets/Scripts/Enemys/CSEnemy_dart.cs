@@ -34,7 +34,7 @@ public class CSEnemy_dart : MonoBehaviour {
 		}
 		if(Scale == 0)
 		{
-			Scale = Random.Range(1,2);
+			Scale = Random.Range(1f,2f);
 		}
 		myTrans.localScale = Vector3.one * Scale;
 		if (TrFollowTarget != null && !TrFollowTarget.name.Contains ("TrLastTarget")) {

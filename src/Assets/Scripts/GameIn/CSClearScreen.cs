@@ -45,8 +45,8 @@ public class CSClearScreen : MonoBehaviour {
         {
             for (int i = 0; i < PublicHolder.Instance.GlobalData.AllCoins.Count; i++)
             {
-                if ((transform.position - PublicHolder.Instance.GlobalData.AllCoins[i].transform.position).magnitude < distance
-                    && PublicHolder.Instance.GlobalData.AllCoins[i] != null && PublicHolder.Instance.GlobalData.AllCoins[i].activeSelf)
+                if (PublicHolder.Instance.GlobalData.AllCoins[i] != null && PublicHolder.Instance.GlobalData.AllCoins[i].activeSelf
+                    && (transform.position - PublicHolder.Instance.GlobalData.AllCoins[i].transform.position).magnitude < distance)
                 {
                     PublicHolder.Instance.GlobalData.AllCoins[i].transform.GetComponent<CSCoin>().TargetNinja = TrNinja;
                     PublicHolder.Instance.GlobalData.AllCoins[i].transform.GetComponent<CSCoin>().isToNinja = true;
@@ -61,8 +61,8 @@ public class CSClearScreen : MonoBehaviour {
         {
             for (int i = 0; i < PublicHolder.Instance.GlobalData.AllCoins.Count; i++)
             {
-                if ((transform.position - PublicHolder.Instance.GlobalData.AllCoins[i].transform.position).magnitude < distance
-                    && PublicHolder.Instance.GlobalData.AllCoins[i] != null && PublicHolder.Instance.GlobalData.AllCoins[i].activeSelf)
+                if (PublicHolder.Instance.GlobalData.AllCoins[i] != null && PublicHolder.Instance.GlobalData.AllCoins[i].activeSelf
+                    && (transform.position - PublicHolder.Instance.GlobalData.AllCoins[i].transform.position).magnitude < distance)
                 {
                     PublicHolder.Instance.GlobalData.AllCoins[i].transform.SendMessage("CoinChangeTrail");
                     break;

@@ -17,7 +17,7 @@ public class CSI_ThuLine: MonoBehaviour {
             if(!collider.gameObject.activeSelf){
                 return;
             }
-            if(PublicHolder.Instance.GlobalData.AllSmallEnemys.Contains(gameObject)){
+            if(PublicHolder.Instance.GlobalData.AllSmallEnemys.Contains(collider.gameObject)){
                 CSNinja.singleNinja.EnemyTurnToEnergy(collider.transform.position,3,false,false);
             }else{
                 CSNinja.singleNinja.EnemyTurnToEnergy(collider.transform.position,3,true,false);

@@ -233,7 +233,7 @@ public partial class CSNinja : MonoBehaviour
             }
             else
             {
-                STFinalScore.Text = ((int)(mScore_Total * 0.5f)).ToString();
+                STFinalScore.Text = ((int)(Score_Total * 0.5f)).ToString();
             }
 
             STScoreAdd.Text = ((int)(Score_Total - Score_Base)).ToString();
