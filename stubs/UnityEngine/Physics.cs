@@ -87,7 +87,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Values only: nothing falls or moves by itself.</summary>
+	/// <summary>A body that is not kinematic and uses gravity falls (Player moves it each fixed step); no collisions.</summary>
 	public class Rigidbody : Component
 	{
 		public bool useGravity { get; set; } = true;
@@ -157,6 +157,31 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~(1 << 2);
+
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+
+		/// <summary>One fixed step of the falling bodies: gravity speeds them up, their speed moves them.</summary>
+		internal static void MoveBodies(float dt)
+		{
+			foreach (GameObject go in Player.SceneObjects())
+			{
+				Rigidbody body = (Rigidbody)go.Find(typeof(Rigidbody));
+				if (body == null || !go.activeInHierarchy)
+				{
+					continue;
+				}
+				if (body.isKinematic)
+				{
+					body.velocity = Vector3.zero;
+					continue;
+				}
+				if (body.useGravity)
+				{
+					body.velocity += gravity * dt;
+				}
+				go.transform.position += body.velocity * dt;
+			}
+		}
 		public const int AllLayers = -1;
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)

@@ -1,0 +1,272 @@
+extern alias gs;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.GameStart;
+
+namespace Game.Tests
+{
+	// The run (issue 7): from the menu's play button through the spawner's level, the dragon, pause, death and continue
+	// to the submitted result and its board, as a player does it from the host's scenes against the server stand-in.
+	public class RunTests
+	{
+		static CSGlobalData GD { get { return PublicHolder.Instance.GlobalData; } }
+
+		static CSNinja Ninja { get { return CSNinja.singleNinja; } }
+
+		/// <summary>The main menu, the play button, then the ninja's drop onto the line.</summary>
+		static bool StartRun(GameStart g)
+		{
+			return g.ToMainMenu() && g.Press("CSBtnManager.ClickPlayBtnEntry") != null
+				&& g.RunUntil(() => GD.theGameState == GameState.Gaming, 60f);
+		}
+
+		/// <summary>A finger on the left half flips the ninja under the line, where the hanging blades are.</summary>
+		static bool DieUnderTheLine(GameStart g)
+		{
+			Host.Program.Touch(200, 300);
+			return g.RunUntil(() => Live<CSContinueNinjaLogic>() != null || GD.theGameState == GameState.GameOver, 60f);
+		}
+
+		static gs::GameServer.Request Sent(GameStart g, int funcId)
+		{
+			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
+		}
+
+		[Fact]
+		public void PlayButtonSpendsEnergyAndStartsTheRun()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g));
+				Assert.NotNull(Sent(g, 102));
+				Assert.Equal(4, GD.Energy.Energy);
+				Assert.Equal(Ninja.flUpYvalue, Ninja.transform.position.y);
+			}
+		}
+
+		[Fact]
+		public void PlayButtonWithoutEnergyOrRefusedShowsTheirDialogs()
+		{
+			using (GameStart g = new GameStart(s => s.SetVar("energy", "0")))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickPlayBtnEntry");
+				Assert.NotNull(Live<CSEnergyControl>());
+				Assert.Null(Sent(g, 102));
+			}
+			using (GameStart g = new GameStart(s => s.SetReply(102, new[] { "-2" })))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickPlayBtnEntry");
+				Assert.True(g.RunUntil(() => Live<CSForceQuit>() != null && Live<CSForceQuit>().STForceHint.Text != ""));
+				Assert.EndsWith("( Error:-2)", Live<CSForceQuit>().STForceHint.Text);
+				Assert.Equal(GameState.GameMenu, GD.theGameState);
+			}
+		}
+
+		[Fact]
+		public void RunnerCollectsCoinsScoresAndJumps()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g));
+				g.Wait(3f);
+				Assert.True(Ninja.CoinCount > 0);
+				Assert.True(Ninja.flDistance > 20);
+				Assert.True(int.Parse(Text("Main Camera/TrGameUI/STScore")) > 0);
+				Host.Program.Touch(700, 300);
+				g.Wait(0.1f);
+				Assert.True(Ninja.transform.position.y > Ninja.flUpYvalue + 10);
+			}
+		}
+
+		[Fact]
+		public void HornCallsTheDragonThroughTheSkyToTheNextScene()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g));
+				// the first scene's stretch, then the horn: its countdown, the dragon, the sky's coins, the landing
+				Assert.True(g.RunUntil(() => Live<CSChangeBGCD>() != null, 60f));
+				Assert.True(g.RunUntil(() => GD.isDragonGetCoin, 60f));
+				int coins = Ninja.CoinCount;
+				Assert.True(g.RunUntil(() => CSNinja.intSceneChoice == 2 && !CSNinja.isChangingBG, 90f));
+				Assert.True(Ninja.CoinCount > coins);
+				Assert.False(GD.isDragonGetCoin);
+				Assert.Equal(GameState.Gaming, GD.theGameState);
+				// the next scene's stretch is laid: its blades stand on the line
+				Assert.True(g.RunUntil(() => GD.AllEnemys.Any(e => e.GetComponent<CSEnemy_Blade>() != null && e.GetComponent<CSEnemy_Blade>().Direction == 1), 30f));
+			}
+		}
+
+		[Fact]
+		public void PauseShowsTheDistanceAndResumesAfterTheCountdown()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g));
+				g.Wait(1f);
+				g.Press("CSBtnManager.ClickPauseBtn");
+				Assert.Equal(0f, Time.timeScale);
+				float distance = Ninja.flDistance;
+				Assert.Equal((int)distance + "m", Texts("EnemyInit").Single());
+				g.Wait(2f);
+				Assert.Equal(distance, Ninja.flDistance);
+				g.Press("CSBtnManager.ClickResumeBtn");
+				Assert.Equal("3", Text("BtnManager/STCountDownNumber"));
+				g.Wait(1f);
+				Assert.Equal("2", Text("BtnManager/STCountDownNumber"));
+				Assert.True(g.RunUntil(() => Time.timeScale == 1f));
+				Assert.Empty(Texts("EnemyInit"));
+				g.Wait(1f);
+				Assert.True(Ninja.flDistance > distance);
+				g.Press("CSBtnManager.ClickPauseBtn");
+				g.Press("CSBtnManager.ClickResumeSceneToMenu");
+				Assert.Equal(GameState.GameMenu, GD.theGameState);
+				Assert.Equal(1f, Time.timeScale);
+			}
+		}
+
+		[Fact]
+		public void DeathOffersContinuesAndAStrangerCosts100Coins()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				Assert.Equal(0f, Time.timeScale);
+				CSContinueNinjaLogic board = Live<CSContinueNinjaLogic>();
+				Assert.Equal(new[] { "Hanzo", "Kunoi..." }, board.STContinueFnName.Where(t => t.gameObject.activeInHierarchy).Select(t => t.Text).Take(2));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter1");
+				Assert.Equal(4900UL, GD.Bank.Coins);
+				Assert.Equal(1f, Time.timeScale);
+				g.Wait(2f);
+				Assert.False(Ninja.isDying);
+				Assert.Equal(GameState.Gaming, GD.theGameState);
+				Assert.Equal(Ninja.flUpYvalue, Ninja.transform.position.y);
+			}
+		}
+
+		[Fact]
+		public void ContinueCountdownRunsOnRealTimeThenTheRunEnds()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				CSContinueNinjaLogic board = Live<CSContinueNinjaLogic>();
+				Assert.Equal("9", board.STTime.Text);
+				float gameTime = Time.time;
+				g.Wait(3.5f);
+				// game time stands still (timeScale 0); the countdown goes on real time
+				Assert.Equal(gameTime, Time.time);
+				Assert.Equal("6", board.STTime.Text);
+				Assert.True(g.RunUntil(() => GD.theGameState == GameState.GameOver && Sent(g, 90) != null, 30f));
+				Assert.Null(Live<CSContinueNinjaLogic>());
+			}
+		}
+
+		[Fact]
+		public void GameOverSubmitsTheRunAndTheBoardShowsItsScore()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				g.Wait(3f);
+				Assert.True(DieUnderTheLine(g));
+				// no title for a second continue: the run ends and is submitted
+				Assert.True(g.RunUntil(() => Sent(g, 90) != null, 30f));
+				string[] cells = Sent(g, 90).Cells;
+				Assert.Equal(((int)Ninja.Score_Total).ToString(), cells[4]);
+				Assert.Equal(((int)Ninja.flDistance).ToString(), cells[6]);
+				Assert.Equal("20002", cells[63]);
+				Assert.True(g.RunUntil(() => Text("Main Camera/TrFinalBoard/TrFinalBoardLeft/STFinalScore") == cells[4], 30f));
+				Assert.Equal(cells[6], Text("Main Camera/TrFinalBoard/TrFinalBoardLeft/STFinalDistance"));
+				Assert.Equal("Hanzo", Texts("Main Camera/TrFinalBoard/TrFinalBoardLeft/ObjContinueInfo(Clone)").Single());
+				g.Press("CSNinja.ClickScoreDetail");
+				Assert.Equal(cells[4], Live<CSScoreDetail>().STTotal.Text);
+				g.Press("CSScoreDetail.ClickCloseScoreDetail");
+				Assert.True(g.RunUntil(() => Shown("Main Camera/TrFinalBoard/TrfinalBoardBtn") != null, 30f));
+				g.Press("CSBtnManager.ClickEndSceneToMenu");
+				Assert.True(g.RunUntil(() => Shown("Main Camera/TrFinalBoard") == null && GD.theGameState == GameState.GameMenu));
+			}
+		}
+
+		[Fact]
+		public void OpenItemBoughtBeforeTheRunSavesTheNinjaOnce()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSNinja.ClickOpenItem1");
+				Assert.True(g.RunUntil(() => GD.Treasure.TreasureAmount(TreasureName.Scroll) == 1));
+				Assert.Equal("1", Sent(g, 58).Cells[1]);
+				Assert.Equal(1, Ninja.CCOpenItems[1].HintBadgeNum);
+				Assert.True(g.Press("CSBtnManager.ClickPlayBtnEntry") != null && g.RunUntil(() => GD.theGameState == GameState.Gaming, 60f));
+				Assert.Equal(0, GD.Treasure.TreasureAmount(TreasureName.Scroll));
+				Assert.Equal(Vector3.one, Ninja.PSToiletPaper.transform.localScale);
+				// the scroll takes the first blade's blow
+				Host.Program.Touch(200, 300);
+				Assert.True(g.RunUntil(() => Ninja.PSToiletPaper.transform.localScale == Vector3.zero, 60f));
+				Assert.False(Ninja.isDying);
+				Assert.Null(Live<CSContinueNinjaLogic>());
+			}
+			using (GameStart g = new GameStart(s => s.SetVar("coins", "100")))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSNinja.ClickOpenItem0");
+				Assert.Equal(PublicHolder.Instance.WordsInNinja.StrWordsInBuyCoin[1], Live<CSBuyCoin>().STBuyDes.Text);
+				Assert.Null(Sent(g, 58));
+			}
+		}
+
+		[Fact]
+		public void SpeedModeOpensAt500000AndHalvesTheShownScore()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickWindNextBtn");
+				Assert.NotNull(Live<CSUnlockSpeedMode>());
+				Assert.False(GD.isSpeedMode);
+			}
+			using (GameStart g = new GameStart(s => s.SetVar("bestScore", "500000")))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickWindNextBtn");
+				Assert.NotNull(Live<CSUnlockSpeedMode>());
+				UnityEngine.Object.Destroy(Live<CSUnlockSpeedMode>().gameObject);
+				g.Wait(1f);
+				g.Press("CSBtnManager.ClickWindNextBtn");
+				Assert.True(GD.isSpeedMode);
+				g.Wait(1f);
+				Assert.True(g.Press("CSBtnManager.ClickPlayBtnEntry") != null && g.RunUntil(() => GD.theGameState == GameState.Gaming, 60f));
+				g.Wait(2f);
+				int shown = int.Parse(Text("Main Camera/TrGameUI/STScore"));
+				Assert.InRange(shown, (int)(Ninja.Score_Total * 0.4f), (int)(Ninja.Score_Total * 0.5f));
+				Assert.True(DieUnderTheLine(g));
+				g.Press("CSContinueNinjaLogic.ClickSkipBtn");
+				Assert.True(g.RunUntil(() => Sent(g, 90) != null && Shown("Main Camera/TrFinalBoard") != null, 30f));
+				Assert.Equal("1", Sent(g, 90).Cells[80]);
+			}
+		}
+
+		[Fact]
+		public void FriendRunsAlongsideUntilOvertaken()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g));
+				CSNinjaCustomer friend = Ninja.TrFriendNinja.GetComponent<CSNinjaCustomer>();
+				Assert.True(g.RunUntil(() => friend.isShowOnScreen, 60f));
+				// the week's best of the last in the list that the run's score passed
+				CSGlobalData.CharacterProperty passed = GD.ListAllCharacter.Last(c => c.id != GD.myId);
+				Assert.True(Ninja.Score_Total > passed.thisWeekHighScore);
+				Assert.Equal(passed.nickname, friend.STName.Text);
+				Assert.True(g.RunUntil(() => GD.SingleDailyAmout[(int)DMType.Friend] == 1, 30f));
+				Assert.False(friend.isShowOnScreen);
+				Assert.False(Ninja.isDying);
+			}
+		}
+	}
+}
