@@ -82,6 +82,42 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SkillBallAndTheWeaponSkillFilledByCoins()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g));
+				// the magnet ball lies on the line in the first stretch; coins fill the skill gauge
+				Assert.True(g.RunUntil(() => GD.isAutoGetCoin, 60f));
+				Assert.True(g.RunUntil(() => GD.isSkillReady, 60f));
+				g.Press("CSBtnManager.ClickWeaponAttack");
+				Assert.True(g.RunUntil(() => Live<CSBlade_WuMingDao>() != null));
+				Assert.False(GD.isSkillReady);
+			}
+		}
+
+		[Fact]
+		public void CoinBonusOnlyForAPieceWhoseCoinsAreAllEaten()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				int bonuses = 0;
+				GD.CoinBonus.RegisterBonusOccurEvent(b => bonuses++);
+				Assert.True(g.Press("CSBtnManager.ClickPlayBtnEntry") != null && g.RunUntil(() => GD.theGameState == GameState.Gaming, 60f));
+				// the first piece's coins lie on the line: all eaten, one bonus; the arc after it is mostly out of reach
+				Assert.True(g.RunUntil(() => bonuses == 1, 30f));
+				Assert.StartsWith("+", Ninja.STCoinBonusValue.Text);
+				int coins = Ninja.CoinCount;
+				g.Wait(2f);
+				Assert.True(Ninja.CoinCount > coins);
+				Assert.Equal(1, bonuses);
+				// the hanging blades' piece has its four coins on the line again
+				Assert.True(g.RunUntil(() => bonuses == 2, 30f));
+			}
+		}
+
+		[Fact]
 		public void HornCallsTheDragonThroughTheSkyToTheNextScene()
 		{
 			using (GameStart g = new GameStart())
