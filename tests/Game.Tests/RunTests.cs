@@ -304,5 +304,24 @@ namespace Game.Tests
 				Assert.False(Ninja.isDying);
 			}
 		}
+
+		[Fact]
+		public void NewPlayersFirstRunIsTheTutorialEndingInItsPass()
+		{
+			using (GameStart g = new GameStart(s => s.SetVar("passedTutorials", "")))
+			{
+				Assert.True(g.ToLoginButtons() && g.LoginAsGuest());
+				Assert.True(g.RunUntil(() => Application.loadedLevelName == "Game" && GD.theGameState == GameState.Gaming, 60f));
+				Assert.Equal(GameMode.Tutorial, GD.theGameMode);
+				Assert.NotNull(Ninja.csTutorialHint);
+				Assert.Null(Sent(g, 102));
+				// the tutorial's last hint ends it: passed, the first pass's board
+				Assert.True(g.RunUntil(() => Live<CSFirstPassTutorial>() != null, 60f));
+				int passes = g.Server.Requests.Count(r => r.FuncId == 14);
+				g.Press("CSFirstPassTutorial.ClickFinishFirstTutorial");
+				Assert.True(g.RunUntil(() => g.Server.Requests.Count(r => r.FuncId == 14) == passes + 1 && GD.theGameState == GameState.GameMenu));
+				Assert.Equal(TutorialState.Passed, Ninja.SelectedTP.State);
+			}
+		}
 	}
 }
