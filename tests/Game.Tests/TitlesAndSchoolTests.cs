@@ -1,0 +1,275 @@
+extern alias gs;
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Game.Tests.GameStart;
+
+namespace Game.Tests
+{
+	// Titles, level-ups, title exams and missions, Ninja School and its tutorials (issue 10), as a player reaches them
+	// from the main menu of the host's scenes against the server stand-in.
+	public class TitlesAndSchoolTests
+	{
+		const string School = "ObjSchool(Clone)/";
+		const string Card = "ObjNinjaTitle(Clone)/";
+		const string Hint = "ObjTutorial(Clone)/";
+
+		static CSGlobalData GD { get { return PublicHolder.Instance.GlobalData; } }
+
+		static Action<gs::GameServer.Server> Vars(params string[] nameValues)
+		{
+			return s =>
+			{
+				foreach (string nv in nameValues)
+				{
+					s.SetVar(nv.Substring(0, nv.IndexOf('=')), nv.Substring(nv.IndexOf('=') + 1));
+				}
+			};
+		}
+
+		static gs::GameServer.Request Sent(GameStart g, int funcId)
+		{
+			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
+		}
+
+		/// <summary>The school from the menu, a row's start button tapped, the run played to its end.</summary>
+		static bool RunFromSchool(GameStart g, string row)
+		{
+			g.Press("CSBtnManager.ClickTutorialOnMenu");
+			// the menu's buttons wake a second after a press
+			return g.RunUntil(() => Shown(School + row) != null && !CSBtnManager.singleBtnManager.isBtnNotWork) && g.Tap(School + row).StartsWith("tapped")
+				&& g.RunUntil(() => GD.theGameState == GameState.Gaming, 30f) && g.RunUntil(() => GD.theGameState == GameState.GameOver, 90f);
+		}
+
+		/// <summary>The money-cloud teaching (not yet passed, a run without danger) passed and its bonus taken.</summary>
+		static bool PassTutorialFive(GameStart g)
+		{
+			return RunFromSchool(g, "SLTutorial/Mover/CCItem 1/btnStartTutorial")
+				&& g.RunUntil(() => Shown(Hint + "TrSuccess") != null) && g.Press("CSTutorialHint.ClickAcceptBonus") != null;
+		}
+
+		[Fact]
+		public void SchoolListsTheTutorialsAndAPassGivesItsBonus()
+		{
+			using (GameStart g = new GameStart(Vars("notPassedTutorials=5")))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickTutorialOnMenu");
+				Assert.True(g.RunUntil(() => Shown(School + "SLTutorial/Mover/CCItem 1") != null));
+				Assert.Equal("基础技能教学", Text(School + "SLTutorial/Mover/CCItem 0/STTutorialName"));
+				Assert.Equal(new[] { "金钱云教学", "+5", "+3" }, Texts(School + "SLTutorial/Mover/CCItem 1"));
+				Assert.Equal(1, Live<CSNinjaSchool>().STNoFinishTutorial.HintBadgeNum);
+				Assert.True(g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork));
+				g.Tap(School + "SLTutorial/Mover/CCItem 1/btnStartTutorial");
+				Assert.True(g.RunUntil(() => Shown(Hint + "TrSuccess") != null, 90f));
+				g.Press("CSTutorialHint.ClickAcceptBonus");
+				Assert.Equal(new[] { "x5", "x3" }, new[] { Text(Hint + "STBonusOfFame"), Text(Hint + "STBonusOfJade") });
+				Assert.True(g.RunUntil(() => Shown(School + "SLTutorial/Mover/CCItem 1/TrFinishHint") != null));
+				Assert.Equal("5", Sent(g, 14).Cells[1]);
+				Assert.Equal(TutorialState.Passed, GD.Tutorial.ListOfTutorials[5].State);
+			}
+		}
+
+		[Fact]
+		public void LevelUpClimbsToTheFameLevelAndAsksForTheTitleAtLevelFive()
+		{
+			using (GameStart g = new GameStart(Vars("notPassedTutorials=5", "fameAfterReward=60", "titleByFame=1")))
+			{
+				Assert.True(g.ToMainMenu() && PassTutorialFive(g));
+				Assert.True(g.RunUntil(() => Live<CSLevelUpLogic>() != null));
+				Assert.True(g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "7", 30f));
+				Assert.Equal("+6%", Text("ObjLevelUp(Clone)/STScoreAdd"));
+				Assert.Equal("7 阶", Text("MenuTitleLevel/STNinjaLevelProgress"));
+				g.Press("CSLevelUpLogic.ClickLevelUpEnsure");
+				Assert.True(g.RunUntil(() => Sent(g, 59) != null && Live<CSLevelUpLogic>() == null));
+				Assert.Equal(1, GD.TargetTitle);
+			}
+		}
+
+		[Fact]
+		public void NewTitleIsCelebratedThenTakenAndTheCardShowsIt()
+		{
+			using (GameStart g = new GameStart(Vars("notPassedTutorials=5", "fameAfterReward=60", "titleByFame=1")))
+			{
+				Assert.True(g.ToMainMenu() && PassTutorialFive(g) && g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "7", 30f));
+				g.Press("CSLevelUpLogic.ClickLevelUpEnsure");
+				Assert.True(g.RunUntil(() => Shown("ObjTitleUp(Clone)/TrTitleAbilityContainer/RenSheng(Clone)") != null));
+				Assert.Equal(TitleName.BuRuLiu, GD.Title.Title);
+				g.Press("CSNewTitle.ClickCloseNewTitle");
+				Assert.Equal(TitleName.RenSheng, GD.Title.Title);
+				Assert.True(g.RunUntil(() => Shown(Card) != null));
+				Assert.Equal("下一称号：下忍       需要忍阶：10 阶", Text(Card + "STNextTitleDes"));
+			}
+		}
+
+		[Fact]
+		public void TitleExamPassedRaisesTheTitleAndFailedGoesBackToTheCard()
+		{
+			// 忍生 at level 10: the 下忍 exam, the first try free; a runner who stays on the line reaches its end
+			using (GameStart g = new GameStart(Vars("title=1", "fame=95")))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				Assert.True(g.RunUntil(() => Text(Card + "STExamName") == "下忍考试"));
+				Assert.NotNull(Shown(Card + "TrNoMoney"));
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => Live<CSTitleExamResult>() != null, 90f));
+				Assert.Equal("1", Sent(g, 60).Cells[1]);
+				Assert.Equal("恭喜你成功通过[ 下忍 ]考试", Text(Hint + "ObjTitleExamResult(Clone)/STExamSuccessDes"));
+				g.Press("CSTitleExamResult.ClickTitleExamSuccess");
+				Assert.True(g.RunUntil(() => Live<CSNewTitle>() != null));
+				Assert.Equal("6", Sent(g, 14).Cells[1]);
+				g.Press("CSNewTitle.ClickCloseNewTitle");
+				Assert.Equal(TitleName.XiaRen, GD.Title.Title);
+				Assert.True(g.RunUntil(() => Text(Card + "STNextTitleDes") == "下一称号：中忍       需要忍阶：20 阶"));
+				Assert.Equal("+19%", Text(Card + "STScoreAdd"));
+			}
+			// 下忍 at level 20: the 中忍 exam; a runner who does nothing dies in it, and a second try costs 100 coins
+			using (GameStart g = new GameStart(Vars("title=2", "fame=300")))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				Assert.True(g.RunUntil(() => Text(Card + "STExamName") == "中忍考试"));
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => Live<CSTitleExamResult>() != null, 60f));
+				Assert.Equal("你未能通过[中忍 ]考试", Text(Hint + "ObjTitleExamResult(Clone)/STExamFailDes"));
+				g.Press("CSTitleExamResult.ClickTitleExamFail");
+				Assert.True(g.RunUntil(() => Shown(Card + "TrMoney") != null));
+				Assert.Equal("100", Text(Card + "STExamCost"));
+				Assert.Equal(TitleName.XiaRen, GD.Title.Title);
+				Assert.Null(Sent(g, 14));
+			}
+		}
+
+		[Fact]
+		public void TitleBonusRisesTenAtXiaRenAndTenMoreFromZhongRen()
+		{
+			// GetLevelAdd: level - 1, +10 from 下忍, +20 from 中忍 (the tier the first commit named HuoJiangShi)
+			foreach (string[] title in new[] { new[] { "1", "+19%" }, new[] { "2", "+29%" }, new[] { "3", "+39%" }, new[] { "4", "+39%" } })
+			{
+				using (GameStart g = new GameStart(Vars("title=" + title[0], "fame=300")))
+				{
+					Assert.True(g.ToMainMenu());
+					g.Press("CSBtnManager.ClickOpenMenuTitle");
+					Assert.True(g.RunUntil(() => Text(Card + "STScoreAdd") == title[1]), title[0] + ": " + Text(Card + "STScoreAdd"));
+				}
+			}
+		}
+
+		[Fact]
+		public void TitleMissionsAreChosenUnlockedAndPassed()
+		{
+			using (GameStart g = new GameStart(Vars("title=2", "fame=300", "fameAfterReward=330")))
+			{
+				Assert.True(g.ToMainMenu());
+				Assert.True(RunFromSchool(g, "SLTitleMission/Mover/CCItem 0/Btn_startTitleMission"));
+				int mission = int.Parse(Sent(g, 51).Cells[1]);
+				Assert.Equal(1, mission % 2);
+				Assert.InRange(mission / 2, 10, 17);
+				Assert.Equal(new[] { "0", "0", "0" }, Sent(g, 51).Cells.Skip(2).ToArray());
+				Assert.Equal(TutorialState.Locked, GD.Tutorial.ListOfTitleMission[1].State);
+				Assert.True(g.RunUntil(() => Shown(Hint + "TrSuccess") != null));
+				Assert.Equal(new[] { "x 10", "x2" }, new[] { Text(Hint + "STBonusOfFame"), Text(Hint + "STBonusOfJade") });
+				g.Press("CSTutorialHint.ClickAcceptBonus");
+				Assert.True(g.RunUntil(() => Text(School + "SLTitleMission/Mover/CCItem 0/STTitleMissionName") == "今天 (下忍) 修行已完成"));
+				Assert.Equal("1", Sent(g, 53).Cells[1]);
+				Assert.True(g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "21", 30f));
+			}
+		}
+
+		[Fact]
+		public void NewWeaponRewardStartsTheGuideAtItsFirstStep()
+		{
+			using (GameStart g = new GameStart(Vars("weaponGuide=1")))
+			{
+				Assert.True(g.ToMainMenu() && g.RunUntil(() => Live<CSNewWeaponReward>() != null));
+				g.Press("CSNewWeaponReward.ClickCloseBtn");
+				Assert.True(g.RunUntil(() => Text("ObjNewWeaponGuide(Clone)/STTopWord") == PublicHolder.Instance.WordsInNinja.StrWordsInWeaponGuide[0]));
+				Assert.Equal(PublicHolder.Instance.WordsInNinja.StrWordsInWeaponGuide[1], Text("ObjNewWeaponGuide(Clone)/STBottomWord"));
+				Assert.Equal("2", Sent(g, 97).Cells[1]);
+				Assert.Equal(7ul, GD.uNewWeaponGuideInstID);
+			}
+		}
+
+		// ---- the rules and error paths under the jobs ----
+
+		[Fact]
+		public void LevelUpDialogClosesWhenTheTitleRefreshFails()
+		{
+			Action<gs::GameServer.Server> replies = Vars("notPassedTutorials=5", "fameAfterReward=60", "titleByFame=1");
+			using (GameStart g = new GameStart(s => { replies(s); s.SetReply(59, 0, 2); }))
+			{
+				Assert.True(g.ToMainMenu() && PassTutorialFive(g) && g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "7", 30f));
+				g.Press("CSLevelUpLogic.ClickLevelUpEnsure");
+				Assert.True(g.RunUntil(() => Sent(g, 59) != null && Live<CSLevelUpLogic>() == null));
+				Assert.False(CSCallBackEvent.singleCallBack.isShowWaitCircle);
+				Assert.Null(Live<CSNewTitle>());
+				Assert.Equal(TitleName.BuRuLiu, GD.Title.Title);
+			}
+		}
+
+		[Fact]
+		public void ExamRetryCostsCoinsAndTheServerMayRefuseIt()
+		{
+			// the 中忍 exam tried before (not passed): 100 coins; too few, the buy-coin dialog and no request
+			using (GameStart g = new GameStart(Vars("title=2", "fame=300", "notPassedTutorials=7", "coins=50")))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				Assert.True(g.RunUntil(() => Text(Card + "STExamCost") == "100"));
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.NotNull(Live<CSBuyCoin>());
+				Assert.Null(Sent(g, 60));
+			}
+			// enough coins here, but the server finds too few: its wallet is shown, the card stays
+			using (GameStart g = new GameStart(s => { Vars("title=2", "fame=300", "notPassedTutorials=7")(s); s.SetReply(60, new[] { "-2", "100", "80" }); }))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				Assert.True(g.RunUntil(() => Text(Card + "STExamCost") == "100"));
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => GD.Bank.Coins == 80));
+				Assert.NotNull(Live<CSNinjaTitle>());
+				Assert.Equal(GameMode.Normal, GD.theGameMode);
+				Assert.False(GD.isTitleExam);
+			}
+		}
+
+		[Fact]
+		public void ExamDeathOffersTheRelayToAnyTitleWithASecondNinja()
+		{
+			// FinalTitle.HalfMaster: the first own-ninja continue asks no title ("拥有2名角色后，就可以接力闯关哦！")
+			using (GameStart g = new GameStart(s =>
+			{
+				Vars("title=2", "fame=300")(s);
+				string[][] player = s.PeekReply(2, "10001");
+				player[0][10] = "1";
+				s.SetReply(2, player);
+			}))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				Assert.True(g.RunUntil(() => Text(Card + "STExamName") == "中忍考试"));
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null || Live<CSTitleExamResult>() != null, 60f));
+				Assert.NotNull(Live<CSContinueNinjaLogic>());
+			}
+		}
+
+		[Fact]
+		public void WeaponGuideShowsTheStepItsCallerAsksFor()
+		{
+			using (GameStart g = new GameStart(Vars("weaponGuide=1")))
+			{
+				Assert.True(g.ToMainMenu() && g.RunUntil(() => Live<CSNewWeaponReward>() != null));
+				g.Press("CSNewWeaponReward.ClickCloseBtn");
+				Assert.True(g.RunUntil(() => Live<CSWeaponGuide>() != null && Text("ObjNewWeaponGuide(Clone)/STTopWord") != ""));
+				// the weapon system opening (BanUIController) asks for step 5 while the guide stands at its first steps
+				CSNinja.singleNinja.ShowNewWeaponGuide(null, 5);
+				Assert.Equal(PublicHolder.Instance.WordsInNinja.StrWordsInWeaponGuide[7], Text("ObjNewWeaponGuide(Clone)/STTopWord"));
+				Assert.Equal(5, Live<CSWeaponGuide>().step);
+			}
+		}
+	}
+}
