@@ -34,9 +34,9 @@ public class CSBuyCoin : MonoBehaviour
             if (CSNinja.singleNinja.theContinueBoard != null)
             {
                 CSNinja.singleNinja.theContinueBoard.GetComponent<CSContinueNinjaLogic>().StartCountDown(10);
+                CSNinja.singleNinja.theContinueBoard.transform.localPosition = new Vector3(CSNinja.singleNinja.theContinueBoard.transform.localPosition.x,
+                    CSNinja.singleNinja.theContinueBoard.transform.localPosition.y, 120f);
             }
-            CSNinja.singleNinja.theContinueBoard.transform.localPosition = new Vector3(CSNinja.singleNinja.theContinueBoard.transform.localPosition.x,
-                CSNinja.singleNinja.theContinueBoard.transform.localPosition.y, 120f);
             CSNinja.singleNinja.isContinueForCoin = false;
         }
         Destroy(gameObject);

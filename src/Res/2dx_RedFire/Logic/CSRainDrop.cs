@@ -20,6 +20,7 @@ public class CSRainDrop : MonoBehaviour {
 		if(TrUp==null || TrDown==null){
 			print(" almost never happen on initial rain drop data ");
 			Destroy(gameObject);
+			return;
 		}
 		iupPos = (int)TrUp.transform.position.y;
 		idownPos = (int)TrDown.transform.position.y;

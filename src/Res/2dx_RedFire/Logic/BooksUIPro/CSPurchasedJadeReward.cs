@@ -34,6 +34,7 @@ public class CSPurchasedJadeReward : MonoBehaviour {
 		}else{
 			PublicHolder.Instance.GlobalData.Logger("Exception purchased jade rewards system is null ",false);
 			Destroy(gameObject);
+			return;
 		}
 		ShowReward();
 	}
