@@ -11,13 +11,14 @@ namespace GameServer
 	{
 		private const string Usage =
 			"GameServer: a loopback stand-in for the game's server (no game rules).\n" +
-			"usage: GameServer [--gate PORT] [--router PORT] [--data FILE] [--version A.B.C] [--var NAME=VALUE]... [--quiet]\n" +
+			"usage: GameServer [--gate PORT] [--router PORT] [--data FILE] [--version A.B.C] [--var NAME=VALUE]... [--pay PORT] [--quiet]\n" +
 			"  --gate PORT       NetGate port the client's Enable(ip, port) connects to (default 30000)\n" +
 			"  --router PORT     router port written into the gate's 8 bytes (default gate + 1)\n" +
 			"  --data FILE       reply data file (default replies.json beside the program)\n" +
 			"  --version A.B.C   version the GetServerInfo/GetVersionInfo gates answer (default: the file's vars, 0.0.0 =\n" +
 			"                    CSLoading's FirstVer/SecondVer/ThirdVer without scene data)\n" +
 			"  --var NAME=VALUE  sets a {NAME} placeholder of the data file (id, nick, coins, jades, ...)\n" +
+			"  --pay PORT        also the channel's pay server (pay.json) on http://127.0.0.1:PORT, the pay address a server list names\n" +
 			"  --quiet           no request/reply lines\n" +
 			"Stop with Ctrl+C (or SIGTERM).";
 
@@ -28,6 +29,7 @@ namespace GameServer
 			string data = Server.DefaultDataFile;
 			string version = null;
 			bool quiet = false;
+			int pay = -1;
 			Server server;
 			System.Collections.Generic.List<string> vars = new System.Collections.Generic.List<string>();
 			try
@@ -50,6 +52,9 @@ namespace GameServer
 							break;
 						case "--var":
 							vars.Add(Next(args, ref i));
+							break;
+						case "--pay":
+							pay = int.Parse(Next(args, ref i), CultureInfo.InvariantCulture);
 							break;
 						case "--quiet":
 							quiet = true;
@@ -101,6 +106,13 @@ namespace GameServer
 				Console.Error.WriteLine("cannot listen: " + e.Message);
 				return 1;
 			}
+			PayServer payServer = null;
+			if (pay >= 0)
+			{
+				payServer = new PayServer();
+				payServer.Start(pay);
+				Console.WriteLine("[server] pay server on http://127.0.0.1:" + payServer.Port);
+			}
 			Console.WriteLine("[server] data " + data + ", version " + server.GetVar("ver1") + "." + server.GetVar("ver2") + "." + server.GetVar("ver3") + "; Ctrl+C stops");
 
 			ManualResetEvent done = new ManualResetEvent(false);
@@ -118,6 +130,10 @@ namespace GameServer
 				done.WaitOne();
 			}
 			server.Stop();
+			if (payServer != null)
+			{
+				payServer.Stop();
+			}
 			return 0;
 		}
 

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
+using SimpleJSON;
 using Sdk;
 
 /// <summary>
@@ -137,10 +138,52 @@ public abstract class IChannel : MonoBehaviour
 	#endregion
 
 	#region Billing
-	// the goods list comes from the channel's pay server, which is not rebuilt here: no goods
+	// the goods that are paid through the channel's pay server (its address comes with the server list); without one,
+	// a payment is the SDK's alone
 	public virtual void RetriveAllGoods()
 	{
+		if (string.IsNullOrEmpty(PublishChannelHandler.Singleton.PayServerUrl))
+		{
+			PublicHolder.Instance.GlobalData.Logger("RetriveAllGoods: no pay server", false);
+			return;
+		}
+		StartCoroutine(retriveGoods());
+	}
+
+	protected IEnumerator retriveGoods()
+	{
+		string getUrl = PublishChannelHandler.Singleton.PayServerUrl + "/goodsList?";
+		getUrl += "channel=" + ChannelName;
+		getUrl += "&platform=" + PublishChannelHandler.Singleton.PlatfromName;
+		getUrl += "&app_channel=" + PublicHolder.Instance.GlobalData.GetAppChannel().ToString();
+		WWW www = new WWW(getUrl);
+		yield return www;
+
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			PublicHolder.Instance.GlobalData.Logger("RetriveAllGoods error: " + www.error, false);
+			yield break;
+		}
+		// like {"result":"0", "goods":[{"name":"sms_energy5", "price":"2", "descrp":"5个饭团", "ratio":"1"}]}
+		JSONNode jsonNode = JSON.Parse(www.text);
+		if (jsonNode["result"] != "0")
+		{
+			PublicHolder.Instance.GlobalData.Logger("RetriveAllGoods error code: " + jsonNode["result"].Value, false);
+			yield break;
+		}
+		mGoodsFromServer.Clear();
+		JSONNode goods = jsonNode["goods"];
+		for (int i = 0; i < goods.Count; i++)
+		{
+			ChannelOrderInfo oneGoods = new ChannelOrderInfo();
+			oneGoods.GoodsName = goods[i]["name"];
+			oneGoods.GoodsPrice = goods[i]["price"];
+			oneGoods.GoodsDescrp = goods[i]["descrp"];
+			oneGoods.Ratio = goods[i]["ratio"];
+			mGoodsFromServer[oneGoods.GoodsName] = oneGoods;
+		}
 		PublicHolder.Instance.GlobalData.Logger("RetriveAllGoods: " + mGoodsFromServer.Count, false);
+		onSuccessRetrieveGoods();
 	}
 
 	public virtual void onSuccessRetrieveGoods()
