@@ -46,6 +46,7 @@ public partial class CSNinja : MonoBehaviour
     {
         if (!PublicHolder.Instance.GlobalData.isShowGiftBox)
         {
+            if (this.theObjLimitBtn == null) this.ShowTimeGiftBtn();
             return;
         }
 

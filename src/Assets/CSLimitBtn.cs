@@ -407,6 +407,7 @@ public class CSLimitBtn : MonoBehaviour
     {
         if (PublicHolder.Instance.GlobalData.isShowGiftBox)
             Instantiate(ObjTimeLimitGift);
+        else ShowAppCheckView(isShowBtns);
     }
     void ClickHideTimeGift()
     {
