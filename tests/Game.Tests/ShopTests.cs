@@ -253,5 +253,91 @@ namespace Game.Tests
 				Assert.Equal("3", g.Server.Requests.First(r => r.FuncId == 97).Cells[1]);
 			}
 		}
+
+		[Fact]
+		public void GatesStopAPurchaseBeforeThePaymentOrTheServer()
+		{
+			using (GameStart g = new GameStart(s => { s.SetVar("jades", "10"); s.SetVar("coins", "50"); Player2(s, (61, "2")); }))
+			{
+				Assert.True(g.ToMainMenu());
+				// a guest binds a Yixin account before paying money
+				g.Press("CSBtnManager.ClickShowJade");
+				g.Press("CSBuyDialog.ClickBuyView0");
+				g.Press("CSBuyDialog.ClickConfirmBuyJade");
+				g.Wait(1f);
+				Assert.NotNull(Shown(Buy + "TrChangeToYixin"));
+				Assert.Null(Shown(Toast));
+				// the SMS grid (is12MessagePay) names its own price
+				Live<CSBuyDialog>().is12MessagePay = true;
+				g.Press("CSBuyDialog.ClickShowJade");
+				g.Tap(Buy + "TrMessagePayContainer/5");
+				Assert.Equal(new[] { "50", "￥5" }, Texts(Buy + "TrConfirmToBuy").Take(2));
+				g.Press("CSBuyDialog.ClickCloseBuyDialog");
+				g.Wait(5f);
+				g.Press("CSBtnManager.ClickShowSoul");
+				g.Press("CSEnergyControl.ClickFunTuanBtn");
+				Assert.Equal("勾玉不够", Live<CSBuyCoin>().STBuyDes.Text);
+				g.Press("CSBuyCoin.ClickCloseBuyCoin");
+				g.Press("CSEnergyControl.ClickCloseBuyEnergy");
+				g.Press("CSBtnManager.ClickNormalNextBtn");
+				g.Wait(1f);
+				g.Press("CSBtnManager.ClickTreasureOnMenu2");
+				Assert.Equal("忍币不够", Live<CSBuyCoin>().STBuyDes.Text);
+				g.Wait(1f);
+				Assert.DoesNotContain(g.Server.Requests, r => r.FuncId == 62 || r.FuncId == 57);
+			}
+		}
+
+		[Fact]
+		public void ServerRefusalsShowTheCodesMessages()
+		{
+			using (GameStart g = new GameStart(s =>
+			{
+				s.SetVar("giftBox", "1");
+				s.SetReply(95, new[] { "-2", "100", "5000" });
+				s.SetReply(118, new[] { "120", "0" });
+				s.SetReply(119, new[] { "-1" });
+				s.SetReply(62, new[] { "-1", "5", "0", "100", "5000" });
+			}))
+			{
+				Assert.True(g.ToMainMenu() && g.RunUntil(() => Live<CSLimitBtn>() != null));
+				g.Press("CSLimitBtn.ClickShowTimeGift");
+				g.Press("CSLimitGift.ClickTimerGiftBtnJadeBuy");
+				Assert.True(g.RunUntil(() => Text(Toast) == Live<CSLimitGift>().StrWordsInLimitGift[1]));
+				g.Press("CSLimitGift.ClickCloseActivityCode");
+				g.Press("CSBtnManager.ClickShowJade");
+				g.Press("CSPurchasedJadeReward.ClickAcceptBtn");
+				Assert.True(g.RunUntil(() => Text(Toast) == "勾玉充值记录不存在"));
+				g.Press("CSBuyDialog.ClickCloseBuyDialog");
+				g.Press("CSBtnManager.ClickShowSoul");
+				g.Press("CSEnergyControl.ClickFunTuanBtn");
+				Assert.True(g.RunUntil(() => Text(Toast) == "饭团已满，不用再买了"));
+			}
+		}
+
+		[Fact]
+		public void PayServerRefusalOrSilenceEndsTheTradeWithItsMessage()
+		{
+			using (gs::GameServer.PayServer pay = new gs::GameServer.PayServer())
+			{
+				pay.Start(0);
+				pay.SetReply("tradeRequest", "{\"result\":\"402\"}");
+				string list = Path.Combine(Path.GetTempPath(), "ninja-servers-" + Guid.NewGuid().ToString("N") + ".txt");
+				using (GameStart g = new GameStart(s => s.SetReply(80, new[] { "2", new Uri(list).AbsoluteUri })))
+				{
+					File.WriteAllText(list, "1 Local 127.0.0.1 " + g.Server.GatePort + " 127.0.0.1 " + pay.Port + "\n");
+					Assert.True(g.ToLoginButtons() && g.RunUntil(() => Shown("Main Camera/TrServerBtns/0") != null));
+					g.Tap("Main Camera/TrServerBtns/0", release: true);
+					Assert.True(g.LoginAsGuest() && g.ToGameScene());
+					g.Press("CSBtnManager.ClickShowSoul");
+					g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
+					Assert.True(g.RunUntil(() => Text(Toast) == "没有此商品，请尝试重新登录."));
+					pay.Stop();
+					g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
+					Assert.True(g.RunUntil(() => Text(Toast) == "网络异常，无法连接到支付服务器."));
+				}
+				File.Delete(list);
+			}
+		}
 	}
 }
