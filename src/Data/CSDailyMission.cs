@@ -746,6 +746,8 @@ public class CSDailyMission : MonoBehaviour
 		
 		if (isSuccess && tab != null && tab.Value.Count > 0)
             PublicHolder.Instance.GlobalData.TheMonthlyCard.ResetMonthCard(tab.Value[0][0], tab.Value[0][1]);
+
+        ShowActivityScroll();
     }
 
     void ShowActivityView()

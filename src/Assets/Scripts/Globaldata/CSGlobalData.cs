@@ -1074,7 +1074,7 @@ public partial class CSGlobalData : MonoBehaviour
                 taskType = 0;
 
             //为什么要进一步的做校验：因为要从整型数值映射到枚举值
-            taskType = (byte)Mathf.Clamp(taskType, 0, PublicHolder.Instance.GlobalData.DMTypeKind);
+            taskType = (byte)Mathf.Clamp(taskType, 0, PublicHolder.Instance.GlobalData.DMTypeKind - 1);
             type = (DMType)taskType;
         }
 

@@ -34,7 +34,7 @@ public class CSActivityCode : MonoBehaviour {
 		        strActiveCode = keyBoard.text.ToString() ;
 			}
 			if ( strActiveCode.Length > 20) {
-			    strActiveCode = strActiveCode.Substring(0,21) ;
+			    strActiveCode = strActiveCode.Substring(0,20) ;
 			    STActiveCode.Text = strActiveCode ;
 			} else {
 				STActiveCode.Text = strActiveCode ;
@@ -117,13 +117,13 @@ public class CSActivityCode : MonoBehaviour {
 		strActiveCode = string.Empty ;
 		STActiveCode.Text = string.Empty ;
 		if ( isSuccess && tab != null) {
-			if ( tab.Value[0][0].Trim().Equals("0") && tab.Value.Count > 0) {
+			if ( tab.Value.Count > 0 && tab.Value[0][0].Trim().Equals("0")) {
 				GameObject tObj = (GameObject)Instantiate(ObjReward) ;
 				tObj.GetComponent<CSRewardDialog>().ShowRewardFromTab(tab,string.Empty) ;
 				Destroy(gameObject) ;
 			} else {
 				//Wrong Code
-				ShowNotCorrectActivationCode(tab.Value[0][0]) ;
+				ShowNotCorrectActivationCode(tab.Value.Count > 0 ? tab.Value[0][0] : "-1") ;
 			}	
 		} else {
 			ShowNotCorrectActivationCode() ;
