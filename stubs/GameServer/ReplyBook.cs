@@ -28,7 +28,7 @@ namespace GameServer
 	/// "match" picks another entry by the value of one request cell (e.g. the type argument); the entry's own rows are the fallback.
 	/// Fields starting with "_" are notes and ignored.
 	/// Placeholders: {now} (yyyy-MM-dd HH:mm:ss), {unix} (seconds since 1970), {today} (unix time of today 00:00 local),
-	/// {req:N} (cell N of the request), {name} (a var).
+	/// {req:N} (cell N of the request), {name} (a var; its value may hold placeholders too).
 	/// </summary>
 	internal class ReplyBook
 	{
@@ -252,7 +252,7 @@ namespace GameServer
 						return (request != null && idx < request.Length) ? request[idx] : string.Empty;
 				}
 				string v = GetVar(name);
-				return v ?? m.Value;
+				return v == null ? m.Value : Fill(v, request);
 			});
 		}
 
