@@ -216,13 +216,21 @@ namespace Game.Tests
 				Assert.Equal(((int)Ninja.Score_Total).ToString(), cells[4]);
 				Assert.Equal(((int)Ninja.flDistance).ToString(), cells[6]);
 				Assert.Equal("20002", cells[63]);
+				// the daily mission's counters of the run
+				Assert.Equal(cells[6], GD.SingleDailyAmout[(int)DMType.Distance].ToString());
+				Assert.Equal(1u, GD.SingleDailyAmout[(int)DMType.UseContinueCount]);
+				Assert.Equal(1u, GD.SingleDailyAmout[(int)DMType.DeathTime]);
 				Assert.True(g.RunUntil(() => Text("Main Camera/TrFinalBoard/TrFinalBoardLeft/STFinalScore") == cells[4], 30f));
 				Assert.Equal(cells[6], Text("Main Camera/TrFinalBoard/TrFinalBoardLeft/STFinalDistance"));
 				Assert.Equal("Hanzo", Texts("Main Camera/TrFinalBoard/TrFinalBoardLeft/ObjContinueInfo(Clone)").Single());
 				g.Press("CSNinja.ClickScoreDetail");
 				Assert.Equal(cells[4], Live<CSScoreDetail>().STTotal.Text);
 				g.Press("CSScoreDetail.ClickCloseScoreDetail");
-				Assert.True(g.RunUntil(() => Shown("Main Camera/TrFinalBoard/TrfinalBoardBtn") != null, 30f));
+				// the run passed the rank list's players: the passed-friend board, then the board's buttons
+				Assert.True(g.RunUntil(() => Live<CSPassFriendLogic>() != null, 30f));
+				g.Press("CSPassFriendLogic.ClosePassedFriend");
+				Assert.True(g.RunUntil(() => Live<CSPassFriendLogic>() == null && Shown("Main Camera/TrFinalBoard/TrfinalBoardBtn") != null, 30f));
+				g.Wait(2f);
 				g.Press("CSBtnManager.ClickEndSceneToMenu");
 				Assert.True(g.RunUntil(() => Shown("Main Camera/TrFinalBoard") == null && GD.theGameState == GameState.GameMenu));
 			}
@@ -321,6 +329,20 @@ namespace Game.Tests
 				g.Press("CSFirstPassTutorial.ClickFinishFirstTutorial");
 				Assert.True(g.RunUntil(() => g.Server.Requests.Count(r => r.FuncId == 14) == passes + 1 && GD.theGameState == GameState.GameMenu));
 				Assert.Equal(TutorialState.Passed, Ninja.SelectedTP.State);
+			}
+		}
+
+		[Fact]
+		public void RefusedResultEndsInTheForceQuitDialog()
+		{
+			using (GameStart g = new GameStart(s => s.SetReply(90, new[] { "-2" })))
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				g.Press("CSContinueNinjaLogic.ClickSkipBtn");
+				Assert.True(g.RunUntil(() => Live<CSForceQuit>() != null && Live<CSForceQuit>().STForceHint.Text != "", 30f));
+				Assert.Equal(Live<CSForceQuit>().StrForceHint[1] + "( Error:-2)", Live<CSForceQuit>().STForceHint.Text);
+				Assert.Equal(GameState.GameMenu, GD.theGameState);
+				Assert.Null(Shown("Main Camera/TrFinalBoard"));
 			}
 		}
 	}
