@@ -120,10 +120,10 @@ namespace Game.Tests
 				g.Press("CSBtnManager.ClickNormalNextBtn");
 				g.Wait(1f);
 				g.Press("CSBtnManager.ClickTreasureOnMenu2");
-				Assert.True(g.RunUntil(() => Shown("BtnManager/TrTreasureBox/TrBox") != null));
+				Assert.True(g.RunUntil(() => Shown("Main Camera/TrTreasureBox/TrBox") != null));
 				g.Press("CSBtnManager.ClickOpenBox2");
-				Assert.Equal("开场冲刺", Text("BtnManager/TrTreasureBox/STTreasureTitle"));
-				Assert.Equal("X1", Text("BtnManager/TrTreasureBox/TrAllTreasure/STTreasureNum"));
+				Assert.Equal("开场冲刺", Text("Main Camera/TrTreasureBox/STTreasureTitle"));
+				Assert.Equal("X1", Text("Main Camera/TrTreasureBox/TrAllTreasure/STTreasureNum"));
 				g.Press("CSBtnManager.ClickCloseTreasureBox2");
 				Assert.Equal(3, PublicHolder.Instance.GlobalData.Treasure.TreasureAmount(TreasureName.OpenRush));
 				Assert.Equal(4900ul, PublicHolder.Instance.GlobalData.Bank.Coins);
