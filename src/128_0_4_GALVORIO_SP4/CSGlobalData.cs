@@ -519,7 +519,7 @@ public partial class CSGlobalData : MonoBehaviour
         {
             for (int i = 1; i < 6; ++i)
             {
-                if (i == (int)dragon || PublicHolder.Instance.GlobalData.DragonList[1].IsLocked)
+                if (i == (int)dragon || PublicHolder.Instance.GlobalData.DragonList[i].IsLocked)
                 {
                     continue;
                 }

@@ -1373,7 +1373,7 @@ public class CSCharacterControl : MonoBehaviour
                     {
                         _weaponExp = 0;
                     }
-                    BanWeaponTemp _newWeaponTemp = new BanWeaponTemp(_weaponLevel, _weaponExpRank, ((ulong)_weaponInstID));
+                    BanWeaponTemp _newWeaponTemp = new BanWeaponTemp((int)_weaponID, _weaponLevel, ((ulong)_weaponInstID));
                     _newWeaponTemp.curExp = _weaponExp;
                     _newWeaponTemp.owner = (int)PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName;
                     PublicHolder.Instance.GlobalData.list_BanWeaponTemp.Add(_newWeaponTemp);
@@ -1456,7 +1456,7 @@ public class CSCharacterControl : MonoBehaviour
     {
         PublicHolder.Instance.GlobalData.ninjaHandler.HandleNinja((NinjaName)_idx);
         BanWeaponTemp weaponTemp = PublicHolder.Instance.GlobalData.GetBanWeaponTempByInstID(PublicHolder.Instance.GlobalData.ninjaHandler.WeaponInstID);
-        BanWeapon _weapon = weaponTemp.ToBanWeapon();
+        BanWeapon _weapon = (weaponTemp == null) ? null : weaponTemp.ToBanWeapon();
         if (null != _weapon)
         {
             PSWepInMuNinja[_idx].DoAnim(_weapon.weaponPictureID);

@@ -76,7 +76,7 @@ public class CSCharacterWeapon : MonoBehaviour
 		PSWeaponLogo.DoAnim(_bw.skillType-1);
 		PublicHolder.Instance.GlobalData.Logger(" show weapon info the skill type is "+_bw.skillType+" weapon id is "+_bw.weaponID,false);
 		STWeaponSkill.Text="[ "+sAoyi+"-"+_bw.skillName+" ]";
-		if(_bw.protertyIndex>0)
+		if(_bw.property!=PropertyName.None)
 		{
 			PSWeaponProperty.transform.localScale=Vector3.one;
 			PSWeaponProperty.DoAnim(_bw.protertyIndex);

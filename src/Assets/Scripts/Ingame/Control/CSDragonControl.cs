@@ -874,7 +874,7 @@ public class CSDragonControl : MonoBehaviour
 					PublicHolder.Instance.GlobalData.Logger(string.Format("{0} itemData is null", nDragonName), true);
 				    this.txFlyBonusNextValue.Text = string.Format(
 				    "-->(" + PublicHolder.Instance.WordsInNinja.StrWordsInDragonControl[0] + " {0}%)", 
-				    (int)(GetFlyBonus(nDragonName, itemNextData) * 0.35));
+				    (int)(PublicHolder.Instance.GlobalData.DragonList[(int)nDragonName].DragonScoreAdd(false) * 0.35));
 				    
 				    this.txFeedBonusNextValue.Text = string.Empty;
 			    }
@@ -1438,7 +1438,7 @@ public class CSDragonControl : MonoBehaviour
 	{
 
 		PublicHolder.Instance.GlobalData.Logger(" on operate dragon " 
-			+ isSuccess.ToString() + " tab is " + tab.ToString(), false);
+			+ isSuccess.ToString() + " tab is " + tab, false);
 		
 		PublicHolder.Instance.NetworkCallback.Callback_OperateDragon_Event -= OnOperateDragon;
 		CSCallBackEvent.singleCallBack.isHideWaitCircle = true;
@@ -1978,7 +1978,7 @@ public class CSDragonControl : MonoBehaviour
 						dragonType = 0;
 					}
 					
-					if(dragonType >= 0 && dragonType < PublicHolder.Instance.GlobalData.DragonKind)
+					if(dragonType >= 0 && dragonType < PublicHolder.Instance.GlobalData.DragonKind - 1)
 					{
 						PublicHolder.Instance.GlobalData.DragonList[dragonType+1].ResetFeedState(
 					    tab.Value[0][2], tab.Value[0][3], tab.Value[0][10]);
@@ -2087,7 +2087,7 @@ public class CSDragonControl : MonoBehaviour
 					}
 					
 					// 不到时间
-					if(tab.FieldCount >= 11 && dragonType >= 0 && dragonType < PublicHolder.Instance.GlobalData.DragonKind)
+					if(tab.FieldCount >= 11 && dragonType >= 0 && dragonType < PublicHolder.Instance.GlobalData.DragonKind - 1)
 					{
 						PublicHolder.Instance.GlobalData.DragonList[dragonType+1].ResetFeedState(
 					    tab.Value[0][2], tab.Value[0][3], tab.Value[0][10]);
@@ -2269,7 +2269,7 @@ public class CSDragonControl : MonoBehaviour
 					dragonName = 0;
 				}
 				
-				if(dragonName >= 0 && dragonName < PublicHolder.Instance.GlobalData.DragonKind)
+				if(dragonName >= 0 && dragonName < PublicHolder.Instance.GlobalData.DragonKind - 1)
 				{
 					PublicHolder.Instance.GlobalData.DragonList[dragonName+1].ResetFeedState(
 					tab.Value[0][2], tab.Value[0][3], tab.Value[0][6]);

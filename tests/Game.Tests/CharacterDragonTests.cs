@@ -1,0 +1,135 @@
+extern alias gs;
+using System.Linq;
+using Xunit;
+using static Game.Tests.GameStart;
+
+namespace Game.Tests
+{
+	// The ninja and dragon screens (issue 14), opened from the main menu's buttons as a player does, against the server stand-in.
+	public class CharacterDragonTests
+	{
+		const string Character = "Main Camera/ObjCharacter(Clone)";
+		const string Dragon = "Main Camera/ObjDragon(Clone)";
+
+		static CSGlobalData GD { get { return PublicHolder.Instance.GlobalData; } }
+
+		static gs::GameServer.Request Sent(GameStart g, int funcId)
+		{
+			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
+		}
+
+		[Fact]
+		public void NinjaScreenUpgradesUnlocksAndSelects()
+		{
+			using (GameStart g = new GameStart(s => s.SetVar("coins", "50000")))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Wait(2f);
+				Assert.Equal("1", Text(Character + "/STCharLvOut"));
+				g.Press("CSCharacterControl.ClickUpgradeNinja");
+				g.Wait(2f);
+				Assert.Equal("2", Text(Character + "/STCharLvOut"));
+				Assert.Equal(49950UL, (ulong)GD.Bank.Coins);
+				g.Press("CSCharacterControl.ClickNinjaDetail");
+				Assert.Equal("忍者村落年轻的新忍，特征是红围巾。", Text(Character + "/ObjCharacterDetail(Clone)/STNinjaDescribe"));
+				// the third ninja (TieJia) costs 30000 coins: bought, it is the ninja in use; closing tells the server
+				g.Press("CSCharacterControl.ClickCharacter3");
+				g.Wait(2f);
+				g.Press("CSCharacterControl.ClickChooseNinja");
+				Assert.True(g.RunUntil(() => Sent(g, 89) != null && GD.ninjaInUse.NinjaName == NinjaName.TieJia), g.Log);
+				Assert.Equal("2", Sent(g, 89).Cells[1]);
+				g.Press("CSCharacterControl.ClickCloseCharacter");
+				Assert.True(g.RunUntil(() => Sent(g, 17) != null && Shown(Character) == null), g.Log);
+				Assert.Equal("1", Sent(g, 68).Cells[1]);
+				Assert.Equal("2", Sent(g, 17).Cells[1]);
+			}
+		}
+
+		[Fact]
+		public void TooFewCoinsOrJadeShowTheBuyDialog()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickCharacter3");
+				g.Wait(2f);
+				g.Press("CSCharacterControl.ClickChooseNinja");
+				Assert.Equal("忍币不够", Text("ObjBuyCoin(Clone)/STBuyDes"));
+				Assert.Null(Sent(g, 89));
+				Assert.Equal(NinjaName.XiaoHei, GD.ninjaInUse.NinjaName);
+			}
+		}
+
+		[Fact]
+		public void SkinTabShowsTheMissingMaterials()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickUpDressView");
+				g.Wait(1f);
+				Assert.Equal(new[] { "0", "/5", "0", "/10" }, Texts(Character + "/Items/UpDress/TrTreasures"));
+				g.Press("CSCharacterControl.ClickNinjaSkin");
+				Assert.Equal(new[] { "0", "0", "/5", "/10" }, Texts(Character + "/ObjLackMaterial(Clone)/Treasures").Take(4).OrderBy(t => t.Length).ThenBy(t => t).ToArray());
+				Assert.Null(Sent(g, 92));
+			}
+		}
+
+		[Fact]
+		public void DragonScreenFeedsUnlocksAndSelects()
+		{
+			using (GameStart g = new GameStart(s => s.SetVar("jades", "1000")))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickDragon");
+				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
+				Assert.Equal("1/10", Text(Dragon + "/STDragonLv"));
+				Assert.Equal("10%", Text(Dragon + "/txFlyBonusValue"));
+				Assert.Equal("3", Text(Dragon + "/STFeedNumLeft"));
+				g.Press("CSDragonControl.ClickFeedDragon");
+				Assert.True(g.RunUntil(() => Shown(Dragon + "/TrAllFeedStates/Waiting") != null), g.Log);
+				Assert.Equal("0", Sent(g, 77).Cells[1]);
+				// not enough meat and milk for the next level: the lack dialog
+				g.Press("CSDragonControl.ClickBeastLevelUp");
+				Assert.Equal("/10", Text(Dragon + "/TipDlg(Clone)/fixedNum1"));
+				// the green dragon costs jade: unlocked, chosen, and told to the server on the way back
+				g.Press("CSDragonControl.ClickDragon2");
+				g.Wait(2f);
+				g.Press("CSDragonControl.ClickChooseDragon");
+				Assert.True(g.RunUntil(() => Sent(g, 20) != null && !GD.DragonList[2].IsLocked), g.Log);
+				g.Press("CSDragonControl.ClickChooseDragon");
+				g.Wait(1f);
+				Assert.Equal(DragonName.GreenDragon, GD.ninjaInUse.DragonName);
+				g.Press("CSDragonControl.ClickDragonBackToShop");
+				Assert.True(g.RunUntil(() => Sent(g, 19) != null), g.Log);
+				Assert.Equal("1", Sent(g, 19).Cells[1]); // the green dragon's place in the list (0 = black)
+			}
+		}
+
+		[Fact]
+		public void FlyBonusAddsEveryOtherUnlockedDragon()
+		{
+			// the black dragon locked, the green and the cute dragon at level 1: the green one's bonus adds a third of the cute one's
+			using (GameStart g = new GameStart(s =>
+			{
+				string[] row = s.PeekReply(2, "10001")[0];
+				row[8] = "1";
+				row[39] = "0";
+				row[40] = "1";
+				row[41] = "1";
+				s.SetReply(2, row);
+			}))
+			{
+				Assert.True(g.ToMainMenu());
+				Assert.True(GD.DragonList[1].IsLocked);
+				int own = GD.DragonList[2].DragonScoreAdd(false);
+				int cute = GD.DragonList[3].DragonScoreAdd(false);
+				Assert.True(cute > 0);
+				Assert.InRange(GD.DragonList[2].DragonScoreAdd(true), own + (int)(0.35 * cute) - 1, own + (int)(0.35 * cute));
+			}
+		}
+	}
+}
