@@ -110,6 +110,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WeaponChoiceListsTheWeaponsAndShowsTheNinjasOwn()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickChangeWeapon");
+				g.Wait(1f);
+				const string weapon = "Main Camera/ObjCharacterWeapon(Clone)";
+				Assert.NotNull(Shown(weapon + "/SLWeaponList/Mover/CCItem 0"));
+				Assert.Equal("分数加成:2%", Text(weapon + "/STScoreAdd"));
+				Assert.Equal("1", Text(weapon + "/STWeaponLv"));
+			}
+		}
+
+		[Fact]
 		public void FlyBonusAddsEveryOtherUnlockedDragon()
 		{
 			// the black dragon locked, the green and the cute dragon at level 1: the green one's bonus adds a third of the cute one's
