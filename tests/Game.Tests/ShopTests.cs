@@ -190,11 +190,20 @@ namespace Game.Tests
 				Assert.Equal("一把3星绝地光剑", Text(Ladder + "STRewardDescribe"));
 				Assert.Equal("120/100", Text(Ladder + "STCurrentProgress"));
 			}
-			using (GameStart g = new GameStart(s => { s.SetVar("giftBox", "1"); Player2(s, (68, "20"), (69, "0")); }))
+			// a card bought: no card offer; a ninja bought with coins: the purchase toast, gone by itself
+			using (GameStart g = new GameStart(s => { s.SetVar("giftBox", "1"); s.SetVar("cardDays", "20"); s.SetVar("coins", "50000"); }))
 			{
 				Assert.True(g.ToMainMenu());
 				g.Press("CSBtnManager.ClickShowJade");
 				Assert.Null(Shown(Buy + "TrMonthlyLogo"));
+				g.Press("CSBuyDialog.ClickCloseBuyDialog");
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickCharacter3");
+				g.Wait(2f);
+				g.Press("CSCharacterControl.ClickChooseNinja");
+				Assert.NotNull(Shown("Main Camera/ObjPurchasedHint(Clone)/TrBg/TrCoin"));
+				Assert.Null(Shown("Main Camera/ObjPurchasedHint(Clone)/TrBg/TrJade"));
+				Assert.True(g.RunUntil(() => Shown("Main Camera/ObjPurchasedHint(Clone)") == null, 5f));
 			}
 		}
 
@@ -244,13 +253,31 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => Live<CSUnlockGuangJian>() == null));
 				Assert.Contains(PublicHolder.Instance.GlobalData.list_BanWeaponTemp, w => w.id == 517 && w.instID == 9);
 			}
-			using (GameStart g = new GameStart(s => Player2(s, (92, "1"))))
+			using (GameStart g = new GameStart(s => { Player2(s, (92, "1")); s.SetVar("coins", "50000"); }))
 			{
 				Assert.True(g.ToMainMenu() && g.RunUntil(() => Live<CSNewWeaponReward>() != null));
 				g.Press("CSNewWeaponReward.ClickFinishBtn");
 				Assert.True(g.RunUntil(() => Live<CSNewWeaponReward>() == null));
 				Assert.False(PublicHolder.Instance.GlobalData.isNewWeaponFinish);
 				Assert.Equal("3", g.Server.Requests.First(r => r.FuncId == 97).Cells[1]);
+				// Archimedes (AJMD) is for Yixin accounts: a guest is sent to the Yixin sign-in (not signed in here) and buys nothing
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickCharacter2");
+				g.Wait(2f);
+				g.Press("CSCharacterControl.ClickChooseNinja");
+				g.Wait(1f);
+				Assert.True(PublicHolder.Instance.GlobalData.NinjaList[(int)NinjaName.AJMD].IsLocked);
+				Assert.DoesNotContain(g.Server.Requests, r => r.FuncId == 89 || r.FuncId == 66);
+			}
+			using (GameStart g = new GameStart(s => s.SetVar("coins", "50000")))
+			{
+				Assert.True(ToMainMenuAsYixin(g));
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickCharacter2");
+				g.Wait(2f);
+				g.Press("CSCharacterControl.ClickChooseNinja");
+				Assert.True(Asked(g, 89));
+				Assert.Equal("1", g.Server.Requests.First(r => r.FuncId == 89).Cells[1]);
 			}
 		}
 
