@@ -56,7 +56,7 @@ namespace Game.Tests
 			{
 				Assert.True(g.ToMainMenu());
 				g.Press("CSBtnManager.ClickTutorialOnMenu");
-				Assert.True(g.RunUntil(() => Shown(School + "SLTutorial/Mover/CCItem 1") != null));
+				Assert.True(g.RunUntil(() => Text(School + "SLTutorial/Mover/CCItem 1/STTutorialName") == "金钱云教学"));
 				Assert.Equal("基础技能教学", Text(School + "SLTutorial/Mover/CCItem 0/STTutorialName"));
 				Assert.Equal(new[] { "金钱云教学", "+5", "+3" }, Texts(School + "SLTutorial/Mover/CCItem 1"));
 				Assert.Equal(1, Live<CSNinjaSchool>().STNoFinishTutorial.HintBadgeNum);
@@ -179,16 +179,34 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void NewWeaponRewardStartsTheGuideAtItsFirstStep()
+		public void NewWeaponGuideWalksThePlayerToEquipTheNewSword()
 		{
+			const string Guide = "ObjNewWeaponGuide(Clone)/";
+			const string Weapons = "Main Camera/ObjCharacterWeapon(Clone)/";
+			string[] words = null;
 			using (GameStart g = new GameStart(Vars("weaponGuide=1")))
 			{
 				Assert.True(g.ToMainMenu() && g.RunUntil(() => Live<CSNewWeaponReward>() != null));
+				words = PublicHolder.Instance.WordsInNinja.StrWordsInWeaponGuide;
 				g.Press("CSNewWeaponReward.ClickCloseBtn");
-				Assert.True(g.RunUntil(() => Text("ObjNewWeaponGuide(Clone)/STTopWord") == PublicHolder.Instance.WordsInNinja.StrWordsInWeaponGuide[0]));
-				Assert.Equal(PublicHolder.Instance.WordsInNinja.StrWordsInWeaponGuide[1], Text("ObjNewWeaponGuide(Clone)/STBottomWord"));
-				Assert.Equal("2", Sent(g, 97).Cells[1]);
+				Assert.True(g.RunUntil(() => Text(Guide + "STTopWord") == words[0]));
 				Assert.Equal(7ul, GD.uNewWeaponGuideInstID);
+				// each screen the guide points at moves it on by its own count
+				g.Wait(1.5f);
+				g.Press("CSBtnManager.ClickCharacter");
+				Assert.True(g.RunUntil(() => Text(Guide + "STMiddleWord") == words[2]));
+				g.Wait(1.5f);
+				g.Press("CSCharacterControl.ClickChangeWeapon");
+				Assert.True(g.RunUntil(() => Text(Guide + "STMiddleWord") == words[3]));
+				g.Wait(1.5f);
+				Assert.Equal(505, Player.Find(Weapons + "SLWeaponList/Mover/CCItem 0").GetComponent<CSCharacterWeaponCell>().Weapon.id);
+				g.Tap(Weapons + "SLWeaponList/Mover/CCItem 0/Btn_Click");
+				Assert.True(g.RunUntil(() => Text(Guide + "STTopWord") == words[4]));
+				Assert.Null(Shown(Weapons + "TrStars/TrWeaponStars/Star3"));
+				Assert.NotNull(Shown(Weapons + "TrStars/TrWeaponStars/Star2"));
+				g.Wait(1.5f);
+				g.Press("CSCharacterWeapon.ClickEquipWeapon");
+				Assert.True(g.RunUntil(() => Text(Guide + "STMiddleWord") == words[6]));
 			}
 		}
 
@@ -258,17 +276,27 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void WeaponGuideShowsTheStepItsCallerAsksFor()
+		public void WeaponStarsShowFiveAtMostAndAPlusForTheRest()
 		{
-			using (GameStart g = new GameStart(Vars("weaponGuide=1")))
+			using (GameStart g = new GameStart(s => s.SetReply(105, new[] { "1", "0", "501", "1", "0" }, new[] { "2", "127", "521", "1", "0" },
+				new[] { "3", "127", "522", "1", "0" }, new[] { "4", "127", "529", "1", "0" })))
 			{
-				Assert.True(g.ToMainMenu() && g.RunUntil(() => Live<CSNewWeaponReward>() != null));
-				g.Press("CSNewWeaponReward.ClickCloseBtn");
-				Assert.True(g.RunUntil(() => Live<CSWeaponGuide>() != null && Text("ObjNewWeaponGuide(Clone)/STTopWord") != ""));
-				// the weapon system opening (BanUIController) asks for step 5 while the guide stands at its first steps
-				CSNinja.singleNinja.ShowNewWeaponGuide(null, 5);
-				Assert.Equal(PublicHolder.Instance.WordsInNinja.StrWordsInWeaponGuide[7], Text("ObjNewWeaponGuide(Clone)/STTopWord"));
-				Assert.Equal(5, Live<CSWeaponGuide>().step);
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickChangeWeapon");
+				Assert.True(g.RunUntil(() => Shown("Main Camera/ObjCharacterWeapon(Clone)/SLWeaponList/Mover/CCItem 3") != null));
+				foreach (Transform row in Player.Find("Main Camera/ObjCharacterWeapon(Clone)/SLWeaponList/Mover").transform)
+				{
+					CSWeaponStars stars = row.GetComponentInChildren<CSWeaponStars>();
+					int shown = stars.TrWeaponStars.Count(t => t.localScale != Vector3.zero);
+					string shows = shown + stars.STLevel.Text;
+					switch (row.GetComponent<CSCharacterWeaponCell>().Weapon.id)
+					{
+						case 521: Assert.Equal("4", shows); break;  // star 4
+						case 522: Assert.Equal("4+1", shows); break;  // star 5
+						case 529: Assert.Equal("5+1", shows); break;  // star 8
+					}
+				}
 			}
 		}
 	}

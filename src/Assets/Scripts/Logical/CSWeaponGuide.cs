@@ -42,7 +42,7 @@ public class CSWeaponGuide : MonoBehaviour {
 
 	public void ShowNewWeaponGuideWithStep(Transform _Trans, int _step)
 	{
-		step = (byte)_step;
+		_step = step;	// the guide goes by its own count (ShowGuideHint): its callers' numbers lag it, a weapon row passes 2 at step 3
 		CSBtnManager.singleBtnManager.DisableBtn(1.2f);
 		if(TrCurrentGuide != null)
 		{
