@@ -93,6 +93,12 @@ namespace UnityEngine
 			Debug.Log("OpenURL " + url);
 		}
 
+		/// <summary>Nothing is rendered here: no picture is written, the file name is logged.</summary>
+		public static void CaptureScreenshot(string filename)
+		{
+			Debug.Log("CaptureScreenshot " + filename);
+		}
+
 		/// <summary>Calls OnApplicationQuit on the scripts and sets Player.QuitRequested (the host stops).</summary>
 		public static void Quit()
 		{

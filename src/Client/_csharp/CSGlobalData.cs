@@ -78,7 +78,7 @@ public partial class CSGlobalData : MonoBehaviour
             for (int i = 0; i < tab.Value.Count; i++)
             {
                 uint parseYear;
-                if (!uint.TryParse(tab.Value[0][0], out parseYear))
+                if (!uint.TryParse(tab.Value[i][0], out parseYear))
                 {
                     continue;
                 }

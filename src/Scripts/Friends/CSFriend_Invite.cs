@@ -268,7 +268,7 @@ public class CSFriend_Invite : CCListItem
 			
 		}
 		MonoBehaviour.print(" outside my id is "+sourceGuyId+" base id is "+sourceGuyId+" code is "+code.ToString()+descrp);
-		if(sourceGuyId.Equals(sourceGuyId))
+		if(sourceGuyId.Equals(CSSocialGuyInfo.ID))
 		{
 			if(code==1)
 			{MonoBehaviour.print(" on yixin invite over suppose to be ");

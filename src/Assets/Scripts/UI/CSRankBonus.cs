@@ -294,6 +294,7 @@ public class CSRankBonus : MonoBehaviour
 				}
 				default:
 				{
+					CSNinja.singleNinja.TrRank.parent = CSNinja.singleNinja.TrRankParent;
 					Destroy(gameObject);
 					break;
 				}
@@ -301,6 +302,7 @@ public class CSRankBonus : MonoBehaviour
 		}
 		else
 		{
+			CSNinja.singleNinja.TrRank.parent = CSNinja.singleNinja.TrRankParent;
 			Destroy(gameObject);
 		}
 	}

@@ -1211,6 +1211,17 @@ public class CSBtnManager : MonoBehaviour
         StartCoroutine("DoScreenShot");
     }
 
+    // 截图测试: 画面画完后连截两张 (ScreenShot1.png, ScreenShot2.png), 截完后按钮不再起作用
+    private System.Collections.IEnumerator DoScreenShot()
+    {
+        while (intSCIndex <= 2)
+        {
+            yield return new WaitForEndOfFrame();
+            Application.CaptureScreenshot("ScreenShot" + intSCIndex.ToString() + ".png");
+            intSCIndex++;
+        }
+    }
+
     // 菜单界面->商店
     private void ClickMenuToStoreBtn()
     {

@@ -28,5 +28,10 @@ public class CSMenuTitleLevel : MonoBehaviour {
 		TitleLevelChange();
 	}
 	
+	void OnDestroy()
+	{
+		PublicHolder.Instance.GlobalData.OnTitleLevelChange -= TitleLevelChange;
+	}
+	
 	
 }
