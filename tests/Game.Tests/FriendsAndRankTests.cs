@@ -49,23 +49,23 @@ namespace Game.Tests
 			using (GameStart g = AtMainMenu())
 			{
 				g.Press("CSNinja.UpdateFriendList");
-				Assert.True(g.RunUntil(() => Texts("Ninja/SLFriendsList").Contains("Jubei")));
+				Assert.True(g.RunUntil(() => Texts("Ninja/SLFriendsList").Contains("Goemon")));
 				Assert.Null(Shown("Ninja/SLRankList"));
-				string hanzo = Row("Ninja/SLFriendsList/Mover", "Hanzo"), kunoichi = Row("Ninja/SLFriendsList/Mover", "Kunoichi");
-				string jubei = Row("Ninja/SLFriendsList/Mover", "Jubei"), me = Row("Ninja/SLFriendsList/Mover", "Guest");
-				Assert.Equal(new[] { "12000", "8000", "5000" }, new[] { hanzo, kunoichi, jubei }.Select(r => Text(r + "STScore")));
-				// Hanzo had energy lately (a count-down), Kunoichi can have some, Jubei refuses it, the player accepts it
-				Assert.Equal(new[] { 1, 0, 2, 3 }, new[] { hanzo, kunoichi, jubei, me }.Select(SendState));
+				string goemon = Row("Ninja/SLFriendsList/Mover", "Goemon"), hanzo = Row("Ninja/SLFriendsList/Mover", "Hanzo");
+				string saizo = Row("Ninja/SLFriendsList/Mover", "Saizo"), me = Row("Ninja/SLFriendsList/Mover", "Guest");
+				Assert.Equal(new[] { "15000", "12000", "9800" }, new[] { goemon, hanzo, saizo }.Select(r => Text(r + "STScore")));
+				// Goemon refuses energy, Hanzo had some lately (a count-down), Saizo can have some, the player accepts it
+				Assert.Equal(new[] { 2, 1, 0, 3 }, new[] { goemon, hanzo, saizo, me }.Select(SendState));
 				Assert.Matches("^01:(29|30):\\d\\d$", Text(hanzo + "STTimeLeft"));
 				Assert.NotNull(Shown(me + "TrMeHint"));
 				Assert.Equal("4", Text(me + "STRank"));
 
-				g.Tap(kunoichi + "btnSend");
-				Assert.Equal("20003", g.Server.WaitForRequest(7).Cells[1]);
+				g.Tap(saizo + "btnSend");
+				Assert.Equal("20005", g.Server.WaitForRequest(7).Cells[1]);
 				g.Wait(1f);
-				Assert.Equal(1, SendState(kunoichi));
-				Assert.Matches("^01:(29|30):\\d\\d$", Text(kunoichi + "STTimeLeft"));
-				g.Tap(jubei + "btnSend");
+				Assert.Equal(1, SendState(saizo));
+				Assert.Matches("^01:(29|30):\\d\\d$", Text(saizo + "STTimeLeft"));
+				g.Tap(goemon + "btnSend");
 				g.Wait(0.5f);
 				Assert.Equal(1, g.Server.Requests.Count(r => r.FuncId == 7));
 
@@ -217,7 +217,7 @@ namespace Game.Tests
 				Assert.Equal("删除好友成功！", Text("ObjReceivedWord(Clone)/STShowWord"));
 				g.Wait(0.5f);
 				Assert.DoesNotContain("Hanzo", Texts("Ninja/SLFriendsList"));
-				Assert.Contains("Kunoichi", Texts("Ninja/SLFriendsList"));
+				Assert.Contains("Saizo", Texts("Ninja/SLFriendsList"));
 			}
 		}
 
