@@ -11,7 +11,7 @@ namespace Game.Tests
 	// server stand-in (stubs/GameServer/replies.json) and the SDK stand-in (not signed in, share cancelled).
 	public class FriendsAndRankTests
 	{
-		const string Friends = "Ninja/SLFriendsList/Mover/";
+		const string Friends = "Ninja/SLFriendsList/Mover";
 
 		static GameStart AtMainMenu(Action<gs::GameServer.Server> replies = null)
 		{
@@ -51,8 +51,8 @@ namespace Game.Tests
 				g.Press("CSNinja.UpdateFriendList");
 				Assert.True(g.RunUntil(() => Texts("Ninja/SLFriendsList").Contains("Goemon")));
 				Assert.Null(Shown("Ninja/SLRankList"));
-				string goemon = Row("Ninja/SLFriendsList/Mover", "Goemon"), hanzo = Row("Ninja/SLFriendsList/Mover", "Hanzo");
-				string saizo = Row("Ninja/SLFriendsList/Mover", "Saizo"), me = Row("Ninja/SLFriendsList/Mover", "Guest");
+				string goemon = Row(Friends, "Goemon"), hanzo = Row(Friends, "Hanzo");
+				string saizo = Row(Friends, "Saizo"), me = Row(Friends, "Guest");
 				Assert.Equal(new[] { "15000", "12000", "9800" }, new[] { goemon, hanzo, saizo }.Select(r => Text(r + "STScore")));
 				// Goemon refuses energy, Hanzo had some lately (a count-down), Saizo can have some, the player accepts it
 				Assert.Equal(new[] { 2, 1, 0, 3 }, new[] { goemon, hanzo, saizo, me }.Select(SendState));
@@ -197,7 +197,7 @@ namespace Game.Tests
 			{
 				g.Press("CSNinja.UpdateFriendList");
 				Assert.True(g.RunUntil(() => Texts("Ninja/SLFriendsList").Contains("Hanzo")));
-				g.Tap(Row("Ninja/SLFriendsList/Mover", "Hanzo") + "btnFriend");
+				g.Tap(Row(Friends, "Hanzo") + "btnFriend");
 				Assert.True(g.RunUntil(() => Live<CSFriendWindow>() != null));
 				g.Wait(0.5f);
 				Assert.Equal("20002", g.Server.Requests.Single(r => r.FuncId == 109).Cells[0]);
@@ -230,7 +230,7 @@ namespace Game.Tests
 				const string B = "ObjRankBonus(Clone)/";
 				Assert.NotNull(Shown(B + "TrPreRank"));
 				Assert.NotNull(Player.Find(B + "TrRank"));
-				Assert.Equal(new[] { "Hanzo", "Guest", "Kunoichi" }, Texts("Ninja/SLRankList/Mover").Where(t => t.Length > 2 && !t.All(char.IsDigit)).ToArray());
+				Assert.Equal(new[] { "Hanzo", "Guest", "Kunoichi" }, Texts("Ninja/SLRankList/Mover").Where(t => t.Length > 2 && !t.All(char.IsDigit)));
 				Assert.Contains("15000", Texts("Ninja/SLRankList/Mover"));
 
 				g.Press("CSRankBonus.ClickConfirmScore");
