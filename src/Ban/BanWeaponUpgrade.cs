@@ -200,7 +200,8 @@ public class BanWeaponUpgrade : MonoBehaviour
 			aPro.gameObject.SetActive(false);
 		}
 		
-		textureWeaponProperty[banWeapon.protertyIndex].gameObject.SetActive(true);
+		if(banWeapon.protertyIndex>=0)
+			textureWeaponProperty[banWeapon.protertyIndex].gameObject.SetActive(true);
 		
 		
 		numberCurLevel.Text = ""+banWeapon.curLevel;
@@ -743,9 +744,9 @@ public class BanWeaponUpgrade : MonoBehaviour
 	{
 		if(b_InAnim) return;
 		
-		MySetActive(false);
-		
 		BanUIController.Instance.ComeLotteryView(selectedBanWeapon.banWeaponTemp);
+		
+		MySetActive(false);
 	}
 	
 	public void BtnBack()

@@ -12,8 +12,8 @@ public class BanAlert : MonoBehaviour
         if (!isVisible)
         {
             isVisible = !isVisible;
-            PackedColor.Begin(sprite.gameObject, new Color(1.0f, 1.0f, 1.0f, 0.0f), time);
-            SpriteTextColor.Begin(text.gameObject, new Color(1.0f, 1.0f, 1.0f, 0.0f), time);
+            PackedColor.Begin(sprite.gameObject, new Color(1.0f, 1.0f, 1.0f, 1.0f), time);
+            SpriteTextColor.Begin(text.gameObject, new Color(1.0f, 1.0f, 1.0f, 1.0f), time);
         }
     }
 

@@ -317,8 +317,8 @@ public class BanWeaponSystem : MonoBehaviour {
 	}
 
 	public void BtnCat() {
-		MySetActive(false);
 		BanUIController.Instance.ComeLotteryView(selectedBanWeapon.banWeaponTemp);
+		MySetActive(false);
 	}
 
 	public void BtnBack() {

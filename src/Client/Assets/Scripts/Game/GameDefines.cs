@@ -362,8 +362,8 @@ public enum TreasureName
     Hammer_Thunder = 203,
     Hammer_Fire = 204,
     Hammer_Water = 205,
-    BanWeapon_Gold = 501,       // weapons held as treasures: ids 501..999 (weapon ids, as CS7DaysReward takes them)
-    BanWeapon_ShenLan = 999,
+    BanWeapon_Gold = 201,       // the upgrade materials held as treasures (BanTools.IsMaterial): the hammers 201..205,
+    BanWeapon_ShenLan = 205,    // also listed in list_BanWeaponTemp with their count as owner
     Meat = 1001,
     Milk = 1002,
     ZhiHunShi = 1101,

@@ -414,7 +414,7 @@ public class BanUIController : MonoBehaviour
             {
                 uint weaponId =(uint) banWeaponUpgrade.selectedWeaponTemp.id;
                 uint roleId = PublicHolder.Instance.GlobalData.myId;
-                uint weaponInstId = (uint)banWeaponUpgrade.selectedWeaponTemp.instID;
+                ulong weaponInstId = banWeaponUpgrade.selectedWeaponTemp.instID;
 
 
 
@@ -502,6 +502,8 @@ public class BanUIController : MonoBehaviour
 
             PublicHolder.Instance.NetworkCallback.Callback_StrengthenWeapon_Event -= this.WeaponUpgradeAnswer;
 
+            b_Inconnecting = false; //接受结果以后重置为可以发送请求状态
+
             if (tab != null)
             {
                 Debug.LogWarning(tab.ToString());
@@ -520,8 +522,6 @@ public class BanUIController : MonoBehaviour
                     PublicHolder.Instance.GlobalData.Bank.ResetCoin(tab.Value[0][1], true);                 //设置游戏币
 
                     WeaponStrengthenAck weaponStrengthenAck = new WeaponStrengthenAck();
-
-                    b_Inconnecting = false; //接受结果以后重置为可以发送请求状态
 
                     ulong weaponInstId = 0;
                     if (!ulong.TryParse(tab.Value[0][2], out weaponInstId))

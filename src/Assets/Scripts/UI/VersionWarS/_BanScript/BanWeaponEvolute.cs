@@ -258,6 +258,7 @@ public class BanWeaponEvolute : MonoBehaviour
 	public CCNumericSprite number_NeedCoin;
 	
 	public BanWeaponTemp selectedWeaponTemp;
+	public BanWeaponEvoluteScroll banWeaponEvoluteScroll;
 	
 	public GameObject go_BtnEvolute;
 	public GameObject go_BtnDiable;
@@ -348,6 +349,8 @@ public class BanWeaponEvolute : MonoBehaviour
 	{
 		transform.parent = Camera.main.transform;
 		transform.localPosition = localOffset;
+		
+		banWeaponEvoluteScroll.transform.parent = null;
 	}
 	
 	private void Init(){
@@ -427,6 +430,8 @@ public class BanWeaponEvolute : MonoBehaviour
 			BanWeapon banWeapon = list_Weapon[i];	
 			banWeapon.index = i;
 		}
+		
+		banWeaponEvoluteScroll.Read();
 		
 		SelectWeapon(GetSelectedWeapon ());
 	}
@@ -751,7 +756,10 @@ public class BanWeaponEvolute : MonoBehaviour
 		{
 			isCanEvolute = true;
 		}
-		StartWeapon();
+		if (isCanEvolute)
+		{
+			StartWeapon();
+		}
 		CSAudioControl.singleAudio.PlayGiftEpic();
 	}
 	
@@ -759,8 +767,8 @@ public class BanWeaponEvolute : MonoBehaviour
 	{
 		if (b_InAnim)
 			return;
-		MySetActive(false);
 		BanUIController.Instance.ComeLotteryView(selectedBanWeapon.banWeaponTemp);
+		MySetActive(false);
 	}
 	
 	public void BtnBack()
@@ -904,14 +912,19 @@ public class BanWeaponEvolute : MonoBehaviour
 	public void MySetActive(bool b)
 	{
 		gameObject.SetActive(b);
+		banWeaponEvoluteScroll.gameObject.SetActive(b);
 	}
 	
 	private void OnEnable()
 	{
 		STWeaponFreeLottery.HintBadgeNum = PublicHolder.Instance.GlobalData.GetTotalKeyNum();
+		
+		banWeaponEvoluteScroll.gameObject.SetActive(true);
 	}
 	
 	private void OnDestroy(){
+		if (banWeaponEvoluteScroll != null)
+			Destroy(banWeaponEvoluteScroll.gameObject);
 	}
 	public class BanWeaponSortByLevel : IComparer<BanWeapon>
 	{

@@ -16,7 +16,7 @@ public class BanWeapon
 	
 	private int mTargetWeaponID = 0 ^ PublicHolder.Instance.GlobalData.myintSecretor;
 	
-	private float mLastTime = 0 ^ PublicHolder.Instance.GlobalData.myintSecretor;
+	private float mLastTime = 0f - PublicHolder.Instance.GlobalData.myfloatSecretor;
 
 	private float mCount = 0f - PublicHolder.Instance.GlobalData.myfloatSecretor;
 	
