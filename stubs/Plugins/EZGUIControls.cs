@@ -27,6 +27,7 @@ public delegate void EZInputDelegate(ref POINTER_INFO ptr);
 public interface IUIContainer
 {
 	void AddSubject(GameObject go);
+	void RemoveSubject(GameObject go);
 }
 
 public class UIButton : AutoSpriteBase

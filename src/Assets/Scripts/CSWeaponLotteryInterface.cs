@@ -577,7 +577,7 @@ public class CSWeaponLotteryInterface : MonoBehaviour {
                 TrOnceMoreSliverKey.localScale = Vector3.zero;
                 TrJadeCoinBuy.localScale = Vector3.one;
                 uint cfgid = 0;
-                if (uint.TryParse(tab.Value[0][3], out cfgid) == true)
+                if (uint.TryParse(tab.Value[0][3], out cfgid) == false)
                 {
                     cfgid = 0;
                 }
@@ -588,16 +588,16 @@ public class CSWeaponLotteryInterface : MonoBehaviour {
                 for (int i = 0; i < 10; i++)
                 {
                     WeaponItemData weaponData = new WeaponItemData();
-                    if (uint.TryParse(tab.Value[0][3 * i + 4], out weaponCfgid) == false)
+                    if (uint.TryParse(tab.Value[0][3 * i + 5], out weaponCfgid) == false)
                     {
                         weaponCfgid = 0;
                     }
 
-                    if (uint.TryParse(tab.Value[0][3 * i + 5], out weaponLevel) == false)
+                    if (uint.TryParse(tab.Value[0][3 * i + 6], out weaponLevel) == false)
                     {
                         weaponLevel = 0;
                     }
-                    if (ulong.TryParse(tab.Value[0][3 * i + 6], out instid) == false)
+                    if (ulong.TryParse(tab.Value[0][3 * i + 7], out instid) == false)
                     {
                         instid = 0;
                     }

@@ -102,7 +102,7 @@ public class CCListItem : UIButton
         mUiObjs.Remove(sprite);
         if (container != null)
         {
-            container.AddSubject(sprite.gameObject);
+            container.RemoveSubject(sprite.gameObject);
         }
         if (mParentList)
         {

@@ -381,6 +381,7 @@ public class CSLottery : MonoBehaviour
         PublicHolder.Instance.NetworkCallback.Callback_GoodLuckMultiplyTenWithFish_Event -= new CSNetWorkCallBack.CallbackDelegate(On10LotteryEntry);
 
         CSCallBackEvent.singleCallBack.isHideWaitCircle = true;
+        TrCover.gameObject.SetActive(false);
 
         if (isSuccess == true && tab != null)
         {
@@ -658,6 +659,7 @@ public class CSLottery : MonoBehaviour
                 if (itemid == 405)
                 {
                     PublicHolder.Instance.GlobalData.DragonList[5].Unlock();
+                    exchangeItemDataList[0].curCount = 0;
                 }
                 //武器的兑换
                 else if (PublicHolder.Instance.GlobalData.IsWeaponIDCorrect(itemid) == true)

@@ -93,6 +93,8 @@ public class CSWeaponLotteryResult : MonoBehaviour {
 		model = _model;
 		if (weaponList.Count == 1) {
 			WeaponLotteryItem = itemtable.GetRecordByKey(weaponList[0].cfgId);		//通用表中的数据
+			WeaponRank = 0;
+			WeaponLv = 0;
 			if (weaponList[0].cfgId > 500) {
 				weaponTableItem = weaponTable.GetRecordByKey(weaponList[0].cfgId);
 				WeaponRank = weaponTableItem.Star;
@@ -235,6 +237,7 @@ public class CSWeaponLotteryResult : MonoBehaviour {
 			if (weaponList[LoopTimes].cfgId > 500) {
 				weaponTableItem = weaponTable.GetRecordByKey(weaponList[LoopTimes].cfgId);
 				WeaponRank = weaponTableItem.Star;
+				WeaponLv = 0;
 				switch (WeaponRank) {
 					case 5: WeaponRank = 4; WeaponLv = 1; break;
 					case 6: WeaponRank = 4; WeaponLv = 2; break;
