@@ -199,6 +199,7 @@ namespace Game.Tests
 				Assert.Null(Player.Find("TipDlg(Clone)"));
 				Go(g, "CSLottery.ClickCloseLotteryInterface");
 				Assert.NotNull(Live<CSDragonControl>());
+				Assert.Empty(Player.Errors);
 			}
 		}
 
