@@ -1,5 +1,18 @@
 // Stand-in for the UniWebView plug-in: there is no browser here, so every load reports failure through OnLoadComplete.
+using System.Runtime.CompilerServices;
 using UnityEngine;
+
+static class UniWebViewSetup
+{
+	// the scripts add the web view themselves when GetComponent<UniWebView>() finds none: no blank one for them
+#pragma warning disable CA2255
+	[ModuleInitializer]
+#pragma warning restore CA2255
+	internal static void Init()
+	{
+		Player.NoPlaceholders.Add("UniWebView");
+	}
+}
 
 public struct UniWebViewMessage
 {

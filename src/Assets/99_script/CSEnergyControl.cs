@@ -58,7 +58,7 @@ public class CSEnergyControl : MonoBehaviour {
 				PublicHolder.Instance.NetworkCallback.NetStatusChangedEvent += OnClickFanTuanBtn;
 				
 				CSCallBackEvent.singleCallBack.isShowWaitCircle = true;
-				PublicHolder.Instance.GlobalData.EnableServer();
+				PublicHolder.Instance.GlobalData.EnableServer(false);
 			} else {
 				OnClickFanTuanBtn(true);
 			}

@@ -1647,7 +1647,7 @@ public class CSBtnManager : MonoBehaviour
         }
         else
         {
-            TrMenuNewLogo[1].localScale = Vector3.zero;
+            TrMenuNewLogo[0].localScale = Vector3.zero;
         }
 
 
