@@ -68,25 +68,53 @@ namespace Game.Tests
 		[Fact]
 		public void LoginPopUpsComeOneAfterAnother()
 		{
+			// no nickname, a login reward not yet taken today, a notice
 			using (GameStart g = new GameStart(s =>
 			{
 				s.SetVar("nick", "");
+				s.SetReply(43, new[] { "0", "0", "0", "{today}", "2", "588", "1", "60", "4", "90", "108", "1", "2", "2888", "588", "1", "109", "1" });
 				s.SetReply(25, Notices);
 			}))
 			{
 				Assert.True(g.ToLoginButtons() && g.LoginAsGuest());
 				Assert.True(g.RunUntil(() => Live<CSNameNinja>() != null), g.Log);
-				Assert.Null(Live<CSOnlineNotice>());
+				Assert.Null(Live<CS7DaysReward>());
 				TouchScreenKeyboard.typedText = "Kaede";
 				g.Press("CSNameNinja.ClickNameInputField");
 				g.Wait(1.1f);
 				g.Press("CSNameNinja.ClickNameBoardOK");
-				Assert.True(g.RunUntil(() => Live<CSOnlineNotice>() != null));
+				Assert.True(g.RunUntil(() => Live<CS7DaysReward>() != null));
 				Assert.Null(Live<CSNameNinja>());
+				g.Wait(0.5f);
+				Assert.Equal("(1/7)", Text("Obj7DaysReward(Clone)/STDaysOfReward"));
+				Assert.Null(Live<CSOnlineNotice>());
+				g.Press("CS7DaysReward.ClickConfirmGetReward");
+				Assert.True(g.RunUntil(() => Live<CSOnlineNotice>() != null));
 				g.Wait(0.5f);
 				g.Press("CSOnlineNotice.ClickCloseNoticeSystem");
 				Assert.True(g.RunUntil(() => Live<CSOnlineNotice>() == null && Live<CSBroadCast>() != null));
 				Assert.Equal("4", Text("Ninja/CCMsgNum/TargetSprite"));
+			}
+		}
+
+		[Fact]
+		public void NewDayAfterARunLoadsTheDayAgain()
+		{
+			string tomorrow = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss");
+			using (GameStart g = new GameStart(s => s.SetReply(102, new[] { "0", "{unix}", "{energy}", "0", "{jades}", "{coins}", "{fame}", "0", tomorrow })))
+			{
+				Assert.True(g.ToMainMenu(), g.Log);
+				g.Press("CSBtnManager.ClickNormalNextBtn");
+				g.Wait(1f);
+				g.Press("CSBtnManager.ClickPlayBtnEntry");
+				Assert.True(g.RunUntil(() => PublicHolder.Instance.GlobalData.isUpdateMessage), g.Log);
+				g.Server.ClearRequests();
+				g.Wait(1f);
+				g.Press("CSBtnManager.ClickPauseBtn");
+				g.Press("CSBtnManager.ClickResumeSceneToMenu");
+				Assert.True(g.RunUntil(() => g.Server.Requests.Any(r => r.FuncId == 29)), g.Log);
+				Assert.Equal(new[] { 9, 43, 74, 29 }, g.Server.Requests.Select(r => r.FuncId).Where(f => f != 0).Take(4));
+				Assert.True(PublicHolder.Instance.GlobalData.IsNewSystemLoading);
 			}
 		}
 
