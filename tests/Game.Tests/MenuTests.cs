@@ -240,6 +240,7 @@ namespace Game.Tests
 				g.Wait(0.5f);
 				Assert.Equal("2", Text("Ninja/CCMsgNum/TargetSprite"));
 				// my own row of the friend list: refuse energy gifts
+				Assert.True(g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork));
 				g.Press("CSNinja.UpdateFriendList");
 				Assert.True(g.RunUntil(() => Shown("Ninja/SLFriendsList/Mover/CCItem 1") != null));
 				g.Tap("Ninja/SLFriendsList/Mover/CCItem 1/btnSend");
