@@ -94,7 +94,7 @@ namespace Game.Tests
 				Assert.Equal("0", Sent(g, 77).Cells[1]);
 				// not enough meat and milk for the next level: the lack dialog
 				g.Press("CSDragonControl.ClickBeastLevelUp");
-				Assert.Equal("/10", Text(Dragon + "/TipDlg(Clone)/fixedNum1"));
+				Assert.Equal("/10", Text(Dragon + "/TipDlg(Clone)/item1/fixedNum1"));
 				// the green dragon costs jade: unlocked, chosen, and told to the server on the way back
 				g.Press("CSDragonControl.ClickDragon2");
 				g.Wait(2f);
