@@ -46,7 +46,8 @@ namespace Game.Tests
 		[Fact]
 		public void FriendsListShowsEachFriendAndSendsOrRefusesEnergy()
 		{
-			using (GameStart g = AtMainMenu())
+			// player 10003 has friends Hanzo, Saizo and Goemon (replies.json)
+			using (GameStart g = AtMainMenu(s => s.SetVar("id", "10003")))
 			{
 				g.Press("CSNinja.UpdateFriendList");
 				Assert.True(g.RunUntil(() => Texts("Ninja/SLFriendsList").Contains("Goemon")));
@@ -217,7 +218,7 @@ namespace Game.Tests
 				Assert.Equal("删除好友成功！", Text("ObjReceivedWord(Clone)/STShowWord"));
 				g.Wait(0.5f);
 				Assert.DoesNotContain("Hanzo", Texts("Ninja/SLFriendsList"));
-				Assert.Contains("Saizo", Texts("Ninja/SLFriendsList"));
+				Assert.Contains("Guest", Texts("Ninja/SLFriendsList"));
 			}
 		}
 
