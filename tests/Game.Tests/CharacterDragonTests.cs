@@ -126,6 +126,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WeaponChoiceEquipsAnotherWeapon()
+		{
+			using (GameStart g = new GameStart(s => s.SetReply(108, new[] { "0", "3", "0", "505", "1", "0", "1", "127", "501", "1", "0" })))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickChangeWeapon");
+				g.Wait(1f);
+				const string weapon = "Main Camera/ObjCharacterWeapon(Clone)";
+				g.Tap(weapon + "/SLWeaponList/Mover/CCItem 1/Btn_Click");
+				Assert.NotNull(Shown(weapon + "/TrBtnEquip"));
+				g.Press("CSCharacterWeapon.ClickEquipWeapon");
+				Assert.True(g.RunUntil(() => Shown(weapon + "/TrBtnEquip") == null), g.Log);
+				Assert.Equal(new[] { "0", "1", "3" }, Sent(g, 108).Cells.Skip(1).ToArray());
+				Assert.Equal(3UL, GD.NinjaList[0].WeaponInstID);
+				Assert.Equal(127, GD.GetBanWeaponTempByInstID(1).owner);
+			}
+		}
+
+		[Fact]
 		public void FlyBonusAddsEveryOtherUnlockedDragon()
 		{
 			// the black dragon locked, the green and the cute dragon at level 1: the green one's bonus adds a third of the cute one's
