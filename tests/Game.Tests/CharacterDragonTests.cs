@@ -79,6 +79,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SkinUnlocksWithTheMaterialsAndIsPutOn()
+		{
+			using (GameStart g = new GameStart(s =>
+			{
+				s.SetReply(104, new[] { "1101", "10" }, new[] { "1102", "5" });
+				string[] row = s.PeekReply(2, "10001")[0];
+				row[9] = "60";
+				s.SetReply(2, row);
+			}))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickUpDressView");
+				g.Wait(1f);
+				g.Press("CSCharacterControl.ClickNinjaSkin");
+				Assert.True(g.RunUntil(() => GD.NinjaList[0].IsSkinUnlock(1)), g.Log);
+				Assert.Equal("1", Sent(g, 92).Cells[2]);
+				Assert.Equal(0, (int)GD.Treasure.TreasureAmount(TreasureName.ZhiHunShi));
+				g.Press("CSCharacterControl.ClickNinjaSkin");
+				Assert.True(g.RunUntil(() => GD.NinjaList[0].SkinIndex == 1), g.Log);
+				Assert.Null(Shown(Character + "/Items/UpDress/TrTreasures"));
+			}
+		}
+
+		[Fact]
 		public void DragonScreenFeedsUnlocksAndSelects()
 		{
 			using (GameStart g = new GameStart(s => s.SetVar("jades", "1000")))
