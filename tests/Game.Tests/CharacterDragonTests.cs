@@ -135,6 +135,46 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DragonFeedRewardIsCollected()
+		{
+			// the black dragon was fed and its time is up: the next feed press collects a hammer and 200 coins
+			using (GameStart g = new GameStart(s =>
+			{
+				s.SetReply(76, new[] { "1", "0", "2", "0", "0", "3", "0", "0", "3", "0", "0", "3", "0", "0", "3" });
+				s.SetReply(78, new[] { "0", "{req:1}", "0", "0", "6", "1", "3", "200", "5200", "100", "0" });
+			}))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickDragon");
+				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
+				Assert.True(GD.DragonList[1].HasFeed);
+				g.Press("CSDragonControl.ClickFeedDragon");
+				Assert.True(g.RunUntil(() => Sent(g, 78) != null && !GD.DragonList[1].HasFeed), g.Log);
+				Assert.Equal("0", Sent(g, 78).Cells[1]);
+				Assert.Equal(3, (int)GD.Treasure.TreasureAmount(TreasureName.Hammer_Iron));
+				Assert.Equal(5200UL, (ulong)GD.Bank.Coins);
+				Assert.Equal("2", Text(Dragon + "/STFeedNumLeft"));
+			}
+		}
+
+		[Fact]
+		public void DragonLevelsUpWithEnoughMeatAndMilk()
+		{
+			using (GameStart g = new GameStart(s => s.SetReply(104, new[] { "1001", "50" }, new[] { "1002", "50" })))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickDragon");
+				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
+				g.Press("CSDragonControl.ClickBeastLevelUp");
+				Assert.True(g.RunUntil(() => GD.DragonList[1].Level == 2), g.Log);
+				Assert.Equal("0", Sent(g, 96).Cells[1]);
+				Assert.Equal("2/10", Text(Dragon + "/STDragonLv"));
+				Assert.Equal(0, (int)GD.Treasure.TreasureAmount(TreasureName.Meat));
+				Assert.Null(Shown(Dragon + "/TipDlg(Clone)"));
+			}
+		}
+
+		[Fact]
 		public void WeaponChoiceListsTheWeaponsAndShowsTheNinjasOwn()
 		{
 			using (GameStart g = new GameStart())
