@@ -175,6 +175,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void PhenixWithTooFewPiecesShowsTheNotEnoughDialog()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickDragon");
+				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
+				g.Press("CSDragonControl.ClickDragon4");
+				g.Wait(2f);
+				g.Press("CSDragonControl.ClickChooseDragon");
+				g.Wait(1f);
+				const string dialog = "Main Camera/ObjDialog(Clone)";
+				Assert.Equal("0/100", Text(dialog + "/ST_WepPieceState"));
+				Assert.Null(Shown(dialog + "/TrWepLvDes"));
+				Assert.Null(Sent(g, 20));
+				g.Press("CSDialog.ClickCloseNotEnoughLv");
+				g.Wait(0.5f);
+				Assert.Null(Shown(dialog));
+				Assert.True(GD.DragonList[4].IsLocked);
+			}
+		}
+
+		[Fact]
 		public void WeaponChoiceListsTheWeaponsAndShowsTheNinjasOwn()
 		{
 			using (GameStart g = new GameStart())
