@@ -127,6 +127,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 			GetRankStatus() ;
 		}
 		else {
+			isGetRankStatusFromServer = true ;
 			ShowAfterGetRankStatus() ;
 		}
 	}
@@ -165,10 +166,10 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 					continue ;
 				switch (status) {
 				case 10 :
-					domainSystem.ResetDomainState(tab.Value[0][2], tab.Value[0][3]) ;
+					domainSystem.ResetDomainState(tab.Value[index][2], tab.Value[index][3]) ;
 					break ;
 				case 11 :
-					domainSystem.ResetPvpState(tab.Value[0][2], tab.Value[0][3]) ;
+					domainSystem.ResetPvpState(tab.Value[index][2], tab.Value[index][3]) ;
 					break ;
 				}
 			}
@@ -237,7 +238,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 	}
 	
 	void Update () {
-		if (isGetRankStatusFromServer = true && (Time.frameCount % 60) == 0) {
+		if (isGetRankStatusFromServer == true && (Time.frameCount % 60) == 0) {
 			if (PublicHolder.Instance.GlobalData.DoSystem.NextDomainTime > DateTime.Now) {
 				ShowTimeLeft(0, PublicHolder.Instance.GlobalData.DoSystem.NextDomainTime - DateTime.Now) ;
 			} else if (PublicHolder.Instance.GlobalData.DoSystem.NextCalNewGodTime > DateTime.Now) {
@@ -533,8 +534,8 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 					PublicHolder.Instance.GlobalData.Logger(" name is " + roleName + " ninja is " + priKind + 
 						"skin is " + skin, false) ;
 					PublicHolder.Instance.GlobalData.DoSystem.AddOrReplace(
-						4 - PublicHolder.Instance.GlobalData.iAreaFriendIdx, roleId, ninjaLv,
-						roleName, priKind, cup, 
+						4 - PublicHolder.Instance.GlobalData.iAreaFriendIdx, roleId, cup,
+						roleName, priKind, (byte)ninjaLv, 
 						weaponIndex, weaponRanK, dra, 0, tab.Value[index][9],
 						dressed, vip, skin, viewCount) ;
 				}
@@ -797,7 +798,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 						}
 						
 						PublicHolder.Instance.GlobalData.DoSystem.AddCountryRankDomainProperty(
-							roleId, roleName, ninjaLv, priDomain, cup, priKind, tCup, weaponIndex, weaponPlus, 
+							ninjaLv, priDomain, roleId, roleName, cup, priKind, tCup, weaponIndex, weaponPlus, 
 							weaponRank, dra, skin) ;
 					}
 					PublicHolder.Instance.GlobalData.DoSystem.SortCountryRank() ;
@@ -1438,7 +1439,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 		}
 		CSBtnManager.singleBtnManager.DisableBtn(0.5f) ;
 		PublicHolder.Instance.NetworkCallback.Callback_GetAllPvpWaitingInfo_Event -= OnGetAllPvpWaitingInfo ;
-		ObjNinjaWarHistory.SetActive(false) ;
+		TheNinjaWarHistory.SetActive(false) ;
 	}
 	
 	private void ClickLotteryEntry() {

@@ -37,16 +37,27 @@ namespace UnityEngine
 		public float longitude;
 	}
 
-	/// <summary>There is no location device: a started service fails at once.</summary>
+	/// <summary>
+	/// The device's position as the host or a test sets it (devicePosition): a started service runs with it at once;
+	/// without one there is no location device and a started service fails.
+	/// </summary>
 	public class LocationService
 	{
+		public LocationInfo? devicePosition;
+
 		public LocationServiceStatus status { get; private set; }
 
 		public LocationInfo lastData { get; private set; }
 
 		public void Start(float desiredAccuracyInMeters, float updateDistanceInMeters)
 		{
-			status = LocationServiceStatus.Failed;
+			if (devicePosition == null)
+			{
+				status = LocationServiceStatus.Failed;
+				return;
+			}
+			lastData = devicePosition.Value;
+			status = LocationServiceStatus.Running;
 		}
 
 		public void Stop()
@@ -126,6 +137,7 @@ namespace UnityEngine
 			}
 			mFrame = -1;
 			mLocation.Stop();
+			mLocation.devicePosition = null;
 			TouchScreenKeyboard.typedText = null;
 		}
 

@@ -386,7 +386,6 @@ public class CSNinjaWarEnd : MonoBehaviour {
                 MyData.pvpDistance = dist1;
                 MyData.ninjaIndex = (uint)nnidx1;
                 MyData.godDresses = (uint)dress1;
-                MyData.pvpMode = (uint)colorMode;
                 MyData.title = (uint)autoFly1;
 
                 CoData.roleId = (iOne == 0) ? player1 : player2;
@@ -396,7 +395,6 @@ public class CSNinjaWarEnd : MonoBehaviour {
                 CoData.pvpDistance = dist2;
                 CoData.ninjaIndex = (uint)nnidx2;
                 CoData.godDresses = (uint)dress2;
-                CoData.pvpMode = (uint)colorMode;
                 CoData.title = (uint)autoFly2;
 
                 CoNickName = System.Text.Encoding.UTF8.GetBytes(nickName2);

@@ -14,6 +14,8 @@ public class CSLocationService : MonoBehaviour {
 	protected bool mIsTrying = false;
 	protected bool mSetUseGPS = false;
 	protected int maxWait;
+	//reverse geocoder: Baidu's web service; the host points it elsewhere
+	public string GeocoderUrl = "http://api.map.baidu.com/geocoder";
 	
 	//single
 	public static CSLocationService singleLocation = null;
@@ -75,7 +77,7 @@ public class CSLocationService : MonoBehaviour {
 		
 		Input.location.Stop();
 		Debug.Log (" lat is " + latitude.ToString() + "long is " + longitude.ToString());
-		WWW www = new WWW("http://api.map.baidu.com/geocoder?location="+longitude.ToString()+ ","
+		WWW www = new WWW(GeocoderUrl + "?location="+longitude.ToString()+ ","
 			+latitude.ToString());
 		
 		Debug.Log ("start get www");
