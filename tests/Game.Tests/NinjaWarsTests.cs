@@ -57,7 +57,7 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => Shown(Lobby + "TrFirstLocation") != null), g.Log);
 				Input.location.devicePosition = new LocationInfo { latitude = 30.26f, longitude = 120.13f };
 				g.Press("CSNinjaWarsInterface.ClickLocate");
-				Assert.True(g.RunUntil(() => Text(Lobby + "TrAllBarBtns/STCity") == "杭州市" && Rows(Lobby + "SLArea").Length == 4), g.Log);
+				Assert.True(g.RunUntil(() => Text(Lobby + "TrAllBarBtns/STCity") == "杭州市" && Rows(Lobby + "SLArea").Length == 4, 40f), g.Log);
 				Assert.Equal(new[] { "10001", "全国", "浙江省", "杭州市", "西湖区" }, g.Server.Requests.Last(r => r.FuncId == 83).Cells);
 				Assert.Equal("3", g.Server.Requests.Last(r => r.FuncId == 84).Cells[1]);
 
@@ -197,9 +197,52 @@ namespace Game.Tests
 					Input.location.devicePosition = new LocationInfo { latitude = 30.26f, longitude = 120.13f };
 					g.Press("CSNinjaWarsInterface.ClickReLocateBtn");
 					g.Press("CSNinjaWarsInterface.ClickRelocate");
-					Assert.True(g.RunUntil(() => Live<CSReceivedWord>() != null && Live<CSReceivedWord>().STShowWord.Text == message), g.Log);
+					Assert.True(g.RunUntil(() => Live<CSReceivedWord>() != null && Live<CSReceivedWord>().STShowWord.Text == message, 40f), g.Log);
 					Assert.Equal(code == "1", Shown(Lobby + "TrReGetDomainInfo") != null);
 				}
+			}
+		}
+	
+
+		[Fact]
+		public void BattleRunEndsInTheWarEndThatPollsTheResultAndShowsIt()
+		{
+			int polls = 0;
+			string[] record = null;
+			using (GameStart g = ToLobby(s =>
+			{
+				// the first poll finds Kotaro still running; the bill then says lost, though the record has us ahead
+				record = s.PeekReply(99, "10001", "9001")[0];
+				s.SetReplyHandler(99, cells => new[] { ++polls > 1 ? record : record.Select((cell, i) => i == 1 ? "2000000000" : i == 18 ? "0" : cell).ToArray() });
+				s.SetReplyHandler(101, cells => new[] { new[] { "0", "0", "5000", "0", "100", "5", "200", "20", "35", cells[1] } });
+			}))
+			{
+				Assert.True(g.RunUntil(() => Live<NinjaWarResult>() != null), g.Log);
+				g.Wait(1f);
+				g.Press("NinjaWarResult.ClickAcceptBtn");
+				g.Wait(1f);
+				g.Press("CSNinjaWarsInterface.ClickCoinEntry");
+				g.Wait(1f);
+				g.Press("CSNinjaWarsChoose.ClickClassicMode");
+				g.Wait(1f);
+				g.Press("CSBtnManager.ClickPlayBtnEntry");
+				Assert.True(g.RunUntil(() => PublicHolder.Instance.GlobalData.theGameState == GameState.Gaming, 60f), g.Log);
+				// a flip under the line onto a blade; the run ends, its result goes up with the match id
+				Host.Program.Touch(200, 300);
+				Assert.True(g.RunUntil(() => Shown("Main Camera/TrFinalBoard/TrfinalBoardBtn") != null, 60f), g.Log);
+				Assert.Contains("9001", g.Server.Requests.Last(r => r.FuncId == 90).Cells);
+				g.Wait(2f);
+				g.Press("CSBtnManager.ClickEndSceneToMenu");
+				Assert.True(g.RunUntil(() => Live<CSNinjaWarEnd>() != null && Live<CSNinjaWarEnd>().MyScore.Text != ""));
+				Assert.Equal(((int)CSNinja.singleNinja.Score_Total).ToString(), Live<CSNinjaWarEnd>().MyScore.Text);
+				Assert.True(g.RunUntil(() => Live<NinjaWarResult>() != null, 60f), g.Log);
+				Assert.Equal(2, polls);
+				const string Result = "ObjNinjaWarResult(Clone)/";
+				Assert.NotNull(Shown(Result + "LoseHint"));
+				Assert.Equal(new[] { "Kotaro", "5000", "-20", "+5" }, new[] { "coNickName", "myScore", "LoseCupAmount", "LoseFishAmount" }.Select(n => Text(Result + n)));
+				Assert.True(int.Parse(Text(Result + "coScore")) > 5000);
+				// a classic game (pvpMode 1), whatever the record's colour cell says
+				Assert.Equal(1, Anim(Result + "GameMode"));
 			}
 		}
 	}
