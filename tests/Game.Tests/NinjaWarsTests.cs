@@ -142,7 +142,7 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => Rows(Lobby + "SLArea").Length > 0), g.Log);
 				g.Wait(1f);
 				g.Press("CSNinjaWarsInterface.ClickCoinEntry");
-				Assert.Equal(new[] { "PvpClosed" }, Shown("ObjNinjaWarError(Clone)/TrMessages").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
+				Assert.Equal(new[] { "4" }, Shown("ObjNinjaWarError(Clone)/errorMessages").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
 				g.Press("CsNinjaWarError.ClickAccpetBtn");
 				g.Wait(0.1f);
 				Assert.Null(Player.Find("ObjNinjaWarError(Clone)"));
@@ -157,7 +157,7 @@ namespace Game.Tests
 				g.Press("CSNinjaWarsChoose.ClickClassicMode");
 				g.Wait(1f);
 				g.Press("CSBtnManager.ClickPlayBtnEntry");
-				Assert.True(g.RunUntil(() => Shown("ObjNinjaWarError(Clone)/TrMessages/FailToMatch") != null), g.Log);
+				Assert.True(g.RunUntil(() => Shown("ObjNinjaWarError(Clone)/errorMessages/0") != null), g.Log);
 				Assert.Equal(new[] { "10001", "2", "0" }, g.Server.Requests.Single(r => r.FuncId == 10001).Cells);
 				Assert.Equal(0ul, PublicHolder.Instance.GlobalData.PvpMathchId);
 			}
