@@ -33,10 +33,22 @@ namespace Game.Tests
 			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
 		}
 
+		/// <summary>A press once the menu's buttons are awake (a press while they sleep does nothing, as in the game).</summary>
+		static string PressAwake(GameStart g, string handler)
+		{
+			g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+			return g.Press(handler);
+		}
+
+		static bool LevelSeven(GameStart g)
+		{
+			return g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "7", 30f);
+		}
+
 		/// <summary>The school from the menu, a row's start button tapped, the run played to its end.</summary>
 		static bool RunFromSchool(GameStart g, string row)
 		{
-			g.Press("CSBtnManager.ClickTutorialOnMenu");
+			PressAwake(g, "CSBtnManager.ClickTutorialOnMenu");
 			// the menu's buttons wake a second after a press
 			return g.RunUntil(() => Shown(School + row) != null && !CSBtnManager.singleBtnManager.isBtnNotWork) && g.Tap(School + row).StartsWith("tapped")
 				&& g.RunUntil(() => GD.theGameState == GameState.Gaming, 30f) && g.RunUntil(() => GD.theGameState == GameState.GameOver, 90f);
@@ -46,7 +58,7 @@ namespace Game.Tests
 		static bool PassTutorialFive(GameStart g)
 		{
 			return RunFromSchool(g, "SLTutorial/Mover/CCItem 1/btnStartTutorial")
-				&& g.RunUntil(() => Shown(Hint + "TrSuccess") != null) && g.Press("CSTutorialHint.ClickAcceptBonus") != null;
+				&& g.RunUntil(() => Shown(Hint + "TrSuccess") != null) && PressAwake(g, "CSTutorialHint.ClickAcceptBonus") != null;
 		}
 
 		[Fact]
@@ -55,7 +67,7 @@ namespace Game.Tests
 			using (GameStart g = new GameStart(Vars("notPassedTutorials=5")))
 			{
 				Assert.True(g.ToMainMenu());
-				g.Press("CSBtnManager.ClickTutorialOnMenu");
+				PressAwake(g, "CSBtnManager.ClickTutorialOnMenu");
 				Assert.True(g.RunUntil(() => Text(School + "SLTutorial/Mover/CCItem 1/STTutorialName") == "金钱云教学"));
 				Assert.Equal("基础技能教学", Text(School + "SLTutorial/Mover/CCItem 0/STTutorialName"));
 				Assert.Equal(new[] { "金钱云教学", "+5", "+3" }, Texts(School + "SLTutorial/Mover/CCItem 1"));
@@ -63,7 +75,7 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork));
 				g.Tap(School + "SLTutorial/Mover/CCItem 1/btnStartTutorial");
 				Assert.True(g.RunUntil(() => Shown(Hint + "TrSuccess") != null, 90f));
-				g.Press("CSTutorialHint.ClickAcceptBonus");
+				PressAwake(g, "CSTutorialHint.ClickAcceptBonus");
 				Assert.Equal(new[] { "x5", "x3" }, new[] { Text(Hint + "STBonusOfFame"), Text(Hint + "STBonusOfJade") });
 				Assert.True(g.RunUntil(() => Shown(School + "SLTutorial/Mover/CCItem 1/TrFinishHint") != null));
 				Assert.Equal("5", Sent(g, 14).Cells[1]);
@@ -78,10 +90,10 @@ namespace Game.Tests
 			{
 				Assert.True(g.ToMainMenu() && PassTutorialFive(g));
 				Assert.True(g.RunUntil(() => Live<CSLevelUpLogic>() != null));
-				Assert.True(g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "7", 30f));
+				Assert.True(LevelSeven(g));
 				Assert.Equal("+6%", Text("ObjLevelUp(Clone)/STScoreAdd"));
 				Assert.Equal("7 阶", Text("MenuTitleLevel/STNinjaLevelProgress"));
-				g.Press("CSLevelUpLogic.ClickLevelUpEnsure");
+				PressAwake(g, "CSLevelUpLogic.ClickLevelUpEnsure");
 				Assert.True(g.RunUntil(() => Sent(g, 59) != null && Live<CSLevelUpLogic>() == null));
 				Assert.Equal(1, GD.TargetTitle);
 			}
@@ -92,9 +104,10 @@ namespace Game.Tests
 		{
 			using (GameStart g = new GameStart(Vars("notPassedTutorials=5", "fameAfterReward=60", "titleByFame=1")))
 			{
-				Assert.True(g.ToMainMenu() && PassTutorialFive(g) && g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "7", 30f));
-				g.Press("CSLevelUpLogic.ClickLevelUpEnsure");
-				Assert.True(g.RunUntil(() => Shown("ObjTitleUp(Clone)/TrTitleAbilityContainer/RenSheng(Clone)") != null));
+				Assert.True(g.ToMainMenu() && PassTutorialFive(g) && LevelSeven(g));
+				PressAwake(g, "CSLevelUpLogic.ClickLevelUpEnsure");
+				// the new title's reward board: the next title's (RenSheng, 1) ability
+				Assert.True(g.RunUntil(() => Shown("ObjTitleUp(Clone)/TrTitleAbilityContainer/CSNewTitle.ObjTitleReward.1(Clone)") != null));
 				Assert.Equal(TitleName.BuRuLiu, GD.Title.Title);
 				g.Press("CSNewTitle.ClickCloseNewTitle");
 				Assert.Equal(TitleName.RenSheng, GD.Title.Title);
@@ -110,10 +123,10 @@ namespace Game.Tests
 			using (GameStart g = new GameStart(Vars("title=1", "fame=95")))
 			{
 				Assert.True(g.ToMainMenu());
-				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				PressAwake(g, "CSBtnManager.ClickOpenMenuTitle");
 				Assert.True(g.RunUntil(() => Text(Card + "STExamName") == "下忍考试"));
 				Assert.NotNull(Shown(Card + "TrNoMoney"));
-				g.Press("CSNinjaTitle.ClickTitleExam");
+				PressAwake(g, "CSNinjaTitle.ClickTitleExam");
 				Assert.True(g.RunUntil(() => Live<CSTitleExamResult>() != null, 90f));
 				Assert.Equal("1", Sent(g, 60).Cells[1]);
 				Assert.Equal("恭喜你成功通过[ 下忍 ]考试", Text(Hint + "ObjTitleExamResult(Clone)/STExamSuccessDes"));
@@ -129,9 +142,9 @@ namespace Game.Tests
 			using (GameStart g = new GameStart(Vars("title=2", "fame=300")))
 			{
 				Assert.True(g.ToMainMenu());
-				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				PressAwake(g, "CSBtnManager.ClickOpenMenuTitle");
 				Assert.True(g.RunUntil(() => Text(Card + "STExamName") == "中忍考试"));
-				g.Press("CSNinjaTitle.ClickTitleExam");
+				PressAwake(g, "CSNinjaTitle.ClickTitleExam");
 				Assert.True(g.RunUntil(() => Live<CSTitleExamResult>() != null, 60f));
 				Assert.Equal("你未能通过[中忍 ]考试", Text(Hint + "ObjTitleExamResult(Clone)/STExamFailDes"));
 				g.Press("CSTitleExamResult.ClickTitleExamFail");
@@ -151,7 +164,7 @@ namespace Game.Tests
 				using (GameStart g = new GameStart(Vars("title=" + title[0], "fame=300")))
 				{
 					Assert.True(g.ToMainMenu());
-					g.Press("CSBtnManager.ClickOpenMenuTitle");
+					PressAwake(g, "CSBtnManager.ClickOpenMenuTitle");
 					Assert.True(g.RunUntil(() => Text(Card + "STScoreAdd") == title[1]), title[0] + ": " + Text(Card + "STScoreAdd"));
 				}
 			}
@@ -171,7 +184,7 @@ namespace Game.Tests
 				Assert.Equal(TutorialState.Locked, GD.Tutorial.ListOfTitleMission[1].State);
 				Assert.True(g.RunUntil(() => Shown(Hint + "TrSuccess") != null));
 				Assert.Equal(new[] { "x 10", "x2" }, new[] { Text(Hint + "STBonusOfFame"), Text(Hint + "STBonusOfJade") });
-				g.Press("CSTutorialHint.ClickAcceptBonus");
+				PressAwake(g, "CSTutorialHint.ClickAcceptBonus");
 				Assert.True(g.RunUntil(() => Text(School + "SLTitleMission/Mover/CCItem 0/STTitleMissionName") == "今天 (下忍) 修行已完成"));
 				Assert.Equal("1", Sent(g, 53).Cells[1]);
 				Assert.True(g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "21", 30f));
@@ -183,29 +196,25 @@ namespace Game.Tests
 		{
 			const string Guide = "ObjNewWeaponGuide(Clone)/";
 			const string Weapons = "Main Camera/ObjCharacterWeapon(Clone)/";
-			string[] words = null;
 			using (GameStart g = new GameStart(Vars("weaponGuide=1")))
 			{
 				Assert.True(g.ToMainMenu() && g.RunUntil(() => Live<CSNewWeaponReward>() != null));
-				words = PublicHolder.Instance.WordsInNinja.StrWordsInWeaponGuide;
+				string[] words = PublicHolder.Instance.WordsInNinja.StrWordsInWeaponGuide;
 				g.Press("CSNewWeaponReward.ClickCloseBtn");
 				Assert.True(g.RunUntil(() => Text(Guide + "STTopWord") == words[0]));
 				Assert.Equal(7ul, GD.uNewWeaponGuideInstID);
 				// each screen the guide points at moves it on by its own count
-				g.Wait(1.5f);
-				g.Press("CSBtnManager.ClickCharacter");
+				PressAwake(g, "CSBtnManager.ClickCharacter");
 				Assert.True(g.RunUntil(() => Text(Guide + "STMiddleWord") == words[2]));
-				g.Wait(1.5f);
-				g.Press("CSCharacterControl.ClickChangeWeapon");
+				PressAwake(g, "CSCharacterControl.ClickChangeWeapon");
 				Assert.True(g.RunUntil(() => Text(Guide + "STMiddleWord") == words[3]));
-				g.Wait(1.5f);
+				Assert.True(g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork));
 				Assert.Equal(505, Player.Find(Weapons + "SLWeaponList/Mover/CCItem 0").GetComponent<CSCharacterWeaponCell>().Weapon.id);
 				g.Tap(Weapons + "SLWeaponList/Mover/CCItem 0/Btn_Click");
 				Assert.True(g.RunUntil(() => Text(Guide + "STTopWord") == words[4]));
 				Assert.Null(Shown(Weapons + "TrStars/TrWeaponStars/Star3"));
 				Assert.NotNull(Shown(Weapons + "TrStars/TrWeaponStars/Star2"));
-				g.Wait(1.5f);
-				g.Press("CSCharacterWeapon.ClickEquipWeapon");
+				PressAwake(g, "CSCharacterWeapon.ClickEquipWeapon");
 				Assert.True(g.RunUntil(() => Text(Guide + "STMiddleWord") == words[6]));
 			}
 		}
@@ -218,8 +227,8 @@ namespace Game.Tests
 			Action<gs::GameServer.Server> replies = Vars("notPassedTutorials=5", "fameAfterReward=60", "titleByFame=1");
 			using (GameStart g = new GameStart(s => { replies(s); s.SetReply(59, 0, 2); }))
 			{
-				Assert.True(g.ToMainMenu() && PassTutorialFive(g) && g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "7", 30f));
-				g.Press("CSLevelUpLogic.ClickLevelUpEnsure");
+				Assert.True(g.ToMainMenu() && PassTutorialFive(g) && LevelSeven(g));
+				PressAwake(g, "CSLevelUpLogic.ClickLevelUpEnsure");
 				Assert.True(g.RunUntil(() => Sent(g, 59) != null && Live<CSLevelUpLogic>() == null));
 				Assert.False(CSCallBackEvent.singleCallBack.isShowWaitCircle);
 				Assert.Null(Live<CSNewTitle>());
@@ -234,9 +243,9 @@ namespace Game.Tests
 			using (GameStart g = new GameStart(Vars("title=2", "fame=300", "notPassedTutorials=7", "coins=50")))
 			{
 				Assert.True(g.ToMainMenu());
-				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				PressAwake(g, "CSBtnManager.ClickOpenMenuTitle");
 				Assert.True(g.RunUntil(() => Text(Card + "STExamCost") == "100"));
-				g.Press("CSNinjaTitle.ClickTitleExam");
+				PressAwake(g, "CSNinjaTitle.ClickTitleExam");
 				Assert.NotNull(Live<CSBuyCoin>());
 				Assert.Null(Sent(g, 60));
 			}
@@ -244,9 +253,9 @@ namespace Game.Tests
 			using (GameStart g = new GameStart(s => { Vars("title=2", "fame=300", "notPassedTutorials=7")(s); s.SetReply(60, new[] { "-2", "100", "80" }); }))
 			{
 				Assert.True(g.ToMainMenu());
-				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				PressAwake(g, "CSBtnManager.ClickOpenMenuTitle");
 				Assert.True(g.RunUntil(() => Text(Card + "STExamCost") == "100"));
-				g.Press("CSNinjaTitle.ClickTitleExam");
+				PressAwake(g, "CSNinjaTitle.ClickTitleExam");
 				Assert.True(g.RunUntil(() => GD.Bank.Coins == 80));
 				Assert.NotNull(Live<CSNinjaTitle>());
 				Assert.Equal(GameMode.Normal, GD.theGameMode);
@@ -267,9 +276,9 @@ namespace Game.Tests
 			}))
 			{
 				Assert.True(g.ToMainMenu());
-				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				PressAwake(g, "CSBtnManager.ClickOpenMenuTitle");
 				Assert.True(g.RunUntil(() => Text(Card + "STExamName") == "中忍考试"));
-				g.Press("CSNinjaTitle.ClickTitleExam");
+				PressAwake(g, "CSNinjaTitle.ClickTitleExam");
 				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null || Live<CSTitleExamResult>() != null, 60f));
 				Assert.NotNull(Live<CSContinueNinjaLogic>());
 			}
@@ -282,8 +291,8 @@ namespace Game.Tests
 				new[] { "3", "127", "522", "1", "0" }, new[] { "4", "127", "529", "1", "0" })))
 			{
 				Assert.True(g.ToMainMenu());
-				g.Press("CSBtnManager.ClickCharacter");
-				g.Press("CSCharacterControl.ClickChangeWeapon");
+				PressAwake(g, "CSBtnManager.ClickCharacter");
+				PressAwake(g, "CSCharacterControl.ClickChangeWeapon");
 				Assert.True(g.RunUntil(() => Shown("Main Camera/ObjCharacterWeapon(Clone)/SLWeaponList/Mover/CCItem 3") != null));
 				foreach (Transform row in Player.Find("Main Camera/ObjCharacterWeapon(Clone)/SLWeaponList/Mover").transform)
 				{
