@@ -117,6 +117,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void LeagueStartBoardFollowsTheRankRewardOfANewWeek()
+		{
+			// player 10002 finished last week second (replies.json); the reward opens a new week's league
+			using (GameStart g = new GameStart(Vars("id=10002", "newWeekRank=1")))
+			{
+				Assert.True(g.ToLoginButtons() && g.LoginAsGuest() && g.RunUntil(() => Live<CSRankBonus>() != null));
+				g.Press("CSRankBonus.ClickConfirmScore");
+				Assert.True(g.RunUntil(() => Shown("ObjRankBonus(Clone)/TrReward") != null));
+				g.Press("CSRankBonus.ClickAcceptRankBonus");
+				Assert.True(g.RunUntil(() => Text("ObjNewRankStart(Clone)/STDescribe") == GD.GetPoolTypeDescribe()));
+				Assert.Equal("上周【新手】21-30名的玩家会分配到此组", Text("ObjNewRankStart(Clone)/STDescribe"));
+				g.Press("CSNewRankStartBoard.ClickSure");
+				g.Wait(0.5f);
+				Assert.Null(Live<CSNewRankStartBoard>());
+			}
+		}
+
+		[Fact]
 		public void TitleExamPassedRaisesTheTitleAndFailedGoesBackToTheCard()
 		{
 			// 忍生 at level 10: the 下忍 exam, the first try free; a runner who stays on the line reaches its end
