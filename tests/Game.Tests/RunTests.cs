@@ -93,6 +93,27 @@ namespace Game.Tests
 				g.Press("CSBtnManager.ClickWeaponAttack");
 				Assert.True(g.RunUntil(() => Live<CSBlade_WuMingDao>() != null));
 				Assert.False(GD.isSkillReady);
+				// the skill's slow motion ends
+				Assert.True(g.RunUntil(() => Time.timeScale == 1f));
+			}
+		}
+
+		/// <summary>Ice (505), thunder (517), wind (540) and the sky wheel (588): the weapon's own skill when the gauge is full.</summary>
+		[Theory]
+		[InlineData("505", typeof(CSIceSword))]
+		[InlineData("517", typeof(CSI_thuShield))]
+		[InlineData("540", typeof(CSWindBlade))]
+		[InlineData("588", typeof(CSTianLun))]
+		public void EquippedWeaponsSkillActs(string weaponId, System.Type effect)
+		{
+			// the server's weapon list hands the ninja in use (owner 0) the weapon
+			using (GameStart g = new GameStart(s => s.SetReply(105, new[] { new[] { "1", "0", weaponId, "1", "0" } })))
+			{
+				Assert.True(StartRun(g));
+				Assert.True(g.RunUntil(() => GD.isSkillReady && !CSNinja.isChangingBG, 60f));
+				g.Press("CSBtnManager.ClickWeaponAttack");
+				Assert.True(g.RunUntil(() => UnityEngine.Object.FindObjectsOfType(effect).Length > 0, 5f));
+				Assert.False(GD.isSkillReady);
 			}
 		}
 
