@@ -79,6 +79,31 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void SkinUnlocksWithTheMaterialsAndIsPutOn()
+		{
+			using (GameStart g = new GameStart(s =>
+			{
+				s.SetReply(104, new[] { "1101", "10" }, new[] { "1102", "5" });
+				string[] row = s.PeekReply(2, "10001")[0];
+				row[9] = "60";
+				s.SetReply(2, row);
+			}))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickUpDressView");
+				g.Wait(1f);
+				g.Press("CSCharacterControl.ClickNinjaSkin");
+				Assert.True(g.RunUntil(() => GD.NinjaList[0].IsSkinUnlock(1)), g.Log);
+				Assert.Equal("1", Sent(g, 92).Cells[2]);
+				Assert.Equal(0, (int)GD.Treasure.TreasureAmount(TreasureName.ZhiHunShi));
+				g.Press("CSCharacterControl.ClickNinjaSkin");
+				Assert.True(g.RunUntil(() => GD.NinjaList[0].SkinIndex == 1), g.Log);
+				Assert.Null(Shown(Character + "/Items/UpDress/TrTreasures"));
+			}
+		}
+
+		[Fact]
 		public void DragonScreenFeedsUnlocksAndSelects()
 		{
 			using (GameStart g = new GameStart(s => s.SetVar("jades", "1000")))
@@ -110,6 +135,69 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DragonFeedRewardIsCollected()
+		{
+			// the black dragon was fed and its time is up: the next feed press collects a hammer and 200 coins
+			using (GameStart g = new GameStart(s =>
+			{
+				s.SetReply(76, new[] { "1", "0", "2", "0", "0", "3", "0", "0", "3", "0", "0", "3", "0", "0", "3" });
+				s.SetReply(78, new[] { "0", "{req:1}", "0", "0", "6", "1", "3", "200", "5200", "100", "0" });
+			}))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickDragon");
+				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
+				Assert.True(GD.DragonList[1].HasFeed);
+				g.Press("CSDragonControl.ClickFeedDragon");
+				Assert.True(g.RunUntil(() => Sent(g, 78) != null && !GD.DragonList[1].HasFeed), g.Log);
+				Assert.Equal("0", Sent(g, 78).Cells[1]);
+				Assert.Equal(3, (int)GD.Treasure.TreasureAmount(TreasureName.Hammer_Iron));
+				Assert.Equal(5200UL, (ulong)GD.Bank.Coins);
+				Assert.Equal("2", Text(Dragon + "/STFeedNumLeft"));
+			}
+		}
+
+		[Fact]
+		public void DragonLevelsUpWithEnoughMeatAndMilk()
+		{
+			using (GameStart g = new GameStart(s => s.SetReply(104, new[] { "1001", "50" }, new[] { "1002", "50" })))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickDragon");
+				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
+				g.Press("CSDragonControl.ClickBeastLevelUp");
+				Assert.True(g.RunUntil(() => GD.DragonList[1].Level == 2), g.Log);
+				Assert.Equal("0", Sent(g, 96).Cells[1]);
+				Assert.Equal("2/10", Text(Dragon + "/STDragonLv"));
+				Assert.Equal(0, (int)GD.Treasure.TreasureAmount(TreasureName.Meat));
+				Assert.Null(Shown(Dragon + "/TipDlg(Clone)"));
+			}
+		}
+
+		[Fact]
+		public void PhenixWithTooFewPiecesShowsTheNotEnoughDialog()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickDragon");
+				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
+				g.Press("CSDragonControl.ClickDragon4");
+				g.Wait(2f);
+				g.Press("CSDragonControl.ClickChooseDragon");
+				g.Wait(1f);
+				const string dialog = "Main Camera/ObjDialog(Clone)";
+				Assert.Equal("0/100", Text(dialog + "/ST_WepPieceState"));
+				Assert.Null(Shown(dialog + "/TrWepLvDes"));
+				Assert.Null(Sent(g, 20));
+				g.Press("CSDialog.ClickCloseNotEnoughLv");
+				g.Wait(0.5f);
+				Assert.Null(Shown(dialog));
+				Assert.True(GD.DragonList[4].IsLocked);
+			}
+		}
+
+		[Fact]
 		public void WeaponChoiceListsTheWeaponsAndShowsTheNinjasOwn()
 		{
 			using (GameStart g = new GameStart())
@@ -122,6 +210,26 @@ namespace Game.Tests
 				Assert.NotNull(Shown(weapon + "/SLWeaponList/Mover/CCItem 0"));
 				Assert.Equal("分数加成:2%", Text(weapon + "/STScoreAdd"));
 				Assert.Equal("1", Text(weapon + "/STWeaponLv"));
+			}
+		}
+
+		[Fact]
+		public void WeaponChoiceEquipsAnotherWeapon()
+		{
+			using (GameStart g = new GameStart(s => s.SetReply(108, new[] { "0", "3", "0", "505", "1", "0", "1", "127", "501", "1", "0" })))
+			{
+				Assert.True(g.ToMainMenu());
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickChangeWeapon");
+				g.Wait(1f);
+				const string weapon = "Main Camera/ObjCharacterWeapon(Clone)";
+				g.Tap(weapon + "/SLWeaponList/Mover/CCItem 1/Btn_Click");
+				Assert.NotNull(Shown(weapon + "/TrBtnEquip"));
+				g.Press("CSCharacterWeapon.ClickEquipWeapon");
+				Assert.True(g.RunUntil(() => Shown(weapon + "/TrBtnEquip") == null), g.Log);
+				Assert.Equal(new[] { "0", "1", "3" }, Sent(g, 108).Cells.Skip(1).ToArray());
+				Assert.Equal(3UL, GD.NinjaList[0].WeaponInstID);
+				Assert.Equal(127, GD.GetBanWeaponTempByInstID(1).owner);
 			}
 		}
 
