@@ -330,11 +330,11 @@ namespace GameServer
 				}
 				finally
 				{
-					// the client closes its side as soon as it has the 8 bytes
+					// the client closes its side as soon as it has the 8 bytes; a timer closes ours later (a sleeping pool thread
+					// would hold up the thread pool, where the client's socket completions run)
 					Socket closing = s;
-					ThreadPool.QueueUserWorkItem(_ =>
+					System.Threading.Tasks.Task.Delay(1000).ContinueWith(_ =>
 					{
-						Thread.Sleep(1000);
 						try { closing.Close(); } catch { }
 					});
 				}

@@ -22,12 +22,20 @@ namespace Game.Tests
 		readonly StringWriter mLogText = new StringWriter();
 		readonly TextWriter mLog;
 		readonly bool mOwnPrefs;
+		bool mDisposed;
+		static GameStart sLast;
 
 		/// <param name="replies">changes to the server's replies before it starts (SetReply, SetVar, ...)</param>
 		/// <param name="prefs">the player's settings file (default: a new one, deleted at the end)</param>
 		/// <param name="noServer">nothing listens where the game connects</param>
 		public GameStart(Action<gs::GameServer.Server> replies = null, string prefs = null, bool noServer = false)
 		{
+			// a start that a failed helper never disposed: its player quits first (else its server and connection live on)
+			if (sLast != null)
+			{
+				sLast.Dispose();
+			}
+			sLast = this;
 			Player.Reset();
 			mOwnPrefs = prefs == null;
 			Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "ninja-test-" + Guid.NewGuid().ToString("N") + ".txt");
@@ -79,7 +87,7 @@ namespace Game.Tests
 				{
 					return false;
 				}
-				Player.Step(1f / 30f);
+				Frame();
 				Thread.Sleep(2);
 			}
 			return true;
@@ -88,7 +96,46 @@ namespace Game.Tests
 		/// <summary>Runs this much game time.</summary>
 		public void Wait(float seconds)
 		{
-			Player.Run(seconds);
+			int frames = Math.Max(1, (int)Math.Ceiling(seconds / (1f / 30f) - 1e-4));
+			for (int i = 0; i < frames && !Player.QuitRequested; i++)
+			{
+				Frame();
+			}
+		}
+
+		/// <summary>
+		/// One frame of 1/30 s. Frames run faster than the clock, but not while the game waits for the server: the server
+		/// answers in real time, and the game's own time-outs count the frames' lengths (the wait circle gives up after 5 s
+		/// of Time.realtimeSinceStartup and drops the connection). Such a frame lasts its real 1/30 s, or until the answer is in.
+		/// </summary>
+		void Frame()
+		{
+			Stopwatch clock = Stopwatch.StartNew();
+			Player.Step(1f / 30f);
+			while (WaitsForTheServer() && clock.Elapsed.TotalSeconds < 1f / 30f)
+			{
+				Thread.Sleep(1);
+			}
+		}
+
+		/// <summary>
+		/// The game's connection is being made, or a request of the game is queued or on its way and the server has not
+		/// declined to answer it (a test's SetNoReply, or the server stopped).
+		/// </summary>
+		bool WaitsForTheServer()
+		{
+			ClientProvider.ClientAssistant client = PublicHolder.Instance != null && PublicHolder.Instance.GlobalData != null ? PublicHolder.Instance.GlobalData.client : null;
+			if (client == null || !Server.IsRunning)
+			{
+				return false;
+			}
+			if (client.Status == ClientProvider.ClientStatus.TryConnect)
+			{
+				return true;
+			}
+			gs::GameServer.Request last = Server.Requests.LastOrDefault(r => r.Signal == (int)DataFormat.DataSignal.NormalWithReturn);
+			return client.Status == ClientProvider.ClientStatus.Connected && (!client.HasBack || !client.HasSent || client.SendCount > 0)
+				&& (last == null || last.Reply != null);
 		}
 
 		/// <summary>Presses a button wired in the scene by script and handler, as the host's "press" does.</summary>
@@ -175,6 +222,11 @@ namespace Game.Tests
 
 		public void Dispose()
 		{
+			if (mDisposed)
+			{
+				return;
+			}
+			mDisposed = true;
 			// the player quits: the connection closes (else its late events reach the next test's game through the
 			// static PublicHolder.Instance)
 			if (PublicHolder.Instance != null && PublicHolder.Instance.GlobalData != null && PublicHolder.Instance.GlobalData.client != null)
