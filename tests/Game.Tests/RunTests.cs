@@ -28,6 +28,21 @@ namespace Game.Tests
 			return g.RunUntil(() => Live<CSContinueNinjaLogic>() != null || GD.theGameState == GameState.GameOver, 60f);
 		}
 
+		/// <summary>After a continue: once the ninja stands on the line, a flip to where the blades are (hanging under the
+		/// line in the first scene, standing on it in the next), until it dies again.</summary>
+		static bool DieAgain(GameStart g)
+		{
+			return g.RunUntil(() =>
+			{
+				float side = CSNinja.intSceneChoice == 1 ? Ninja.flUpYvalue : Ninja.flDownYvalue;
+				if (!Ninja.isDisableNinjaAction && !CSNinja.isChangingBG && Ninja.transform.position.y == side)
+				{
+					Host.Program.Touch(200, 300);
+				}
+				return Live<CSContinueNinjaLogic>() != null || GD.theGameState == GameState.GameOver;
+			}, 60f);
+		}
+
 		static gs::GameServer.Request Sent(GameStart g, int funcId)
 		{
 			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
@@ -201,6 +216,73 @@ namespace Game.Tests
 				Assert.False(Ninja.isDying);
 				Assert.Equal(GameState.Gaming, GD.theGameState);
 				Assert.Equal(Ninja.flUpYvalue, Ninja.transform.position.y);
+			}
+		}
+
+		[Fact]
+		public void OwnNinjasContinueForJadeAndATitleOpensTheSecond()
+		{
+			// two more ninjas of the player's own and the title 上忍 (FinalTitle.Asura)
+			using (GameStart g = new GameStart(s => { s.SetVar("ninjaLevel1", "5"); s.SetVar("ninjaLevel2", "3"); s.SetVar("title", "5"); }))
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(DieAgain(g));
+				CSContinueNinjaLogic board = Live<CSContinueNinjaLogic>();
+				Assert.Equal(new[] { "5", "3" }, board.STContinueLv.Where(t => t.gameObject.activeInHierarchy).Select(t => t.Text));
+				Assert.Equal("3", board.STContinuePrice[0].Text);
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.Equal(97UL, GD.Bank.Jades);
+				Assert.Equal(NinjaName.AJMD, GD.ninjaInUse.NinjaName);
+				Assert.True(DieAgain(g));
+				board = Live<CSContinueNinjaLogic>();
+				Assert.Equal("10", board.STContinuePrice[0].Text);
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.Equal(87UL, GD.Bank.Jades);
+				Assert.Equal(NinjaName.TieJia, GD.ninjaInUse.NinjaName);
+				Assert.Equal(GameState.Gaming, GD.theGameState);
+			}
+			// too few jades: the buy dialog stops the countdown; closed, the countdown starts again
+			using (GameStart g = new GameStart(s => { s.SetVar("ninjaLevel1", "5"); s.SetVar("jades", "2"); }))
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(DieAgain(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.Equal("勾玉不够", Live<CSBuyCoin>().STBuyDes.Text);
+				string left = Live<CSContinueNinjaLogic>().STTime.Text;
+				g.Wait(2f);
+				Assert.Equal(left, Live<CSContinueNinjaLogic>().STTime.Text);
+				g.Press("CSBuyCoin.ClickCloseBuyCoin");
+				Assert.Equal("9", Live<CSContinueNinjaLogic>().STTime.Text);
+				Assert.Equal(2UL, GD.Bank.Jades);
+			}
+		}
+
+		[Fact]
+		public void MoneyContinueWaitsForTheChannelsPayment()
+		{
+			using (GameStart g = new GameStart(s => s.SetVar("ninjaLevel1", "5")))
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(DieAgain(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				// the third death: no own ninja left; any title may pay money
+				Assert.True(DieAgain(g));
+				CSContinueNinjaLogic board = Live<CSContinueNinjaLogic>();
+				Assert.Equal("￥2.0", board.STMoneyCost.Text);
+				g.Press("CSContinueNinjaLogic.ClickMoneyContinue");
+				Assert.True(g.RunUntil(() => Text("Main Camera/ObjReceivedWord(Clone)/STShowWord") == "支付未完成."));
+				Assert.Equal("9", board.STTime.Text);
+				Assert.Equal(0f, Time.timeScale);
+				Sdk.ChannelSdk.SetPaid("sms_resurrection");
+				g.Press("CSContinueNinjaLogic.ClickMoneyContinue");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() == null));
+				Assert.Equal(1f, Time.timeScale);
+				Assert.Equal(GameState.Gaming, GD.theGameState);
+				// the paid continue brings back the ninja that the run started with
+				Assert.Equal(NinjaName.XiaoHei, GD.ninjaInUse.NinjaName);
 			}
 		}
 
