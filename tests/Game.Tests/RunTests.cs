@@ -28,6 +28,12 @@ namespace Game.Tests
 			return g.RunUntil(() => Live<CSContinueNinjaLogic>() != null || GD.theGameState == GameState.GameOver, 60f);
 		}
 
+		/// <summary>The first scene's stretch, the dragon's ride, the landing in the next scene.</summary>
+		static bool LandInTheNextScene(GameStart g)
+		{
+			return g.RunUntil(() => CSNinja.intSceneChoice == 2 && !CSNinja.isChangingBG, 90f);
+		}
+
 		static gs::GameServer.Request Sent(GameStart g, int funcId)
 		{
 			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
@@ -154,6 +160,55 @@ namespace Game.Tests
 				Assert.Equal(GameState.Gaming, GD.theGameState);
 				// the next scene's stretch is laid: its blades stand on the line
 				Assert.True(g.RunUntil(() => GD.AllEnemys.Any(e => e.GetComponent<CSEnemy_Blade>() != null && e.GetComponent<CSEnemy_Blade>().Direction == 1), 30f));
+			}
+		}
+
+		/// <summary>The Phenix's fire burns on the dragon's ride and goes out at the landing; the fire ball's fire then shoots the bat and the ball ahead.</summary>
+		[Fact]
+		public void FireBurnsOnThePhenixRideAndFromTheFireBall()
+		{
+			using (GameStart g = new GameStart(s => { s.SetVar("dragon", "3"); s.SetVar("phenixLevel", "1"); }))
+			{
+				Assert.True(StartRun(g) && g.RunUntil(() => GD.isDragonGetCoin, 60f));
+				Assert.NotNull(Live<CSSkillFireBuff>());
+				Assert.True(LandInTheNextScene(g));
+				Assert.Null(Live<CSSkillFireBuff>());
+				uint kills = GD.SingleDailyAmout[(int)DMType.Enemy];
+				Assert.True(g.RunUntil(() => Live<CSSkillFireBuff>() != null, 30f));
+				Assert.True(g.RunUntil(() => GD.SingleDailyAmout[(int)DMType.Enemy] == kills + 2 && Ninja.theProShield == null, 30f));
+				Assert.DoesNotContain(GD.AllSmallEnemys, e => e != null && e.activeInHierarchy && e.transform.position.x < Ninja.transform.position.x + 300);
+			}
+		}
+
+		/// <summary>With the thunder ball's shield on, the blade met on the line turns to energy: its score, a coin trail, the blade gone.</summary>
+		[Fact]
+		public void EnemyMetUnderTheShieldTurnsToEnergy()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g) && LandInTheNextScene(g));
+				Assert.True(g.RunUntil(() => Ninja.theProShield != null, 30f));
+				CSEnemy_Blade blade = GD.AllEnemys.Select(e => e.GetComponent<CSEnemy_Blade>())
+					.Where(b => b != null && b.transform.position.x > Ninja.transform.position.x).OrderBy(b => b.transform.position.x).First();
+				float score = 0;
+				UnityEngine.Object[] before = null;
+				Assert.True(g.RunUntil(() =>
+				{
+					if (!blade.myCollider.enabled)
+					{
+						return true;
+					}
+					score = Ninja.Score_Total;
+					before = UnityEngine.Object.FindObjectsOfType(typeof(CSEnemyToScore));
+					return false;
+				}, 10f));
+				CSEnemyToScore energy = (CSEnemyToScore)UnityEngine.Object.FindObjectsOfType(typeof(CSEnemyToScore)).Except(before).Single();
+				Assert.Contains(energy.iScoreAdd, new[] { 100, 200 });
+				// the frame's own running points and the ninja's score bonuses come on top
+				Assert.InRange(Ninja.Score_Total - score, energy.iScoreAdd, 2 * energy.iScoreAdd + 50);
+				Assert.DoesNotContain(blade.gameObject, GD.AllEnemys);
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(CSCoin_Trail)).Cast<CSCoin_Trail>(), t => t.gameObject.activeInHierarchy);
+				Assert.False(Ninja.isDying);
 			}
 		}
 
@@ -335,7 +390,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void NewPlayersFirstRunIsTheTutorialEndingInItsPass()
+		public void NewPlayersFirstRunIsTheTutorialWhoseHintsWaitForTheTap()
 		{
 			using (GameStart g = new GameStart(s => s.SetVar("passedTutorials", "")))
 			{
@@ -344,8 +399,30 @@ namespace Game.Tests
 				Assert.Equal(GameMode.Tutorial, GD.theGameMode);
 				Assert.NotNull(Ninja.csTutorialHint);
 				Assert.Null(Sent(g, 102));
+				// the jump hint: the game stands still on its prompt until the right half is tapped (the left does nothing)
+				CSTutorialHint hint = Ninja.csTutorialHint;
+				Assert.True(g.RunUntil(() => Time.timeScale == 0f, 30f));
+				Assert.True(hint.TrtutorialWords[1].gameObject.activeSelf && hint.theBlack.gameObject.activeSelf);
+				float distance = Ninja.flDistance;
+				g.Wait(1.5f);
+				Host.Program.Touch(200, 300);
+				g.Wait(0.1f);
+				Assert.Equal(0f, Time.timeScale);
+				Assert.Equal(distance, Ninja.flDistance);
+				Host.Program.Touch(700, 300);
+				g.Wait(0.2f);
+				Assert.Equal(1f, Time.timeScale);
+				Assert.False(hint.theBlack.gameObject.activeSelf);
+				Assert.True(Ninja.transform.position.y > Ninja.flUpYvalue);
+				// the flip hint: a tap on the left half flips the ninja under the line; the next hint turns it back
+				Assert.True(g.RunUntil(() => Time.timeScale == 0f, 30f));
+				Assert.True(hint.TrtutorialWords[2].gameObject.activeSelf);
+				g.Wait(1.5f);
+				Host.Program.Touch(200, 300);
+				Assert.True(g.RunUntil(() => Ninja.transform.position.y == Ninja.flDownYvalue, 5f));
 				// the tutorial's last hint ends it: passed, the first pass's board
 				Assert.True(g.RunUntil(() => Live<CSFirstPassTutorial>() != null, 60f));
+				Assert.Equal(Ninja.flUpYvalue, Ninja.transform.position.y);
 				int passes = g.Server.Requests.Count(r => r.FuncId == 14);
 				g.Press("CSFirstPassTutorial.ClickFinishFirstTutorial");
 				Assert.True(g.RunUntil(() => g.Server.Requests.Count(r => r.FuncId == 14) == passes + 1 && GD.theGameState == GameState.GameMenu));
