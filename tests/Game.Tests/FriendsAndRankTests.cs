@@ -362,7 +362,7 @@ namespace Game.Tests
 
 				g.Press("CSPoolRule.ClickMyGroup");
 				Assert.Null(Shown("PoolRule/TrPoolRoad"));
-				Assert.Equal("中间段位：本周前三名升段，后三名降段", Text("PoolRule/PoolDescribe"));
+				Assert.Equal("中间段位：本周1-10名升段，21-30名降段", Text("PoolRule/PoolDescribe"));
 				Assert.Equal(new[] { "+120", "+3500", "+110", "+3000" }, Texts("PoolRule/TrMyGroup").Take(4).ToArray());
 
 				g.Press("CSPoolRule.ClickPoolSingle7");
