@@ -616,7 +616,7 @@ public partial class CSGlobalData : MonoBehaviour
                 {
                     return "上周【" + GetPoolName((int)lastPoolType) + "】11-30名的玩家会分配到此组";
                 }
-                return "上周【" + GetPoolName((int)lastPoolType + 1) + "】21-30名的玩家会分配到此组";
+                return "上周【" + GetPoolName((int)lastPoolType) + "】21-30名的玩家会分配到此组";
             case 1:     //+1
                 if (lastPoolType == PoolType.Xinshou0)
                 {

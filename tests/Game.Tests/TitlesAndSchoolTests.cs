@@ -128,6 +128,10 @@ namespace Game.Tests
 				g.Press("CSRankBonus.ClickAcceptRankBonus");
 				Assert.True(g.RunUntil(() => Text("ObjNewRankStart(Clone)/STDescribe") == GD.GetPoolTypeDescribe()));
 				Assert.Equal("上周【新手】21-30名的玩家会分配到此组", Text("ObjNewRankStart(Clone)/STDescribe"));
+				// dropped from 黄金 to 白银: the board names the league left
+				GD.lastPoolType = PoolType.Huangjin3;
+				GD.thePoolType = PoolType.Baiyin2;
+				Assert.Equal("上周【黄金】21-30名的玩家会分配到此组", GD.GetPoolTypeDescribe());
 				g.Press("CSNewRankStartBoard.ClickSure");
 				g.Wait(0.5f);
 				Assert.Null(Live<CSNewRankStartBoard>());
