@@ -342,6 +342,71 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TitleExamsContinueIsPaidOnTheServer()
+		{
+			// a 下忍's 中忍 exam (no input: the runner dies in it) with a ninja of his own to continue
+			System.Action<gs::GameServer.Server> exam = s => { s.SetVar("title", "2"); s.SetVar("fame", "300"); s.SetVar("ninjaLevel1", "5"); };
+			// the server finds too few coins: its word and the buy dialog, the board stays
+			using (GameStart g = new GameStart(s => { exam(s); s.SetReply(65, new[] { "-2", "100", "0" }); }))
+			{
+				Assert.True(g.ToMainMenu());
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f));
+				Assert.Equal("3", Live<CSContinueNinjaLogic>().STContinuePrice[0].Text);
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(g.RunUntil(() => Text("Main Camera/ObjReceivedWord(Clone)/STShowWord") == "忍币不足"));
+				Assert.Equal("忍币不够", Live<CSBuyCoin>().STBuyDes.Text);
+				Assert.Equal(0UL, GD.Bank.Coins);
+				Assert.NotNull(Live<CSContinueNinjaLogic>());
+			}
+			using (GameStart g = new GameStart(exam))
+			{
+				Assert.True(g.ToMainMenu());
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() == null));
+				// the exam's continue (type 1), the second life; no jade taken here
+				Assert.Equal(new[] { "10001", "1", "2", "0" }, Sent(g, 65).Cells);
+				Assert.Equal(100UL, GD.Bank.Jades);
+				Assert.Equal(1f, Time.timeScale);
+			}
+		}
+
+		[Fact]
+		public void LostConnectionHoldsTheExamsContinueUntilReconnected()
+		{
+			using (GameStart g = new GameStart(s => { s.SetVar("title", "2"); s.SetVar("fame", "300"); s.SetVar("ninjaLevel1", "5"); }))
+			{
+				Assert.True(g.ToMainMenu());
+				int gate = g.Server.GatePort, router = g.Server.RouterPort;
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f));
+				g.Server.Stop();
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				// the payment's request finds no server: the net board, the countdown held
+				Assert.True(g.RunUntil(() => Shown("TrNetConnectedBoard") != null));
+				string left = Live<CSContinueNinjaLogic>().STTime.Text;
+				g.RunUntil(() => false, 2f);
+				Assert.Equal(left, Live<CSContinueNinjaLogic>().STTime.Text);
+				// reconnected, the unpaid continue lets the countdown end the exam
+				g.Server.Start(gate, router);
+				g.Press("CSCallBackEvent.ClickReconnectNet");
+				Assert.True(g.RunUntil(() => GD.theGameState == GameState.GameOver && Live<CSContinueNinjaLogic>() == null, 30f));
+				Assert.Equal(GameMode.Tutorial, GD.theGameMode);
+			}
+		}
+
+		[Fact]
 		public void ContinueCountdownRunsOnRealTimeThenTheRunEnds()
 		{
 			using (GameStart g = new GameStart())
