@@ -28,6 +28,27 @@ namespace Game.Tests
 			return g.RunUntil(() => Live<CSContinueNinjaLogic>() != null || GD.theGameState == GameState.GameOver, 60f);
 		}
 
+		/// <summary>After a continue: once the ninja stands on the line, a flip to where the blades are (hanging under the
+		/// line in the first scene, standing on it in the next), until it dies again.</summary>
+		static bool DieAgain(GameStart g)
+		{
+			return g.RunUntil(() =>
+			{
+				float side = CSNinja.intSceneChoice == 1 ? Ninja.flUpYvalue : Ninja.flDownYvalue;
+				if (!Ninja.isDisableNinjaAction && !CSNinja.isChangingBG && Ninja.transform.position.y == side)
+				{
+					Host.Program.Touch(200, 300);
+				}
+				return Live<CSContinueNinjaLogic>() != null || GD.theGameState == GameState.GameOver;
+			}, 60f);
+		}
+
+		/// <summary>The first scene's stretch, the dragon's ride, the landing in the next scene.</summary>
+		static bool LandInTheNextScene(GameStart g)
+		{
+			return g.RunUntil(() => CSNinja.intSceneChoice == 2 && !CSNinja.isChangingBG, 90f);
+		}
+
 		static gs::GameServer.Request Sent(GameStart g, int funcId)
 		{
 			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
@@ -157,6 +178,55 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The Phenix's fire burns on the dragon's ride and goes out at the landing; the fire ball's fire then shoots the bat and the ball ahead.</summary>
+		[Fact]
+		public void FireBurnsOnThePhenixRideAndFromTheFireBall()
+		{
+			using (GameStart g = new GameStart(s => { s.SetVar("dragon", "3"); s.SetVar("phenixLevel", "1"); }))
+			{
+				Assert.True(StartRun(g) && g.RunUntil(() => GD.isDragonGetCoin, 60f));
+				Assert.NotNull(Live<CSSkillFireBuff>());
+				Assert.True(LandInTheNextScene(g));
+				Assert.Null(Live<CSSkillFireBuff>());
+				uint kills = GD.SingleDailyAmout[(int)DMType.Enemy];
+				Assert.True(g.RunUntil(() => Live<CSSkillFireBuff>() != null, 30f));
+				Assert.True(g.RunUntil(() => GD.SingleDailyAmout[(int)DMType.Enemy] == kills + 2 && Ninja.theProShield == null, 30f));
+				Assert.DoesNotContain(GD.AllSmallEnemys, e => e != null && e.activeInHierarchy && e.transform.position.x < Ninja.transform.position.x + 300);
+			}
+		}
+
+		/// <summary>With the thunder ball's shield on, the blade met on the line turns to energy: its score, a coin trail, the blade gone.</summary>
+		[Fact]
+		public void EnemyMetUnderTheShieldTurnsToEnergy()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(StartRun(g) && LandInTheNextScene(g));
+				Assert.True(g.RunUntil(() => Ninja.theProShield != null, 30f));
+				CSEnemy_Blade blade = GD.AllEnemys.Select(e => e.GetComponent<CSEnemy_Blade>())
+					.Where(b => b != null && b.transform.position.x > Ninja.transform.position.x).OrderBy(b => b.transform.position.x).First();
+				float score = 0;
+				UnityEngine.Object[] before = null;
+				Assert.True(g.RunUntil(() =>
+				{
+					if (!blade.myCollider.enabled)
+					{
+						return true;
+					}
+					score = Ninja.Score_Total;
+					before = UnityEngine.Object.FindObjectsOfType(typeof(CSEnemyToScore));
+					return false;
+				}, 10f));
+				CSEnemyToScore energy = (CSEnemyToScore)UnityEngine.Object.FindObjectsOfType(typeof(CSEnemyToScore)).Except(before).Single();
+				Assert.Contains(energy.iScoreAdd, new[] { 100, 200 });
+				// the frame's own running points and the ninja's score bonuses come on top
+				Assert.InRange(Ninja.Score_Total - score, energy.iScoreAdd, 2 * energy.iScoreAdd + 50);
+				Assert.DoesNotContain(blade.gameObject, GD.AllEnemys);
+				Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(CSCoin_Trail)).Cast<CSCoin_Trail>(), t => t.gameObject.activeInHierarchy);
+				Assert.False(Ninja.isDying);
+			}
+		}
+
 		[Fact]
 		public void PauseShowsTheDistanceAndResumesAfterTheCountdown()
 		{
@@ -201,6 +271,138 @@ namespace Game.Tests
 				Assert.False(Ninja.isDying);
 				Assert.Equal(GameState.Gaming, GD.theGameState);
 				Assert.Equal(Ninja.flUpYvalue, Ninja.transform.position.y);
+			}
+		}
+
+		[Fact]
+		public void OwnNinjasContinueForJadeAndATitleOpensTheSecond()
+		{
+			// two more ninjas of the player's own and the title 上忍 (FinalTitle.Asura)
+			using (GameStart g = new GameStart(s => { s.SetVar("ninjaLevel1", "5"); s.SetVar("ninjaLevel2", "3"); s.SetVar("title", "5"); }))
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(DieAgain(g));
+				CSContinueNinjaLogic board = Live<CSContinueNinjaLogic>();
+				Assert.Equal(new[] { "5", "3" }, board.STContinueLv.Where(t => t.gameObject.activeInHierarchy).Select(t => t.Text));
+				Assert.Equal("3", board.STContinuePrice[0].Text);
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.Equal(97UL, GD.Bank.Jades);
+				Assert.Equal(NinjaName.AJMD, GD.ninjaInUse.NinjaName);
+				Assert.True(DieAgain(g));
+				board = Live<CSContinueNinjaLogic>();
+				Assert.Equal("10", board.STContinuePrice[0].Text);
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.Equal(87UL, GD.Bank.Jades);
+				Assert.Equal(NinjaName.TieJia, GD.ninjaInUse.NinjaName);
+				Assert.Equal(GameState.Gaming, GD.theGameState);
+			}
+			// too few jades: the buy dialog stops the countdown; closed, the countdown starts again
+			using (GameStart g = new GameStart(s => { s.SetVar("ninjaLevel1", "5"); s.SetVar("jades", "2"); }))
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(DieAgain(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.Equal("勾玉不够", Live<CSBuyCoin>().STBuyDes.Text);
+				string left = Live<CSContinueNinjaLogic>().STTime.Text;
+				g.Wait(2f);
+				Assert.Equal(left, Live<CSContinueNinjaLogic>().STTime.Text);
+				g.Press("CSBuyCoin.ClickCloseBuyCoin");
+				Assert.Equal("9", Live<CSContinueNinjaLogic>().STTime.Text);
+				Assert.Equal(2UL, GD.Bank.Jades);
+			}
+		}
+
+		[Fact]
+		public void MoneyContinueWaitsForTheChannelsPayment()
+		{
+			using (GameStart g = new GameStart(s => s.SetVar("ninjaLevel1", "5")))
+			{
+				Assert.True(StartRun(g) && DieUnderTheLine(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(DieAgain(g));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				// the third death: no own ninja left; any title may pay money
+				Assert.True(DieAgain(g));
+				CSContinueNinjaLogic board = Live<CSContinueNinjaLogic>();
+				Assert.Equal("￥2.0", board.STMoneyCost.Text);
+				g.Press("CSContinueNinjaLogic.ClickMoneyContinue");
+				Assert.True(g.RunUntil(() => Text("Main Camera/ObjReceivedWord(Clone)/STShowWord") == "支付未完成."));
+				Assert.Equal("9", board.STTime.Text);
+				Assert.Equal(0f, Time.timeScale);
+				Sdk.ChannelSdk.SetPaid("sms_resurrection");
+				g.Press("CSContinueNinjaLogic.ClickMoneyContinue");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() == null));
+				Assert.Equal(1f, Time.timeScale);
+				Assert.Equal(GameState.Gaming, GD.theGameState);
+				// the paid continue brings back the ninja that the run started with
+				Assert.Equal(NinjaName.XiaoHei, GD.ninjaInUse.NinjaName);
+			}
+		}
+
+		[Fact]
+		public void TitleExamsContinueIsPaidOnTheServer()
+		{
+			// a 下忍's 中忍 exam (no input: the runner dies in it) with a ninja of his own to continue
+			System.Action<gs::GameServer.Server> exam = s => { s.SetVar("title", "2"); s.SetVar("fame", "300"); s.SetVar("ninjaLevel1", "5"); };
+			// the server finds too few coins: its word and the buy dialog, the board stays
+			using (GameStart g = new GameStart(s => { exam(s); s.SetReply(65, new[] { "-2", "100", "0" }); }))
+			{
+				Assert.True(g.ToMainMenu());
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f));
+				Assert.Equal("3", Live<CSContinueNinjaLogic>().STContinuePrice[0].Text);
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(g.RunUntil(() => Text("Main Camera/ObjReceivedWord(Clone)/STShowWord") == "忍币不足"));
+				Assert.Equal("忍币不够", Live<CSBuyCoin>().STBuyDes.Text);
+				Assert.Equal(0UL, GD.Bank.Coins);
+				Assert.NotNull(Live<CSContinueNinjaLogic>());
+			}
+			using (GameStart g = new GameStart(exam))
+			{
+				Assert.True(g.ToMainMenu());
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f));
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() == null));
+				// the exam's continue (type 1), the second life; no jade taken here
+				Assert.Equal(new[] { "10001", "1", "2", "0" }, Sent(g, 65).Cells);
+				Assert.Equal(100UL, GD.Bank.Jades);
+				Assert.Equal(1f, Time.timeScale);
+			}
+		}
+
+		[Fact]
+		public void LostConnectionHoldsTheExamsContinueUntilReconnected()
+		{
+			using (GameStart g = new GameStart(s => { s.SetVar("title", "2"); s.SetVar("fame", "300"); s.SetVar("ninjaLevel1", "5"); }))
+			{
+				Assert.True(g.ToMainMenu());
+				int gate = g.Server.GatePort, router = g.Server.RouterPort;
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSBtnManager.ClickOpenMenuTitle");
+				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+				g.Press("CSNinjaTitle.ClickTitleExam");
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f));
+				g.Server.Stop();
+				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
+				// the payment's request finds no server: the net board, the countdown held
+				Assert.True(g.RunUntil(() => Shown("TrNetConnectedBoard") != null));
+				string left = Live<CSContinueNinjaLogic>().STTime.Text;
+				g.RunUntil(() => false, 2f);
+				Assert.Equal(left, Live<CSContinueNinjaLogic>().STTime.Text);
+				// reconnected, the unpaid continue lets the countdown end the exam
+				g.Server.Start(gate, router);
+				g.Press("CSCallBackEvent.ClickReconnectNet");
+				Assert.True(g.RunUntil(() => GD.theGameState == GameState.GameOver && Live<CSContinueNinjaLogic>() == null, 30f));
+				Assert.Equal(GameMode.Tutorial, GD.theGameMode);
 			}
 		}
 
@@ -335,7 +537,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void NewPlayersFirstRunIsTheTutorialEndingInItsPass()
+		public void NewPlayersFirstRunIsTheTutorialWhoseHintsWaitForTheTap()
 		{
 			using (GameStart g = new GameStart(s => s.SetVar("passedTutorials", "")))
 			{
@@ -344,8 +546,30 @@ namespace Game.Tests
 				Assert.Equal(GameMode.Tutorial, GD.theGameMode);
 				Assert.NotNull(Ninja.csTutorialHint);
 				Assert.Null(Sent(g, 102));
+				// the jump hint: the game stands still on its prompt until the right half is tapped (the left does nothing)
+				CSTutorialHint hint = Ninja.csTutorialHint;
+				Assert.True(g.RunUntil(() => Time.timeScale == 0f, 30f));
+				Assert.True(hint.TrtutorialWords[1].gameObject.activeSelf && hint.theBlack.gameObject.activeSelf);
+				float distance = Ninja.flDistance;
+				g.Wait(1.5f);
+				Host.Program.Touch(200, 300);
+				g.Wait(0.1f);
+				Assert.Equal(0f, Time.timeScale);
+				Assert.Equal(distance, Ninja.flDistance);
+				Host.Program.Touch(700, 300);
+				g.Wait(0.2f);
+				Assert.Equal(1f, Time.timeScale);
+				Assert.False(hint.theBlack.gameObject.activeSelf);
+				Assert.True(Ninja.transform.position.y > Ninja.flUpYvalue);
+				// the flip hint: a tap on the left half flips the ninja under the line; the next hint turns it back
+				Assert.True(g.RunUntil(() => Time.timeScale == 0f, 30f));
+				Assert.True(hint.TrtutorialWords[2].gameObject.activeSelf);
+				g.Wait(1.5f);
+				Host.Program.Touch(200, 300);
+				Assert.True(g.RunUntil(() => Ninja.transform.position.y == Ninja.flDownYvalue, 5f));
 				// the tutorial's last hint ends it: passed, the first pass's board
 				Assert.True(g.RunUntil(() => Live<CSFirstPassTutorial>() != null, 60f));
+				Assert.Equal(Ninja.flUpYvalue, Ninja.transform.position.y);
 				int passes = g.Server.Requests.Count(r => r.FuncId == 14);
 				g.Press("CSFirstPassTutorial.ClickFinishFirstTutorial");
 				Assert.True(g.RunUntil(() => g.Server.Requests.Count(r => r.FuncId == 14) == passes + 1 && GD.theGameState == GameState.GameMenu));
