@@ -22,7 +22,6 @@ namespace Game.Tests
 		readonly StringWriter mLogText = new StringWriter();
 		readonly TextWriter mLog;
 		readonly bool mOwnPrefs;
-		bool mDisposed;
 		static GameStart sLast;
 
 		/// <param name="replies">changes to the server's replies before it starts (SetReply, SetVar, ...)</param>
@@ -30,10 +29,10 @@ namespace Game.Tests
 		/// <param name="noServer">nothing listens where the game connects</param>
 		public GameStart(Action<gs::GameServer.Server> replies = null, string prefs = null, bool noServer = false)
 		{
-			// a start that a failed helper never disposed: its player quits first (else its server and connection live on)
+			// a start that a failed helper never disposed: its player quits first (else its connection and server live on)
 			if (sLast != null)
 			{
-				sLast.Dispose();
+				sLast.Quit();
 			}
 			sLast = this;
 			Player.Reset();
@@ -220,20 +219,22 @@ namespace Game.Tests
 			return ToLoginButtons() && LoginAsGuest() && ToGameScene();
 		}
 
-		public void Dispose()
+		/// <summary>
+		/// The player quits: the connection closes (else its late events reach the next test's game through the static
+		/// PublicHolder.Instance) and the server stops.
+		/// </summary>
+		void Quit()
 		{
-			if (mDisposed)
-			{
-				return;
-			}
-			mDisposed = true;
-			// the player quits: the connection closes (else its late events reach the next test's game through the
-			// static PublicHolder.Instance)
 			if (PublicHolder.Instance != null && PublicHolder.Instance.GlobalData != null && PublicHolder.Instance.GlobalData.client != null)
 			{
 				PublicHolder.Instance.GlobalData.client.Disable();
 			}
 			Server.Stop();
+		}
+
+		public void Dispose()
+		{
+			Quit();
 			Player.Reset();
 			if (mOwnPrefs)
 			{
