@@ -11,13 +11,6 @@ namespace Game.Tests
 		const string Character = "Main Camera/ObjCharacter(Clone)";
 		const string Dragon = "Main Camera/ObjDragon(Clone)";
 
-		static CSGlobalData GD { get { return PublicHolder.Instance.GlobalData; } }
-
-		static gs::GameServer.Request Sent(GameStart g, int funcId)
-		{
-			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
-		}
-
 		[Fact]
 		public void NinjaScreenUpgradesUnlocksAndSelects()
 		{

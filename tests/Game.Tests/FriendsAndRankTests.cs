@@ -13,13 +13,6 @@ namespace Game.Tests
 	{
 		const string Friends = "Ninja/SLFriendsList/Mover";
 
-		static GameStart AtMainMenu(Action<gs::GameServer.Server> replies = null)
-		{
-			GameStart g = new GameStart(replies);
-			Assert.True(g.ToMainMenu(), g.Log);
-			return g;
-		}
-
 		// player 10002 finished last week second (replies.json): the reward board comes up over the menu at sign-in
 		static GameStart AtRankReward(Action<gs::GameServer.Server> replies = null)
 		{

@@ -177,6 +177,22 @@ namespace Game.Tests
 			return UnityEngine.Object.FindObjectsOfType(typeof(T)).Cast<T>().FirstOrDefault(m => m.gameObject.activeInHierarchy);
 		}
 
+		public static CSGlobalData GD { get { return PublicHolder.Instance.GlobalData; } }
+
+		/// <summary>The last request of that FuncId the game sent, or null.</summary>
+		public static gs::GameServer.Request Sent(GameStart g, int funcId)
+		{
+			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
+		}
+
+		/// <summary>A start that has reached the main menu (the test disposes it).</summary>
+		public static GameStart AtMainMenu(Action<gs::GameServer.Server> replies = null)
+		{
+			GameStart g = new GameStart(replies);
+			Xunit.Assert.True(g.ToMainMenu(), g.Log);
+			return g;
+		}
+
 		/// <summary>The Loading scene's own start: the holder's services, then the server check (GetServerInfo) answered.</summary>
 		public bool ToLoginButtons()
 		{

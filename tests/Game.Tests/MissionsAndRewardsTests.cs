@@ -15,13 +15,6 @@ namespace Game.Tests
 		const string Rows = Mission + "TrItemsShow/Activities/SLActivityList/Mover/";
 		const string Toast = "Main Camera/ObjReceivedWord(Clone)/STShowWord";
 
-		static GameStart AtMenu(Action<gs::GameServer.Server> replies = null)
-		{
-			GameStart g = new GameStart(replies);
-			Assert.True(g.ToMainMenu(), g.Log);
-			return g;
-		}
-
 		// the request sent and its answer handled (the wait circle that went up with it is down again)
 		static bool Answered(GameStart g, int funcId)
 		{
@@ -40,7 +33,7 @@ namespace Game.Tests
 		[Fact]
 		public void DailyMissionShowsItsProgressAndGivesTheFinishedMissionsReward()
 		{
-			using (GameStart g = AtMenu(s => s.SetVar("missionAmount", "1000")))
+			using (GameStart g = AtMainMenu(s => s.SetVar("missionAmount", "1000")))
 			{
 				g.Press("CSBtnManager.ClickMission");
 				Assert.True(Answered(g, 21));
@@ -65,7 +58,7 @@ namespace Game.Tests
 		[Fact]
 		public void ActivitiesListTheirProgressGiveRewardsAndSyncTheMonthlyCardOnANewDay()
 		{
-			using (GameStart g = AtMenu(s => { s.SetVar("giftBox", "1"); s.SetVar("cardDays", "25"); s.SetVar("cardJades", "60"); }))
+			using (GameStart g = AtMainMenu(s => { s.SetVar("giftBox", "1"); s.SetVar("cardDays", "25"); s.SetVar("cardJades", "60"); }))
 			{
 				g.Press("CSBtnManager.ClickMission");
 				Assert.True(Answered(g, 21) && g.RunUntil(() => GameStart.Shown(Rows + "CCItem 2") != null));
@@ -119,7 +112,7 @@ namespace Game.Tests
 		[Fact]
 		public void ActivationCodeGivesItsRewardAndRefusalsGetTheirMessages()
 		{
-			using (GameStart g = AtMenu())
+			using (GameStart g = AtMainMenu())
 			{
 				g.Press("CSBtnManager.ClickActivityCode");
 				g.Press("CSActivityCode.ClickAcceptActiveCodeGiftFromServer");
@@ -147,7 +140,7 @@ namespace Game.Tests
 		[Fact]
 		public void ToastsFadeAwayAndTheRewardDialogClosesWithTheNewFame()
 		{
-			using (GameStart g = AtMenu(s => s.SetReply(75, new[] { "0", "3", "5", "0", "5" })))
+			using (GameStart g = AtMainMenu(s => s.SetReply(75, new[] { "0", "3", "5", "0", "5" })))
 			{
 				CSReceiveRewardDialog.Instance.ShowReceivedWord("one");
 				CSReceiveRewardDialog.Instance.ShowReceivedWord("two");
@@ -198,7 +191,7 @@ namespace Game.Tests
 		[Fact]
 		public void RefusedRewardsGetTheirMessages()
 		{
-			using (GameStart g = AtMenu(s => s.SetVar("missionAmount", "1000")))
+			using (GameStart g = AtMainMenu(s => s.SetVar("missionAmount", "1000")))
 			{
 				g.Press("CSBtnManager.ClickMission");
 				Assert.True(Answered(g, 21));
@@ -228,7 +221,7 @@ namespace Game.Tests
 		[Fact]
 		public void ActivationCodeKeepsTwentyCharactersAndAnEmptyAnswerIsRefused()
 		{
-			using (GameStart g = AtMenu(s => s.SetReply(41, 5, 1)))
+			using (GameStart g = AtMainMenu(s => s.SetReply(41, 5, 1)))
 			{
 				g.Press("CSBtnManager.ClickActivityCode");
 				TouchScreenKeyboard.typedText = "2151234567890123456789";

@@ -16,8 +16,7 @@ namespace Game.Tests
 
 		static GameStart ToLobby(Action<gs::GameServer.Server> replies = null)
 		{
-			GameStart g = new GameStart(replies);
-			Assert.True(g.ToMainMenu(), g.Log);
+			GameStart g = AtMainMenu(replies);
 			g.Press("CSBtnManager.ClickNinjaWars");
 			return g;
 		}

@@ -10,8 +10,6 @@ namespace Game.Tests
 	// to the submitted result and its board, as a player does it from the host's scenes against the server stand-in.
 	public class RunTests
 	{
-		static CSGlobalData GD { get { return PublicHolder.Instance.GlobalData; } }
-
 		static CSNinja Ninja { get { return CSNinja.singleNinja; } }
 
 		/// <summary>The main menu, the play button, then the ninja's drop onto the line.</summary>
@@ -47,11 +45,6 @@ namespace Game.Tests
 		static bool LandInTheNextScene(GameStart g)
 		{
 			return g.RunUntil(() => CSNinja.intSceneChoice == 2 && !CSNinja.isChangingBG, 90f);
-		}
-
-		static gs::GameServer.Request Sent(GameStart g, int funcId)
-		{
-			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
 		}
 
 		[Fact]

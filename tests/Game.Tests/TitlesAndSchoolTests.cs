@@ -15,8 +15,6 @@ namespace Game.Tests
 		const string Card = "ObjNinjaTitle(Clone)/";
 		const string Hint = "ObjTutorial(Clone)/";
 
-		static CSGlobalData GD { get { return PublicHolder.Instance.GlobalData; } }
-
 		static Action<gs::GameServer.Server> Vars(params string[] nameValues)
 		{
 			return s =>
@@ -26,11 +24,6 @@ namespace Game.Tests
 					s.SetVar(nv.Substring(0, nv.IndexOf('=')), nv.Substring(nv.IndexOf('=') + 1));
 				}
 			};
-		}
-
-		static gs::GameServer.Request Sent(GameStart g, int funcId)
-		{
-			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
 		}
 
 		/// <summary>A press once the menu's buttons are awake (a press while they sleep does nothing, as in the game).</summary>
