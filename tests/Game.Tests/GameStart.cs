@@ -185,6 +185,13 @@ namespace Game.Tests
 			return g.Server.Requests.LastOrDefault(r => r.FuncId == funcId);
 		}
 
+		/// <summary>A press once the menu's buttons are awake (a press while they sleep does nothing, as in the game).</summary>
+		public static string PressAwake(GameStart g, string handler)
+		{
+			g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
+			return g.Press(handler);
+		}
+
 		/// <summary>A start that has reached the main menu (the test disposes it).</summary>
 		public static GameStart AtMainMenu(Action<gs::GameServer.Server> replies = null)
 		{

@@ -334,20 +334,23 @@ namespace Game.Tests
 			}
 		}
 
+		// a 下忍 (title 2, fame 300) with a ninja of his own to continue
+		static readonly System.Action<gs::GameServer.Server> Exam = s => { s.SetVar("title", "2"); s.SetVar("fame", "300"); s.SetVar("ninjaLevel1", "5"); };
+
+		/// <summary>The 中忍 exam from the title card; no input: the runner dies in it, to its continue board.</summary>
+		static bool DieInTheExam(GameStart g)
+		{
+			return g.ToMainMenu() && PressAwake(g, "CSBtnManager.ClickOpenMenuTitle") != null && PressAwake(g, "CSNinjaTitle.ClickTitleExam") != null
+				&& g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f);
+		}
+
 		[Fact]
 		public void TitleExamsContinueIsPaidOnTheServer()
 		{
-			// a 下忍's 中忍 exam (no input: the runner dies in it) with a ninja of his own to continue
-			System.Action<gs::GameServer.Server> exam = s => { s.SetVar("title", "2"); s.SetVar("fame", "300"); s.SetVar("ninjaLevel1", "5"); };
 			// the server finds too few coins: its word and the buy dialog, the board stays
-			using (GameStart g = new GameStart(s => { exam(s); s.SetReply(65, new[] { "-2", "100", "0" }); }))
+			using (GameStart g = new GameStart(s => { Exam(s); s.SetReply(65, new[] { "-2", "100", "0" }); }))
 			{
-				Assert.True(g.ToMainMenu());
-				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
-				g.Press("CSBtnManager.ClickOpenMenuTitle");
-				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
-				g.Press("CSNinjaTitle.ClickTitleExam");
-				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f));
+				Assert.True(DieInTheExam(g));
 				Assert.Equal("3", Live<CSContinueNinjaLogic>().STContinuePrice[0].Text);
 				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
 				Assert.True(g.RunUntil(() => Text("Main Camera/ObjReceivedWord(Clone)/STShowWord") == "忍币不足"));
@@ -355,14 +358,9 @@ namespace Game.Tests
 				Assert.Equal(0UL, GD.Bank.Coins);
 				Assert.NotNull(Live<CSContinueNinjaLogic>());
 			}
-			using (GameStart g = new GameStart(exam))
+			using (GameStart g = new GameStart(Exam))
 			{
-				Assert.True(g.ToMainMenu());
-				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
-				g.Press("CSBtnManager.ClickOpenMenuTitle");
-				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
-				g.Press("CSNinjaTitle.ClickTitleExam");
-				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f));
+				Assert.True(DieInTheExam(g));
 				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
 				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() == null));
 				// the exam's continue (type 1), the second life; no jade taken here
@@ -375,15 +373,10 @@ namespace Game.Tests
 		[Fact]
 		public void LostConnectionHoldsTheExamsContinueUntilReconnected()
 		{
-			using (GameStart g = new GameStart(s => { s.SetVar("title", "2"); s.SetVar("fame", "300"); s.SetVar("ninjaLevel1", "5"); }))
+			using (GameStart g = new GameStart(Exam))
 			{
-				Assert.True(g.ToMainMenu());
+				Assert.True(DieInTheExam(g));
 				int gate = g.Server.GatePort, router = g.Server.RouterPort;
-				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
-				g.Press("CSBtnManager.ClickOpenMenuTitle");
-				g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
-				g.Press("CSNinjaTitle.ClickTitleExam");
-				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f));
 				g.Server.Stop();
 				g.Press("CSContinueNinjaLogic.ClickCtuCharacter0");
 				// the payment's request finds no server: the net board, the countdown held

@@ -26,13 +26,6 @@ namespace Game.Tests
 			};
 		}
 
-		/// <summary>A press once the menu's buttons are awake (a press while they sleep does nothing, as in the game).</summary>
-		static string PressAwake(GameStart g, string handler)
-		{
-			g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork);
-			return g.Press(handler);
-		}
-
 		static bool LevelSeven(GameStart g)
 		{
 			return g.RunUntil(() => Text("ObjLevelUp(Clone)/STLevel") == "7", 30f);
