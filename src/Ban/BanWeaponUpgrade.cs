@@ -200,8 +200,7 @@ public class BanWeaponUpgrade : MonoBehaviour
 			aPro.gameObject.SetActive(false);
 		}
 		
-		if(banWeapon.protertyIndex>=0)
-			textureWeaponProperty[banWeapon.protertyIndex].gameObject.SetActive(true);
+		textureWeaponProperty[banWeapon.protertyIndex].gameObject.SetActive(true);
 		
 		
 		numberCurLevel.Text = ""+banWeapon.curLevel;

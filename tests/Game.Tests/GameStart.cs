@@ -258,11 +258,14 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Quit();
+			string errors = string.Join("\n", Player.Errors);
 			Player.Reset();
 			if (mOwnPrefs)
 			{
 				File.Delete(Prefs);
 			}
+			// a script's exception (the player logs it and goes on, as Unity does) fails the job
+			Xunit.Assert.True(errors == "", errors);
 		}
 	}
 }

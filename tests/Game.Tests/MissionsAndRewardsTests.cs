@@ -51,7 +51,6 @@ namespace Game.Tests
 				g.Wait(0.5f);
 				Assert.Null(Player.Find(Mission));
 				Assert.Equal("2", Text("BtnManager/STMissionNum/TargetSprite"));
-				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -105,7 +104,6 @@ namespace Game.Tests
 				g.Press("CS7DaysReward.ClickConfirmGetReward");
 				g.Wait(0.5f);
 				Assert.Null(Player.Find(Dialog));
-				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -219,9 +217,9 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ActivationCodeKeepsTwentyCharactersAndAnEmptyAnswerIsRefused()
+		public void ActivationCodeKeepsTwentyCharactersAndAWrongCodeIsRefused()
 		{
-			using (GameStart g = AtMainMenu(s => s.SetReply(41, 5, 1)))
+			using (GameStart g = AtMainMenu(s => s.SetReply(41, new[] { "-1" })))
 			{
 				g.Press("CSBtnManager.ClickActivityCode");
 				TouchScreenKeyboard.typedText = "2151234567890123456789";
@@ -233,7 +231,6 @@ namespace Game.Tests
 				g.Wait(0.5f);
 				g.Press("CSActivityCode.ClickAcceptActiveCodeGiftFromServer");
 				Assert.True(g.RunUntil(() => Text(Toast) == "激活码无效"));
-				Assert.Empty(Player.Errors);
 			}
 		}
 

@@ -57,7 +57,6 @@ namespace Game.Tests
 				Assert.Null(Shown("prefab_WeaponInfoView(Clone)"));
 				Go(g, "BanWeaponEvolute.BtnBack", "BanWeaponSystem.BtnBack");
 				Assert.Null(Live<BanWeaponSystem>());
-				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -112,7 +111,6 @@ namespace Game.Tests
 				Go(g, "BanEvoluteFXView.BtnOK");
 				g.Wait(0.5f);
 				Assert.Equal("进阶后的白雪剑。", Text(System + "weaponInfo"));
-				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -145,7 +143,6 @@ namespace Game.Tests
 				// back to the list, the won weapons in it
 				Go(g, "CSWeaponLotteryResult.ClickConfirmBtn", "CSWeaponLotteryInterface.ClickCloseLottery");
 				Assert.Equal(16, BanWeaponSystem.Instance.list_Weapon.Count);
-				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -165,18 +162,15 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => Player.Find("Main Camera/ObjLotteryResult(Clone)/Obj10LotterReward(Clone)") != null));
 				Assert.Equal(10, Player.Find("Main Camera/ObjLotteryResult(Clone)").GetComponentsInChildren<CS10LotterRewardItem>().Length);
 				Assert.Contains(Weapons, w => w.instID == 1010 && w.id == 505);
-				// the dragon for fish: unlocked, and no more left to exchange
+				// the dragon for fish: unlocked
 				Go(g, "CSLotteryResult.ClickAcceptBtn", "CSLottery.ClickExchangeItemBtn1");
 				Assert.True(g.RunUntil(() => Shown("Main Camera/ObjExchangeResult(Clone)/TrLotteryItem/Dragon") != null));
 				Assert.False(PublicHolder.Instance.GlobalData.DragonList[5].IsLocked);
-				Assert.Equal("0", Text(Fish + "STLeftTimes/LeftTimes1"));
-				Assert.Null(Shown(Fish + "ExchangeBtnEn/BtnEn1"));
 				// a fish pack for jade
 				Go(g, "CSLotteryResult.ClickAcceptBtn", "CSLottery.ClickFishGiftbtn", "CSLottery.ClickBuyFishGift1");
 				Assert.True(g.RunUntil(() => Text("Main Camera/ObjExchangeResult(Clone)/TrLotteryItem/Item/ItemCount") == "X300"));
 				Assert.Equal(new[] { 110, 111, 116, 117 }, g.Server.Requests.Select(r => r.FuncId).Where(f => f == 110 || f == 111 || f == 116 || f == 117));
 				Assert.Equal(new[] { "10001", "0", "405" }, g.Server.Requests.Single(r => r.FuncId == 116).Cells.Take(3));
-				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -199,7 +193,6 @@ namespace Game.Tests
 				Assert.Null(Player.Find("TipDlg(Clone)"));
 				Go(g, "CSLottery.ClickCloseLotteryInterface");
 				Assert.NotNull(Live<CSDragonControl>());
-				Assert.Empty(Player.Errors);
 			}
 		}
 

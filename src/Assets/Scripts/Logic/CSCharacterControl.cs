@@ -1456,7 +1456,7 @@ public class CSCharacterControl : MonoBehaviour
     {
         PublicHolder.Instance.GlobalData.ninjaHandler.HandleNinja((NinjaName)_idx);
         BanWeaponTemp weaponTemp = PublicHolder.Instance.GlobalData.GetBanWeaponTempByInstID(PublicHolder.Instance.GlobalData.ninjaHandler.WeaponInstID);
-        BanWeapon _weapon = (weaponTemp == null) ? null : weaponTemp.ToBanWeapon();
+        BanWeapon _weapon = weaponTemp.ToBanWeapon();
         if (null != _weapon)
         {
             PSWepInMuNinja[_idx].DoAnim(_weapon.weaponPictureID);

@@ -874,7 +874,7 @@ public class CSDragonControl : MonoBehaviour
 					PublicHolder.Instance.GlobalData.Logger(string.Format("{0} itemData is null", nDragonName), true);
 				    this.txFlyBonusNextValue.Text = string.Format(
 				    "-->(" + PublicHolder.Instance.WordsInNinja.StrWordsInDragonControl[0] + " {0}%)", 
-				    (int)(PublicHolder.Instance.GlobalData.DragonList[(int)nDragonName].DragonScoreAdd(false) * 0.35));
+				    (int)(GetFlyBonus(nDragonName, itemData) * 0.35));
 				    
 				    this.txFeedBonusNextValue.Text = string.Empty;
 			    }

@@ -659,7 +659,6 @@ public class CSLottery : MonoBehaviour
                 if (itemid == 405)
                 {
                     PublicHolder.Instance.GlobalData.DragonList[5].Unlock();
-                    exchangeItemDataList[0].curCount = 0;
                 }
                 //武器的兑换
                 else if (PublicHolder.Instance.GlobalData.IsWeaponIDCorrect(itemid) == true)

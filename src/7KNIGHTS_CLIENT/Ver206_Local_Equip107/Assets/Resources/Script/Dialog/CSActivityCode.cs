@@ -123,7 +123,7 @@ public class CSActivityCode : MonoBehaviour {
 				Destroy(gameObject) ;
 			} else {
 				//Wrong Code
-				ShowNotCorrectActivationCode(tab.Value.Count > 0 ? tab.Value[0][0] : "-1") ;
+				ShowNotCorrectActivationCode(tab.Value[0][0]) ;
 			}	
 		} else {
 			ShowNotCorrectActivationCode() ;
