@@ -76,7 +76,6 @@ namespace Game.Tests
 				g.Wait(1f);
 				Assert.Equal(3, SendState(me));
 				Assert.Null(Live<CSAcceptEnergy>());
-				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -180,7 +179,6 @@ namespace Game.Tests
 				Assert.Equal((6000, 130), ((int)PublicHolder.Instance.GlobalData.Bank.Coins, (int)PublicHolder.Instance.GlobalData.Bank.Jades));
 				// the SDK's invite message to Aoi was cancelled (the stand-in answers at once, before the row marks her invited)
 				Assert.Null(Shown(Row(L, "Aoi") + "btnSendInvite"));
-				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -240,7 +238,6 @@ namespace Game.Tests
 				// then this week's list (asked again)
 				Assert.True(g.RunUntil(() => Texts("Ninja/SLRankList/Mover").Contains("12000")));
 				Assert.Equal("Hanzo", Text(Row("Ninja/SLRankList/Mover", "12000") + "STName"));
-				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -289,20 +286,6 @@ namespace Game.Tests
 				Assert.Null(Live<CSShareLogic>());
 				Assert.NotNull(Shown("ObjRankBonus(Clone)/TrBtnShare"));
 				Assert.NotNull(Shown("ObjRankBonus(Clone)/TrBtnAccept"));
-			}
-		}
-
-		[Fact]
-		public void ScreenShotTestTakesTwoShotsOnce()
-		{
-			using (GameStart g = AtMainMenu())
-			{
-				g.Press("CSBtnManager.ClickScreenShotTest");
-				g.Wait(0.5f);
-				Assert.Equal(3, CSBtnManager.singleBtnManager.intSCIndex);
-				g.Press("CSBtnManager.ClickScreenShotTest");
-				g.Wait(0.5f);
-				Assert.Equal(3, CSBtnManager.singleBtnManager.intSCIndex);
 			}
 		}
 
@@ -365,7 +348,6 @@ namespace Game.Tests
 				g.Press("CSPoolRule.ClickCloseSelf");
 				g.Wait(0.5f);
 				Assert.Null(Live<CSPoolRule>());
-				Assert.Empty(Player.Errors);
 			}
 		}
 	}

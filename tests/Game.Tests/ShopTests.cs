@@ -210,9 +210,27 @@ namespace Game.Tests
 		[Fact]
 		public void ChannelTradeGoesToThePayAddressOfTheServerListAndTheOrderCheckSaysUnpaid()
 		{
+			AtMenuWithPayServer(pay => { }, (g, pay) =>
+			{
+				Assert.StartsWith("/goodsList?channel=Channel_Yixin", pay.Requests[0]);
+				g.Press("CSBtnManager.ClickShowSoul");
+				g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
+				Assert.True(g.RunUntil(() => Text(Toast) == "支付未完成."));
+				Assert.Contains("&goodsname=sms_energy5&playerID=10001&", pay.Requests[1]);
+				Sdk.ChannelSdk.SetPaid("sms_energy5");
+				g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
+				Assert.True(g.RunUntil(() => Live<CSEnergyControl>() == null) && Asked(g, 122));
+				Assert.Equal(3, pay.Requests.Length);
+			});
+		}
+
+		/// <summary>A pay server, named by the server list (GetServerInfo) that the game reads; the list's server chosen, a guest at the main menu.</summary>
+		static void AtMenuWithPayServer(Action<gs::GameServer.PayServer> replies, Action<GameStart, gs::GameServer.PayServer> play)
+		{
 			using (gs::GameServer.PayServer pay = new gs::GameServer.PayServer())
 			{
 				pay.Start(0);
+				replies(pay);
 				string list = Path.Combine(Path.GetTempPath(), "ninja-servers-" + Guid.NewGuid().ToString("N") + ".txt");
 				using (GameStart g = new GameStart(s => s.SetReply(80, new[] { "2", new Uri(list).AbsoluteUri })))
 				{
@@ -220,15 +238,7 @@ namespace Game.Tests
 					Assert.True(g.ToLoginButtons() && g.RunUntil(() => Shown("Main Camera/TrServerBtns/0") != null));
 					g.Tap("Main Camera/TrServerBtns/0", release: true);
 					Assert.True(g.LoginAsGuest() && g.ToGameScene());
-					Assert.StartsWith("/goodsList?channel=Channel_Yixin", pay.Requests[0]);
-					g.Press("CSBtnManager.ClickShowSoul");
-					g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
-					Assert.True(g.RunUntil(() => Text(Toast) == "支付未完成."));
-					Assert.Contains("&goodsname=sms_energy5&playerID=10001&", pay.Requests[1]);
-					Sdk.ChannelSdk.SetPaid("sms_energy5");
-					g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
-					Assert.True(g.RunUntil(() => Live<CSEnergyControl>() == null) && Asked(g, 122));
-					Assert.Equal(3, pay.Requests.Length);
+					play(g, pay);
 				}
 				File.Delete(list);
 			}
@@ -345,26 +355,15 @@ namespace Game.Tests
 		[Fact]
 		public void PayServerRefusalOrSilenceEndsTheTradeWithItsMessage()
 		{
-			using (gs::GameServer.PayServer pay = new gs::GameServer.PayServer())
+			AtMenuWithPayServer(pay => pay.SetReply("tradeRequest", "{\"result\":\"402\"}"), (g, pay) =>
 			{
-				pay.Start(0);
-				pay.SetReply("tradeRequest", "{\"result\":\"402\"}");
-				string list = Path.Combine(Path.GetTempPath(), "ninja-servers-" + Guid.NewGuid().ToString("N") + ".txt");
-				using (GameStart g = new GameStart(s => s.SetReply(80, new[] { "2", new Uri(list).AbsoluteUri })))
-				{
-					File.WriteAllText(list, "1 Local 127.0.0.1 " + g.Server.GatePort + " 127.0.0.1 " + pay.Port + "\n");
-					Assert.True(g.ToLoginButtons() && g.RunUntil(() => Shown("Main Camera/TrServerBtns/0") != null));
-					g.Tap("Main Camera/TrServerBtns/0", release: true);
-					Assert.True(g.LoginAsGuest() && g.ToGameScene());
-					g.Press("CSBtnManager.ClickShowSoul");
-					g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
-					Assert.True(g.RunUntil(() => Text(Toast) == "没有此商品，请尝试重新登录."));
-					pay.Stop();
-					g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
-					Assert.True(g.RunUntil(() => Text(Toast) == "网络异常，无法连接到支付服务器."));
-				}
-				File.Delete(list);
-			}
+				g.Press("CSBtnManager.ClickShowSoul");
+				g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
+				Assert.True(g.RunUntil(() => Text(Toast) == "没有此商品，请尝试重新登录."));
+				pay.Stop();
+				g.Press("CSEnergyControl.ClickMoneyBuyEntergy");
+				Assert.True(g.RunUntil(() => Text(Toast) == "网络异常，无法连接到支付服务器."));
+			});
 		}
 	}
 }

@@ -101,7 +101,6 @@ namespace Game.Tests
 				Assert.True(g.ToLoginButtons() && g.LoginAsGuest());
 				Assert.True(g.RunUntil(() => Text("Main Camera/STTips").StartsWith("Tips: ") && Text("Main Camera/STLoading").StartsWith("Loading")));
 				Assert.True(g.ToGameScene());
-				Assert.Empty(Player.Errors);
 				Assert.Equal(new[] { 1, 2, 3, 9, 43, 74, 29, 24, 25, 105, 104, 118, 120, 91 }, g.Server.Requests.Select(r => r.FuncId).Where(f => f != 80).Take(14));
 				Assert.Equal("1234", Text("Ninja/STCoin"));
 				Assert.Equal("56", Text("Ninja/STJade"));

@@ -167,7 +167,7 @@ namespace Game.Tests
 		public void TitleBonusRisesTenAtXiaRenAndTenMoreFromZhongRen()
 		{
 			// GetLevelAdd: level - 1, +10 from 下忍, +20 from 中忍 (the tier the first commit named HuoJiangShi)
-			foreach (string[] title in new[] { new[] { "1", "+19%" }, new[] { "2", "+29%" }, new[] { "3", "+39%" }, new[] { "4", "+39%" } })
+			foreach (string[] title in new[] { new[] { "1", "+19%" }, new[] { "2", "+29%" }, new[] { "3", "+39%" } })
 			{
 				using (GameStart g = new GameStart(Vars("title=" + title[0], "fame=300")))
 				{

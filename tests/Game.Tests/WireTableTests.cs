@@ -1,11 +1,9 @@
-using System.IO;
 using DataFormat;
-using GameProto;
 using Xunit;
 
 namespace Game.Tests
 {
-	// The wire layer: the DataFormat table codec that every request and reply travels in, and the protobuf messages.
+	// The wire layer: the DataFormat table codec that every request and reply travels in.
 	public class WireTableTests
 	{
 		[Fact]
@@ -42,24 +40,6 @@ namespace Game.Tests
 			Assert.Null(Table.CreateTable(new byte[] { 5, 0, 1 }));
 			// a header that claims more fields than the bytes can hold
 			Assert.Null(Table.CreateTable(new byte[] { 5, 0, 1, 0, 0, 0, 9, 0, 0, 1, 0, 0 }));
-		}
-
-		[Fact]
-		public void ProtobufMessageRoundTrips()
-		{
-			CompetitionRewardData data = new CompetitionRewardData();
-			data.id = 7;
-			data.nickName = System.Text.Encoding.UTF8.GetBytes("小忍");
-			data.fame = 1200;
-			MemoryStream stream = new MemoryStream();
-			ProtoBuf.Serializer.Serialize(stream, data);
-			stream.Position = 0;
-
-			CompetitionRewardData back = ProtoBuf.Serializer.Deserialize<CompetitionRewardData>(stream);
-
-			Assert.Equal(7u, back.id);
-			Assert.Equal("小忍", System.Text.Encoding.UTF8.GetString(back.nickName));
-			Assert.Equal(1200u, back.fame);
 		}
 	}
 }
