@@ -151,8 +151,8 @@ namespace GameServer
 			GatePort = ((IPEndPoint)mGate.LocalEndpoint).Port;
 			RouterPort = ((IPEndPoint)mRouter.LocalEndpoint).Port;
 			mRunning = true;
-			StartThread("Gate", GateLoop);
-			StartThread("Router", RouterLoop);
+			StartThread("Gate", () => AcceptLoop(mGate, SendRouter));
+			StartThread("Router", () => AcceptLoop(mRouter, Take));
 			WriteLog("listening: gate 127.0.0.1:" + GatePort + ", router 127.0.0.1:" + RouterPort + ", " + mBook.Count + " replies");
 		}
 
@@ -298,71 +298,64 @@ namespace GameServer
 		#endregion
 
 		#region gate
-		private void GateLoop()
+		// the gate's and the router's listeners: each socket taken as it comes, until the server stops
+		private void AcceptLoop(TcpListener listener, Action<Socket> take)
 		{
 			while (mRunning)
 			{
 				Socket s;
 				try
 				{
-					s = mGate.AcceptSocket();
+					s = listener.AcceptSocket();
 				}
 				catch
 				{
 					break;
 				}
-				try
+				take(s);
+			}
+		}
+
+		private void SendRouter(Socket s)
+		{
+			try
+			{
+				// 8 bytes: the router's IPv4 octets, then its port as a little-endian int32, xor ClientAssistant's mSecretor
+				IPEndPoint local = (IPEndPoint)s.LocalEndPoint;
+				byte[] ip = local.Address.MapToIPv4().GetAddressBytes();
+				byte[] info = new byte[8];
+				Buffer.BlockCopy(ip, 0, info, 0, 4);
+				Buffer.BlockCopy(BitConverter.GetBytes(RouterPort), 0, info, 4, 4);
+				info = BitConverter.GetBytes(BitConverter.ToInt64(info, 0) ^ mSecretor);
+				s.Send(info);
+				s.Shutdown(SocketShutdown.Send);
+				WriteLog("gate: sent router " + local.Address.MapToIPv4() + ":" + RouterPort + " to " + s.RemoteEndPoint);
+			}
+			catch (Exception e)
+			{
+				WriteLog("gate: " + e.Message);
+			}
+			finally
+			{
+				// the client closes its side as soon as it has the 8 bytes; a timer closes ours later (a sleeping pool thread
+				// would hold up the thread pool, where the client's socket completions run)
+				System.Threading.Tasks.Task.Delay(1000).ContinueWith(_ =>
 				{
-					// 8 bytes: the router's IPv4 octets, then its port as a little-endian int32, xor ClientAssistant's mSecretor
-					IPEndPoint local = (IPEndPoint)s.LocalEndPoint;
-					byte[] ip = local.Address.MapToIPv4().GetAddressBytes();
-					byte[] info = new byte[8];
-					Buffer.BlockCopy(ip, 0, info, 0, 4);
-					Buffer.BlockCopy(BitConverter.GetBytes(RouterPort), 0, info, 4, 4);
-					info = BitConverter.GetBytes(BitConverter.ToInt64(info, 0) ^ mSecretor);
-					s.Send(info);
-					s.Shutdown(SocketShutdown.Send);
-					WriteLog("gate: sent router " + local.Address.MapToIPv4() + ":" + RouterPort + " to " + s.RemoteEndPoint);
-				}
-				catch (Exception e)
-				{
-					WriteLog("gate: " + e.Message);
-				}
-				finally
-				{
-					// the client closes its side as soon as it has the 8 bytes; a timer closes ours later (a sleeping pool thread
-					// would hold up the thread pool, where the client's socket completions run)
-					Socket closing = s;
-					System.Threading.Tasks.Task.Delay(1000).ContinueWith(_ =>
-					{
-						try { closing.Close(); } catch { }
-					});
-				}
+					try { s.Close(); } catch { }
+				});
 			}
 		}
 		#endregion
 
 		#region router
-		private void RouterLoop()
+		private void Take(Socket s)
 		{
-			while (mRunning)
+			Connection c = new Connection(s);
+			lock (mSyncRoot)
 			{
-				Socket s;
-				try
-				{
-					s = mRouter.AcceptSocket();
-				}
-				catch
-				{
-					break;
-				}
-				Connection c = new Connection(s);
-				lock (mSyncRoot)
-				{
-					mConnections.Add(c);
-				}
-				StartThread("Client " + s.RemoteEndPoint, () => Serve(c));
+				mConnections.Add(c);
 			}
+			StartThread("Client " + s.RemoteEndPoint, () => Serve(c));
 		}
 
 		private void Serve(Connection c)
