@@ -1,5 +1,6 @@
 // Stand-in for the phone SDKs behind the game's Android plug-in: Yixin sign-in and share, SMS and channel billing.
-// They are not rebuilt: sign-in answers "not signed in", share "cancelled", every purchase "unpaid" (unless a test says otherwise).
+// They are not rebuilt: sign-in answers "not signed in" (unless the host's start or a test signed an account in), share
+// "cancelled", every purchase "unpaid" (unless a test says otherwise).
 using System.Collections.Generic;
 
 namespace Sdk
@@ -16,18 +17,17 @@ namespace Sdk
 			return true;
 		}
 
-		// the SDK's sign-in: the account id, or null when not signed in (always here, unless a test set an account)
+		// the SDK's sign-in: the account id, or null when not signed in
 		public static string SignIn()
 		{
 			lock (mSyncRoot)
 			{
-				string account = mSignedInAccount;
-				mSignedInAccount = null;
-				return account;
+				return mSignedInAccount;
 			}
 		}
 
-		// For tests only: the next sign-in answers with this account (once).
+		// The host's start (--signed-in) or a test: the SDK's app is signed in to this account (null: not signed in), and
+		// every sign-in answers with it.
 		public static void SetSignedIn(string accountId)
 		{
 			lock (mSyncRoot)
@@ -40,6 +40,12 @@ namespace Sdk
 		public static bool Share(string target, string description)
 		{
 			return false;
+		}
+
+		// the SDK's invite message to a contact of the account: sent when signed in
+		public static bool SendInvite(string targetId, string description)
+		{
+			return SignIn() != null;
 		}
 
 		// the SDK's pay/order check of one product: true when paid; unpaid unless a test set it paid

@@ -108,21 +108,14 @@ namespace Game.Tests
 			}
 		}
 
-		// The Wandoujia build (PublicHolder.ChannelTypes): its SDK signs the player in and, as its messages to the game,
-		// answers the channel's queries: the account, friends who play (Sasuke) and friends to invite (Aoi, Botan, Chiyo, Daisuke).
+		// The Wandoujia build (PublicHolder.ChannelTypes), signed in: the SDK stand-in answers the channel's queries with its
+		// account data: friends who play (Sasuke) and friends to invite (Aoi, Botan, Chiyo, Daisuke).
 		static GameStart AtMainMenuOnTheChannel(Action<gs::GameServer.Server> replies = null)
 		{
-			GameStart g = new GameStart(replies);
+			GameStart g = new GameStart(replies, signedIn: "wdj-42");
 			PublicHolder.Instance.ChannelTypes = PublishChannelTypes.Channel_Wandoujia;
 			Assert.True(g.ToLoginButtons());
-			Sdk.ChannelSdk.SetSignedIn("wdj-42");
 			g.Press("CSLoading.ClickYixinLogin");
-			ChannelSocial channel = (ChannelSocial)PublishChannelHandler.Singleton.Channel;
-			channel.ParseSauthMessage("session");
-			channel.OnQueryMyAccountFinished("{\"myAccount\": {\"aid\": \"wdj-42\", \"nick\": \"Kaede\", \"icon\": \"\"}}");
-			channel.OnQueryFriendListFinished("{\"friendList\": [{\"aid\": \"wdj-7\", \"nick\": \"Sasuke\", \"icon\": \"\"}]}");
-			channel.OnQueryAvailablesInviteesFinished("{\"inviteeList\": [" + string.Join(", ", new[] { "a:Aoi", "b:Botan", "c:Chiyo", "d:Daisuke" }
-				.Select(x => "{\"aid\": \"wdj-" + x.Split(':')[0] + "\", \"nick\": \"" + x.Split(':')[1] + "\", \"icon\": \"\"}")) + "]}");
 			Assert.True(g.RunUntil(() => Application.loadedLevelName == "Game" || Live<CSCustomerPolicy>() != null), g.Log);
 			if (Live<CSCustomerPolicy>() != null)
 			{
@@ -178,7 +171,7 @@ namespace Game.Tests
 					Assert.NotNull(Shown(row + "TrInvited"));
 				}
 				Assert.Equal((6000, 130), ((int)PublicHolder.Instance.GlobalData.Bank.Coins, (int)PublicHolder.Instance.GlobalData.Bank.Jades));
-				// the SDK's invite message to Aoi was cancelled (the stand-in answers at once, before the row marks her invited)
+				// the SDK's invite message to Aoi was sent
 				Assert.Null(Shown(Row(L, "Aoi") + "btnSendInvite"));
 				Assert.Empty(Player.Errors);
 			}

@@ -27,7 +27,8 @@ namespace Game.Tests
 		/// <param name="replies">changes to the server's replies before it starts (SetReply, SetVar, ...)</param>
 		/// <param name="prefs">the player's settings file (default: a new one, deleted at the end)</param>
 		/// <param name="noServer">nothing listens where the game connects</param>
-		public GameStart(Action<gs::GameServer.Server> replies = null, string prefs = null, bool noServer = false)
+		/// <param name="signedIn">the account the phone SDK is signed in to, as the host's --signed-in (default: none)</param>
+		public GameStart(Action<gs::GameServer.Server> replies = null, string prefs = null, bool noServer = false, string signedIn = null)
 		{
 			// a start that a failed helper never disposed: its player quits first (else its connection and server live on)
 			if (sLast != null)
@@ -36,6 +37,7 @@ namespace Game.Tests
 			}
 			sLast = this;
 			Player.Reset();
+			Sdk.ChannelSdk.SetSignedIn(signedIn);
 			mOwnPrefs = prefs == null;
 			Prefs = prefs ?? Path.Combine(Path.GetTempPath(), "ninja-test-" + Guid.NewGuid().ToString("N") + ".txt");
 			PlayerPrefs.Path = Prefs;

@@ -31,7 +31,7 @@ namespace Game.Tests
 			return g.RunUntil(() => g.Server.Requests.Any(r => r.FuncId == funcId), 5f);
 		}
 
-		// a Yixin account (a guest must bind one before paying money)
+		// a Yixin account (a guest must bind one before paying money), new to the server: the device's guest stays
 		static bool ToMainMenuAsYixin(GameStart g)
 		{
 			if (!g.ToLoginButtons())
@@ -40,7 +40,8 @@ namespace Game.Tests
 			}
 			Sdk.ChannelSdk.SetSignedIn("yx-8");
 			g.Press("CSLoading.ClickYixinLogin");
-			return g.RunUntil(() => Live<CSCustomerPolicy>() != null) && g.Press("CSCustomerPolicy.ClickAgreePolicy") != null && g.ToGameScene();
+			return g.RunUntil(() => Shown("Main Camera/TrDialog/TransferGuestToYixin") != null) && g.Press("CSLoading.ClickTransferCancel") != null
+				&& g.RunUntil(() => Live<CSCustomerPolicy>() != null) && g.Press("CSCustomerPolicy.ClickAgreePolicy") != null && g.ToGameScene();
 		}
 
 		[Fact]

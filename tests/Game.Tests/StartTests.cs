@@ -126,10 +126,9 @@ namespace Game.Tests
 			// a Yixin account new to the server on a device that played as a guest: move the guest's things over, or not
 			foreach (var (button, switches) in new[] { ("ClickTransferSure", true), ("ClickTransferCancel", false) })
 			{
-				using (GameStart g = new GameStart(s => s.SetReplyHandler(38, cells => new[] { new[] { cells[0] == "0" ? "0" : "1" } })))
+				using (GameStart g = new GameStart(signedIn: "yx-42"))
 				{
 					Assert.True(g.ToLoginButtons());
-					Sdk.ChannelSdk.SetSignedIn("yx-42");
 					g.Press("CSLoading.ClickYixinLogin");
 					Assert.True(g.RunUntil(() => Shown(Dialog + "TransferGuestToYixin") != null));
 					g.Press("CSLoading." + button);

@@ -102,6 +102,8 @@ public abstract class IChannel : MonoBehaviour
 		}
 		mPlayerInfo.ID = accountId;
 		mPlayerInfo.Retrived = true;
+		// the SDK's session message of the sign-in (its session: the account)
+		ParseSauthMessage(accountId);
 		PublishChannelHandler.Singleton.FireLoginProgressCallBack(CCChannelLoginStatus.Status_OK, string.Empty);
 	}
 
@@ -251,7 +253,7 @@ public abstract class IChannel : MonoBehaviour
 
 	public virtual void SendInvite(string targetId, string descrption, string imageUrl, string title, string linkUrl)
 	{
-		if (ChannelSdk.Share(targetId, descrption))
+		if (ChannelSdk.SendInvite(targetId, descrption))
 		{
 			PublishChannelHandler.Singleton.FireOnCompleteSendInviteMessageEvent(targetId, 1, "Success.");
 		}
