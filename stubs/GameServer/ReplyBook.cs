@@ -25,10 +25,12 @@ namespace GameServer
 	/// </code>
 	/// A row is an array of cells or an object "column index" → cell (keys starting with "_" are notes). "columns" fixes the width (rows are padded with "fill",
 	/// default ""); without it the width is that of the widest row. "signal" (DataSignal number) defaults to 5 (Normal).
-	/// "match" picks another entry by the value of one request cell (e.g. the type argument); the entry's own rows are the fallback.
+	/// "match" picks another entry by the value of one request cell (e.g. the type argument), or of a text with placeholders
+	/// ("cell": "{last:90:4}"); a case ">N" takes a number above N; a case may match again; the entry's own rows are the fallback.
 	/// Fields starting with "_" are notes and ignored.
 	/// Placeholders: {now} (yyyy-MM-dd HH:mm:ss), {unix} (seconds since 1970), {today} (unix time of today 00:00 local),
-	/// {req:N} (cell N of the request), {name} (a var; its value may hold placeholders too).
+	/// {req:N} (cell N of the request), {last:F:N} (cell N of the last request with FuncId F, empty before one came),
+	/// {name} (a var; its value may hold placeholders too).
 	/// </summary>
 	internal class ReplyBook
 	{
@@ -41,14 +43,15 @@ namespace GameServer
 			public List<string[]> Rows = new List<string[]>();
 			public bool NoReply;
 			public Func<string[], string[][]> Handler;
-			public int MatchCell = -1;
+			public string MatchOn;
 			public Dictionary<string, Entry> Cases;
 		}
 
-		private static readonly Regex mPlaceholder = new Regex(@"\{([A-Za-z_][A-Za-z0-9_]*)(?::(\d+))?\}");
+		private static readonly Regex mPlaceholder = new Regex(@"\{([A-Za-z_][A-Za-z0-9_]*)(?::(\d+))?(?::(\d+))?\}");
 		private readonly object mSyncRoot = new object();
 		private readonly Dictionary<int, Entry> mEntries = new Dictionary<int, Entry>();
 		private readonly Dictionary<string, string> mVars = new Dictionary<string, string>();
+		private readonly Dictionary<int, string[]> mLast = new Dictionary<int, string[]>();
 		private Entry mDefault;
 
 		public ReplyBook()
@@ -172,6 +175,7 @@ namespace GameServer
 				{
 					e = mDefault;
 				}
+				mLast[funcId] = request;
 			}
 			return Build(e, request, out signal, out columns);
 		}
@@ -184,8 +188,7 @@ namespace GameServer
 		private string[][] Build(Entry e, string[] request, out int signal, out int columns)
 		{
 			Entry chosen;
-			if (e.MatchCell >= 0 && e.Cases != null && request != null && e.MatchCell < request.Length
-				&& e.Cases.TryGetValue(request[e.MatchCell] ?? string.Empty, out chosen))
+			while (e.MatchOn != null && (chosen = Case(e, Fill(e.MatchOn, request))) != null)
 			{
 				e = chosen;
 			}
@@ -229,6 +232,26 @@ namespace GameServer
 			return rows;
 		}
 
+		// the case of that value, else the first ">N" case whose N the value (a number) is above
+		private static Entry Case(Entry e, string value)
+		{
+			Entry chosen;
+			if (e.Cases.TryGetValue(value, out chosen))
+			{
+				return chosen;
+			}
+			long n, bound;
+			foreach (KeyValuePair<string, Entry> c in e.Cases)
+			{
+				if (c.Key.StartsWith(">", StringComparison.Ordinal) && long.TryParse(value, out n)
+					&& long.TryParse(c.Key.Substring(1), out bound) && n > bound)
+				{
+					return c.Value;
+				}
+			}
+			return null;
+		}
+
 		private string Fill(string cell, string[] request)
 		{
 			if (cell.IndexOf('{') < 0)
@@ -250,6 +273,14 @@ namespace GameServer
 					case "req":
 						int idx = m.Groups[2].Success ? int.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture) : 0;
 						return (request != null && idx < request.Length) ? request[idx] : string.Empty;
+					case "last" when m.Groups[3].Success:
+						string[] last;
+						lock (mSyncRoot)
+						{
+							mLast.TryGetValue(int.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture), out last);
+						}
+						idx = int.Parse(m.Groups[3].Value, CultureInfo.InvariantCulture);
+						return (last != null && idx < last.Length) ? last[idx] : string.Empty;
 				}
 				string v = GetVar(name);
 				return v == null ? m.Value : Fill(v, request);
@@ -327,7 +358,7 @@ namespace GameServer
 						{
 							if (m.Name == "cell")
 							{
-								e.MatchCell = m.Value.GetInt32();
+								e.MatchOn = m.Value.ValueKind == JsonValueKind.String ? m.Value.GetString() : "{req:" + m.Value.GetInt32() + "}";
 							}
 							else if (m.Name == "cases")
 							{

@@ -76,7 +76,8 @@ namespace Game.Tests
 		{
 			using (GameStart g = new GameStart(s =>
 			{
-				s.SetReply(104, new[] { "1101", "10" }, new[] { "1102", "5" });
+				s.SetVar("soulStones", "10");
+				s.SetVar("fireStones", "5");
 				string[] row = s.PeekReply(2, "10001")[0];
 				row[9] = "60";
 				s.SetReply(2, row);
@@ -89,7 +90,7 @@ namespace Game.Tests
 				g.Press("CSCharacterControl.ClickNinjaSkin");
 				Assert.True(g.RunUntil(() => GD.NinjaList[0].IsSkinUnlock(1)), g.Log);
 				Assert.Equal("1", Sent(g, 92).Cells[2]);
-				Assert.Equal(0, (int)GD.Treasure.TreasureAmount(TreasureName.ZhiHunShi));
+				Assert.Equal(10, (int)GD.Treasure.TreasureAmount(TreasureName.ZhiHunShi));
 				g.Press("CSCharacterControl.ClickNinjaSkin");
 				Assert.True(g.RunUntil(() => GD.NinjaList[0].SkinIndex == 1), g.Log);
 				Assert.Null(Shown(Character + "/Items/UpDress/TrTreasures"));
@@ -131,11 +132,7 @@ namespace Game.Tests
 		public void DragonFeedRewardIsCollected()
 		{
 			// the black dragon was fed and its time is up: the next feed press collects a hammer and 200 coins
-			using (GameStart g = new GameStart(s =>
-			{
-				s.SetReply(76, new[] { "1", "0", "2", "0", "0", "3", "0", "0", "3", "0", "0", "3", "0", "0", "3" });
-				s.SetReply(78, new[] { "0", "{req:1}", "0", "0", "6", "1", "3", "200", "5200", "100", "0" });
-			}))
+			using (GameStart g = new GameStart(s => s.SetVar("dragonFed", "1")))
 			{
 				Assert.True(g.ToMainMenu());
 				g.Press("CSBtnManager.ClickDragon");
@@ -144,16 +141,15 @@ namespace Game.Tests
 				g.Press("CSDragonControl.ClickFeedDragon");
 				Assert.True(g.RunUntil(() => Sent(g, 78) != null && !GD.DragonList[1].HasFeed), g.Log);
 				Assert.Equal("0", Sent(g, 78).Cells[1]);
-				Assert.Equal(3, (int)GD.Treasure.TreasureAmount(TreasureName.Hammer_Iron));
-				Assert.Equal(5200UL, (ulong)GD.Bank.Coins);
-				Assert.Equal("2", Text(Dragon + "/STFeedNumLeft"));
+				Assert.True(g.RunUntil(() => Texts("Main Camera/ObjReward(Clone)/TrRewards").SequenceEqual(new[] { "忍币x200", "铁锤x1" })), g.Log);
+				Assert.Equal("3", Text(Dragon + "/STFeedNumLeft"));
 			}
 		}
 
 		[Fact]
 		public void DragonLevelsUpWithEnoughMeatAndMilk()
 		{
-			using (GameStart g = new GameStart(s => s.SetReply(104, new[] { "1001", "50" }, new[] { "1002", "50" })))
+			using (GameStart g = new GameStart(s => { s.SetVar("meat", "50"); s.SetVar("milk", "50"); }))
 			{
 				Assert.True(g.ToMainMenu());
 				g.Press("CSBtnManager.ClickDragon");
@@ -162,7 +158,7 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => GD.DragonList[1].Level == 2), g.Log);
 				Assert.Equal("0", Sent(g, 96).Cells[1]);
 				Assert.Equal("2/10", Text(Dragon + "/STDragonLv"));
-				Assert.Equal(0, (int)GD.Treasure.TreasureAmount(TreasureName.Meat));
+				Assert.Equal(50, (int)GD.Treasure.TreasureAmount(TreasureName.Meat));
 				Assert.Null(Shown(Dragon + "/TipDlg(Clone)"));
 			}
 		}
@@ -209,20 +205,23 @@ namespace Game.Tests
 		[Fact]
 		public void WeaponChoiceEquipsAnotherWeapon()
 		{
-			using (GameStart g = new GameStart(s => s.SetReply(108, new[] { "0", "3", "0", "505", "1", "0", "1", "127", "501", "1", "0" })))
+			using (GameStart g = new GameStart())
 			{
 				Assert.True(g.ToMainMenu());
 				g.Press("CSBtnManager.ClickCharacter");
 				g.Press("CSCharacterControl.ClickChangeWeapon");
 				g.Wait(1f);
 				const string weapon = "Main Camera/ObjCharacterWeapon(Clone)";
-				g.Tap(weapon + "/SLWeaponList/Mover/CCItem 1/Btn_Click");
+				// the 505 at level 15 (instance 2) in place of the 501 (instance 1): both keep their id and level
+				g.Tap(weapon + "/SLWeaponList/Mover/CCItem 0/Btn_Click");
 				Assert.NotNull(Shown(weapon + "/TrBtnEquip"));
 				g.Press("CSCharacterWeapon.ClickEquipWeapon");
 				Assert.True(g.RunUntil(() => Shown(weapon + "/TrBtnEquip") == null), g.Log);
-				Assert.Equal(new[] { "0", "1", "3" }, Sent(g, 108).Cells.Skip(1).ToArray());
-				Assert.Equal(3UL, GD.NinjaList[0].WeaponInstID);
-				Assert.Equal(127, GD.GetBanWeaponTempByInstID(1).owner);
+				Assert.Equal(new[] { "0", "1", "2" }, Sent(g, 108).Cells.Skip(1).ToArray());
+				Assert.Equal(2UL, GD.NinjaList[0].WeaponInstID);
+				Assert.Equal("15", Text(weapon + "/STWeaponLv"));
+				Assert.Equal((505, 15), (GD.GetBanWeaponTempByInstID(2).id, GD.GetBanWeaponTempByInstID(2).curLevel));
+				Assert.Equal((501, 1, 127), (GD.GetBanWeaponTempByInstID(1).id, GD.GetBanWeaponTempByInstID(1).curLevel, GD.GetBanWeaponTempByInstID(1).owner));
 			}
 		}
 

@@ -51,6 +51,14 @@ namespace Game.Tests
 				g.Wait(0.5f);
 				Assert.Null(Player.Find(Mission));
 				Assert.Equal("2", Text("BtnManager/STMissionNum/TargetSprite"));
+				// the next run's result answers the mission the player is on, with what the run sent for it
+				Assert.True(PressAwake(g, "CSBtnManager.ClickPlayBtnEntry") != null && g.RunUntil(() => GD.theGameState == GameState.Gaming, 60f));
+				Host.Program.Touch(200, 300);
+				Assert.True(g.RunUntil(() => Live<CSContinueNinjaLogic>() != null, 60f), g.Log);
+				g.Press("CSContinueNinjaLogic.ClickSkipBtn");
+				Assert.True(g.RunUntil(() => GameStart.Shown("Main Camera/TrFinalBoard") != null, 30f), g.Log);
+				CSGlobalData.DailyUnit mission = GD.CurrentDailyMission;
+				Assert.Equal((2, 300u, Sent(g, 90).Cells[3]), ((int)mission.MissionIndex, mission.Target, mission.CurrentAmount.ToString()));
 				Assert.Empty(Player.Errors);
 			}
 		}
@@ -58,7 +66,16 @@ namespace Game.Tests
 		[Fact]
 		public void ActivitiesListTheirProgressGiveRewardsAndSyncTheMonthlyCardOnANewDay()
 		{
-			using (GameStart g = AtMainMenu(s => { s.SetVar("giftBox", "1"); s.SetVar("cardDays", "25"); s.SetVar("cardJades", "60"); }))
+			// a monthly card bought (25 days left, 60 jades a day): only a test's own replies give one
+			using (GameStart g = AtMainMenu(s =>
+			{
+				s.SetVar("giftBox", "1");
+				string[] row = s.PeekReply(2, "10001")[0];
+				row[68] = "25";
+				row[69] = "60";
+				s.SetReply(2, row);
+				s.SetReply(69, new[] { "25", "60" });
+			}))
 			{
 				g.Press("CSBtnManager.ClickMission");
 				Assert.True(Answered(g, 21) && g.RunUntil(() => GameStart.Shown(Rows + "CCItem 2") != null));
@@ -78,7 +95,7 @@ namespace Game.Tests
 				CSNinja.singleNinja.CheckIfNewDayPopUp();
 				Assert.True(g.RunUntil(() => !PublicHolder.Instance.GlobalData.TheMonthlyCard.isGetMonthlyCard));
 				Assert.True(g.RunUntil(() => !CSBtnManager.singleBtnManager.isBtnNotWork));
-				g.Server.SetVar("cardDays", "24");
+				g.Server.SetReply(69, new[] { "24", "60" });
 				g.Press("CSBtnManager.ClickMission");
 				Assert.True(g.RunUntil(() => GameStart.Shown(Mission) != null));
 				g.Press("CSDailyMission.ClickActivity");

@@ -206,15 +206,8 @@ namespace Game.Tests
 		[Fact]
 		public void BattleRunEndsInTheWarEndThatPollsTheResultAndShowsIt()
 		{
-			int polls = 0;
-			string[] record = null;
-			using (GameStart g = ToLobby(s =>
-			{
-				// the first poll finds Kotaro still running; the bill then says lost, though the record has us ahead
-				record = s.PeekReply(99, "10001", "9001")[0];
-				s.SetReplyHandler(99, cells => new[] { ++polls > 1 ? record : record.Select((cell, i) => i == 1 ? "2000000000" : i == 18 ? "0" : cell).ToArray() });
-				s.SetReplyHandler(101, cells => new[] { new[] { "0", "0", "5000", "0", "100", "5", "200", "20", "35", cells[1] } });
-			}))
+			// the first poll finds Kotaro still running (the next one gets the stand-in's own record)
+			using (GameStart g = ToLobby(s => s.SetReply(99, s.PeekReply(99, "10001", "9001")[0].Select((cell, i) => i == 1 ? "2000000000" : i == 18 ? "0" : cell).ToArray())))
 			{
 				Assert.True(g.RunUntil(() => Live<NinjaWarResult>() != null), g.Log);
 				g.Wait(1f);
@@ -234,12 +227,17 @@ namespace Game.Tests
 				g.Press("CSBtnManager.ClickEndSceneToMenu");
 				Assert.True(g.RunUntil(() => Live<CSNinjaWarEnd>() != null && Live<CSNinjaWarEnd>().MyScore.Text != ""));
 				Assert.Equal(((int)CSNinja.singleNinja.Score_Total).ToString(), Live<CSNinjaWarEnd>().MyScore.Text);
+				Assert.True(g.RunUntil(() => Sent(g, 99) != null));
+				g.Server.LoadReplies(gs::GameServer.Server.DefaultDataFile);
 				Assert.True(g.RunUntil(() => Live<NinjaWarResult>() != null, 60f), g.Log);
-				Assert.Equal(2, polls);
+				Assert.Equal(2, g.Server.Requests.Count(r => r.FuncId == 99));
+				// the record and the bill follow the run that went up: a blade at once, below Kotaro's 4000, is lost
+				string[] run = Sent(g, 90).Cells;
+				Assert.InRange(int.Parse(run[4]), 1, 4000);
 				const string Result = "ObjNinjaWarResult(Clone)/";
 				Assert.NotNull(Shown(Result + "LoseHint"));
-				Assert.Equal(new[] { "Kotaro", "5000", "-20", "+5" }, new[] { "coNickName", "myScore", "LoseCupAmount", "LoseFishAmount" }.Select(n => Text(Result + n)));
-				Assert.True(int.Parse(Text(Result + "coScore")) > 5000);
+				Assert.Equal(new[] { "Kotaro", run[4], run[6], "4000", "-20", "+5" },
+					new[] { "coNickName", "myScore", "myDistance", "coScore", "LoseCupAmount", "LoseFishAmount" }.Select(n => Text(Result + n)));
 				// a classic game (pvpMode 1), whatever the record's colour cell says
 				Assert.Equal(1, Anim(Result + "GameMode"));
 			}

@@ -69,7 +69,7 @@ namespace Game.Tests
 				Assert.NotNull(Live<CSEnergyControl>());
 				Assert.Null(Sent(g, 102));
 			}
-			using (GameStart g = new GameStart(s => s.SetReply(102, new[] { "-2" })))
+			using (GameStart g = new GameStart(s => s.SetVar("startRefusal", "-2")))
 			{
 				Assert.True(g.ToMainMenu());
 				g.Press("CSBtnManager.ClickPlayBtnEntry");
@@ -454,6 +454,7 @@ namespace Game.Tests
 				g.Press("CSNinja.ClickOpenItem1");
 				Assert.True(g.RunUntil(() => GD.Treasure.TreasureAmount(TreasureName.Scroll) == 1));
 				Assert.Equal("1", Sent(g, 58).Cells[1]);
+				Assert.True(g.RunUntil(() => Text("Main Camera/ObjReceivedWord(Clone)/STShowWord") == "花费 200 忍币购买替身卷轴成功"));
 				Assert.Equal(1, Ninja.CCOpenItems[1].HintBadgeNum);
 				Assert.True(g.Press("CSBtnManager.ClickPlayBtnEntry") != null && g.RunUntil(() => GD.theGameState == GameState.Gaming, 60f));
 				Assert.Equal(0, GD.Treasure.TreasureAmount(TreasureName.Scroll));

@@ -191,7 +191,7 @@ namespace Game.Tests
 				Assert.Equal("120/100", Text(Ladder + "STCurrentProgress"));
 			}
 			// a card bought: no card offer; a ninja bought with coins: the purchase toast, gone by itself
-			using (GameStart g = new GameStart(s => { s.SetVar("giftBox", "1"); s.SetVar("cardDays", "20"); s.SetVar("coins", "50000"); }))
+			using (GameStart g = new GameStart(s => { s.SetVar("giftBox", "1"); s.SetVar("coins", "50000"); Player2(s, (68, "20")); }))
 			{
 				Assert.True(g.ToMainMenu());
 				g.Press("CSBtnManager.ClickShowJade");
@@ -214,7 +214,7 @@ namespace Game.Tests
 			{
 				pay.Start(0);
 				string list = Path.Combine(Path.GetTempPath(), "ninja-servers-" + Guid.NewGuid().ToString("N") + ".txt");
-				using (GameStart g = new GameStart(s => s.SetReply(80, new[] { "2", new Uri(list).AbsoluteUri })))
+				using (GameStart g = new GameStart(s => s.SetVar("serverList", new Uri(list).AbsoluteUri)))
 				{
 					File.WriteAllText(list, "1 Local 127.0.0.1 " + g.Server.GatePort + " 127.0.0.1 " + pay.Port + "\n");
 					Assert.True(g.ToLoginButtons() && g.RunUntil(() => Shown("Main Camera/TrServerBtns/0") != null));
@@ -350,7 +350,7 @@ namespace Game.Tests
 				pay.Start(0);
 				pay.SetReply("tradeRequest", "{\"result\":\"402\"}");
 				string list = Path.Combine(Path.GetTempPath(), "ninja-servers-" + Guid.NewGuid().ToString("N") + ".txt");
-				using (GameStart g = new GameStart(s => s.SetReply(80, new[] { "2", new Uri(list).AbsoluteUri })))
+				using (GameStart g = new GameStart(s => s.SetVar("serverList", new Uri(list).AbsoluteUri)))
 				{
 					File.WriteAllText(list, "1 Local 127.0.0.1 " + g.Server.GatePort + " 127.0.0.1 " + pay.Port + "\n");
 					Assert.True(g.ToLoginButtons() && g.RunUntil(() => Shown("Main Camera/TrServerBtns/0") != null));

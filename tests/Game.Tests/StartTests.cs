@@ -52,7 +52,7 @@ namespace Game.Tests
 		[Fact]
 		public void ServerCheckShowsMaintenanceUpdatesAndTheServerList()
 		{
-			using (GameStart g = new GameStart(s => s.SetReply(80, new[] { "1", "Back at 18:00" })))
+			using (GameStart g = new GameStart(s => s.SetVar("maintenance", "Back at 18:00")))
 			{
 				Assert.True(g.ToLoginButtons() && g.RunUntil(() => Shown(Dialog + "SystemMaintenance") != null));
 				Assert.Equal("Back at 18:00", Text(Dialog + "SystemMaintenance/STSystemMaintenance"));
@@ -75,7 +75,7 @@ namespace Game.Tests
 				second.Start(0);
 				string list = Path.Combine(Path.GetTempPath(), "ninja-servers-" + Guid.NewGuid().ToString("N") + ".txt");
 				File.WriteAllText(list, "1 Kyoto 127.0.0.1 1 127.0.0.1 1\n2 Edo 127.0.0.1 " + second.GatePort + " 127.0.0.1 1\n");
-				using (GameStart g = new GameStart(s => s.SetReply(80, new[] { "2", new Uri(list).AbsoluteUri })))
+				using (GameStart g = new GameStart(s => s.SetVar("serverList", new Uri(list).AbsoluteUri)))
 				{
 					Assert.True(g.ToLoginButtons() && g.RunUntil(() => Shown("Main Camera/TrServerBtns/1") != null));
 					Assert.Equal(new[] { "Kyoto", "Edo" }, Texts("Main Camera/TrServerBtns"));
@@ -137,7 +137,7 @@ namespace Game.Tests
 					Assert.Equal(switches, g.Server.Requests.Any(r => r.FuncId == 39));
 				}
 			}
-			using (GameStart g = new GameStart(s => s.SetReply(1, new[] { "10001", "1", "2030-01-01 08:00:00", "cheating" })))
+			using (GameStart g = new GameStart(s => { s.SetVar("frozenUntil", "2030-01-01 08:00:00"); s.SetVar("freezeReason", "cheating"); }))
 			{
 				Assert.True(g.ToLoginButtons());
 				g.Press("CSLoading.ClickGuestLogin");
