@@ -29,6 +29,8 @@ namespace Game.Tests
 				// the third ninja (TieJia) costs 30000 coins: bought, it is the ninja in use; closing tells the server
 				g.Press("CSCharacterControl.ClickCharacter3");
 				g.Wait(2f);
+				Assert.Equal("1", Text(Character + "/STCharLvOut"));
+				Assert.Equal("30000", Text(Character + "/STCharCost"));
 				g.Press("CSCharacterControl.ClickChooseNinja");
 				Assert.True(g.RunUntil(() => Sent(g, 89) != null && GD.ninjaInUse.NinjaName == NinjaName.TieJia), g.Log);
 				Assert.Equal("2", Sent(g, 89).Cells[1]);
@@ -153,11 +155,20 @@ namespace Game.Tests
 		[Fact]
 		public void DragonLevelsUpWithEnoughMeatAndMilk()
 		{
-			using (GameStart g = new GameStart(s => s.SetReply(104, new[] { "1001", "50" }, new[] { "1002", "50" })))
+			using (GameStart g = new GameStart(s => { s.SetReply(104, new[] { "1001", "50" }, new[] { "1002", "50" }); s.SetVar("phenixLevel", "1"); }))
 			{
 				Assert.True(g.ToMainMenu());
 				g.Press("CSBtnManager.ClickDragon");
 				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
+				// the Phenix shown in the carousel wants its own feathers, not the black dragon's meat and milk
+				g.Press("CSDragonControl.ClickDragon4");
+				g.Wait(2f);
+				g.Press("CSDragonControl.ClickBeastLevelUp");
+				Assert.Equal("/5", Text(Dragon + "/TipDlg(Clone)/item3/fixedNum3"));
+				Assert.Null(Sent(g, 96));
+				g.Press("BeastLackMaterialProcess.OnClickShutdown");
+				g.Press("CSDragonControl.ClickDragon1");
+				g.Wait(2f);
 				g.Press("CSDragonControl.ClickBeastLevelUp");
 				Assert.True(g.RunUntil(() => GD.DragonList[1].Level == 2), g.Log);
 				Assert.Equal("0", Sent(g, 96).Cells[1]);
@@ -177,6 +188,7 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
 				g.Press("CSDragonControl.ClickDragon4");
 				g.Wait(2f);
+				Assert.Equal("0/100", Text(Dragon + "/STDragonCurPiece"));
 				g.Press("CSDragonControl.ClickChooseDragon");
 				g.Wait(1f);
 				const string dialog = "Main Camera/ObjDialog(Clone)";

@@ -344,8 +344,8 @@ namespace Game.Tests
 				s.SetReply(79, new[] { "2", "3" }, new[] { "1", "1" });
 			}))
 			{
-				// nothing in the code opens the league rules: the dialog is made as its prefab would be, over the main menu
-				new GameObject("PoolRule").AddComponent<CSPoolRule>();
+				// the rank list's league logo shows the league rules that the scene holds hidden
+				g.Tap("Ninja/PSPoolLogo");
 				Assert.True(g.RunUntil(() => Shown("PoolRule/TrPoolRoad") != null));
 				Assert.Single(g.Server.Requests, r => r.FuncId == 79);
 				Assert.Equal(new[] { "+1", "新手", "+0", "+100" }, Texts("PoolRule/TrPoolRoad/Pool0"));

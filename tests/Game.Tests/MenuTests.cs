@@ -85,6 +85,7 @@ namespace Game.Tests
 				g.Press("CSNameNinja.ClickNameBoardOK");
 				Assert.True(g.RunUntil(() => Live<CS7DaysReward>() != null));
 				Assert.Null(Live<CSNameNinja>());
+				Assert.Null(Live<CSSetting>());
 				g.Wait(0.5f);
 				Assert.Equal("(1/7)", Text("Obj7DaysReward(Clone)/STDaysOfReward"));
 				Assert.Null(Live<CSOnlineNotice>());

@@ -185,6 +185,7 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => Live<CSSkillFireBuff>() != null, 30f));
 				Assert.True(g.RunUntil(() => GD.SingleDailyAmout[(int)DMType.Enemy] == kills + 2 && Ninja.theProShield == null, 30f));
 				Assert.DoesNotContain(GD.AllSmallEnemys, e => e != null && e.activeInHierarchy && e.transform.position.x < Ninja.transform.position.x + 300);
+				Assert.Empty(Player.Errors);
 			}
 		}
 
@@ -470,6 +471,22 @@ namespace Game.Tests
 				g.Press("CSNinja.ClickOpenItem0");
 				Assert.Equal(PublicHolder.Instance.WordsInNinja.StrWordsInBuyCoin[1], Live<CSBuyCoin>().STBuyDes.Text);
 				Assert.Null(Sent(g, 58));
+			}
+		}
+
+		/// <summary>The wind bought before the run rushes the ninja with its shadow behind it until the rush ends.</summary>
+		[Fact]
+		public void BoughtRushRunsWithTheNinjasShadow()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				PressAwake(g, "CSNinja.ClickOpenItem4");
+				Assert.True(g.RunUntil(() => GD.Treasure.TreasureAmount(TreasureName.Wind) == 1), g.Log);
+				Assert.True(g.Press("CSBtnManager.ClickPlayBtnEntry") != null && g.RunUntil(() => GD.theGameState == GameState.Gaming && !CSNinja.isChangingBG, 60f));
+				g.Press("CSBtnManager.ClickOpenBtn0");
+				Assert.True(g.RunUntil(() => Shown("Ninja/theShadow/Shadow") != null, 10f));
+				Assert.True(g.RunUntil(() => Shown("Ninja/theShadow/Shadow") == null, 30f));
 			}
 		}
 

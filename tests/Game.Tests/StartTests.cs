@@ -26,10 +26,12 @@ namespace Game.Tests
 				using (GameStart g = new GameStart(prefs: prefs))
 				{
 					Assert.True(g.ToLoginButtons());
+					Assert.Null(Shown("Main Camera/TrBtnOtherChannel"));
 					bool loaded = false;
 					PublicHolder.Instance.NetworkCallback.Callback_GetNinjaSkinInfo_Event += (ok, tab) => loaded = true;
 					g.Press("CSLoading.ClickGuestLogin");
 					Assert.True(g.RunUntil(() => Live<CSCustomerPolicy>() != null && loaded));
+					Assert.Null(Shown("CustomerPolicy(Clone)/TrQuitDialog"));
 					g.Wait(3f);
 					Assert.Equal("Loading", Application.loadedLevelName);
 					g.Press("CSCustomerPolicy.ClickAgreePolicy");
