@@ -474,6 +474,22 @@ namespace Game.Tests
 			}
 		}
 
+		/// <summary>The wind bought before the run rushes the ninja with its shadow behind it until the rush ends.</summary>
+		[Fact]
+		public void BoughtRushRunsWithTheNinjasShadow()
+		{
+			using (GameStart g = new GameStart())
+			{
+				Assert.True(g.ToMainMenu());
+				PressAwake(g, "CSNinja.ClickOpenItem4");
+				Assert.True(g.RunUntil(() => GD.Treasure.TreasureAmount(TreasureName.Wind) == 1), g.Log);
+				Assert.True(g.Press("CSBtnManager.ClickPlayBtnEntry") != null && g.RunUntil(() => GD.theGameState == GameState.Gaming && !CSNinja.isChangingBG, 60f));
+				g.Press("CSBtnManager.ClickOpenBtn0");
+				Assert.True(g.RunUntil(() => Shown("Ninja/theShadow/Shadow") != null, 10f));
+				Assert.True(g.RunUntil(() => Shown("Ninja/theShadow/Shadow") == null, 30f));
+			}
+		}
+
 		[Fact]
 		public void SpeedModeOpensAt500000AndHalvesTheShownScore()
 		{
