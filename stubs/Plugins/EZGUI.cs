@@ -55,20 +55,9 @@ public class AutoSpriteBase : SpriteRoot
 		curAnimName = null;
 	}
 
-	public virtual void DoAnim(string name)
-	{
-		curAnimIndex = -1;
-		curAnimName = name;
-	}
-
 	public void PlayAnim(int index)
 	{
 		DoAnim(index);
-	}
-
-	public void PlayAnim(string name)
-	{
-		DoAnim(name);
 	}
 }
 
@@ -96,11 +85,6 @@ public class SpriteText : MonoBehaviour
 	{
 		get { return color; }
 		set { color = value; }
-	}
-
-	public void SetColor(Color c)
-	{
-		color = c;
 	}
 
 	public Rect3D ClippingRect

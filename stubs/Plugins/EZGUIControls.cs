@@ -51,19 +51,6 @@ public class UIButton : AutoSpriteBase
 		}
 	}
 
-	public string Text
-	{
-		get { return spriteText == null ? "" : spriteText.Text; }
-		set
-		{
-			if (spriteText == null)
-			{
-				spriteText = gameObject.AddComponent<SpriteText>();
-			}
-			spriteText.Text = value;
-		}
-	}
-
 	public void SetInputDelegate(EZInputDelegate del)
 	{
 		mInputDelegate = del;

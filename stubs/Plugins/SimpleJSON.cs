@@ -81,24 +81,6 @@ namespace SimpleJSON
 			}
 		}
 
-		public float AsFloat
-		{
-			get
-			{
-				float v;
-				return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0f;
-			}
-		}
-
-		public bool AsBool
-		{
-			get
-			{
-				bool v;
-				return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value);
-			}
-		}
-
 		public JSONArray AsArray
 		{
 			get { return this as JSONArray; }

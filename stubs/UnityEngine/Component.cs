@@ -53,24 +53,9 @@ namespace UnityEngine
 			return gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(Type type)
-		{
-			return gameObject.GetComponent(type);
-		}
-
-		public Component GetComponent(string type)
-		{
-			return gameObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return gameObject.GetComponents<T>();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return gameObject.GetComponents(type);
 		}
 
 		public T GetComponentInChildren<T>()
@@ -122,41 +107,6 @@ namespace UnityEngine
 		{
 			gameObject.SendMessage(methodName, value, options);
 		}
-
-		public void SendMessageUpwards(string methodName)
-		{
-			gameObject.SendMessageUpwards(methodName);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			gameObject.SendMessageUpwards(methodName, value);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			gameObject.SendMessageUpwards(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			gameObject.BroadcastMessage(methodName);
-		}
-
-		public void BroadcastMessage(string methodName, object value)
-		{
-			gameObject.BroadcastMessage(methodName, value);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			gameObject.BroadcastMessage(methodName, options);
-		}
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			gameObject.BroadcastMessage(methodName, value, options);
-		}
 	}
 
 	public partial class Behaviour : Component
@@ -176,11 +126,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return mEnabled && gameObject != null && gameObject.activeInHierarchy; }
-		}
 	}
 
 	public partial class MonoBehaviour : Behaviour
@@ -193,8 +138,6 @@ namespace UnityEngine
 		internal bool mRunning;
 		/// <summary>Added inside Player.Build: waits for the builder to finish before placeholders and Awake.</summary>
 		internal bool mPending;
-
-		public bool useGUILayout { get; set; } = true;
 
 		public static void print(object message)
 		{
@@ -223,16 +166,6 @@ namespace UnityEngine
 			Player.CancelInvoke(this, methodName);
 		}
 
-		public bool IsInvoking()
-		{
-			return Player.IsInvoking(this, null);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Player.IsInvoking(this, methodName);
-		}
-
 		// ---- coroutines ----
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -240,19 +173,9 @@ namespace UnityEngine
 			return Player.StartCoroutine(this, routine, null);
 		}
 
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return Player.StartCoroutine(this, routine, null);
-		}
-
 		public Coroutine StartCoroutine(string methodName)
 		{
 			return StartCoroutine(methodName, null, false);
-		}
-
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			return StartCoroutine(methodName, value, true);
 		}
 
 		Coroutine StartCoroutine(string methodName, object value, bool hasValue)
@@ -271,21 +194,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName)
 		{
 			Player.StopCoroutines(this, c => c.mMethodName == methodName);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			Player.StopCoroutines(this, c => c.mRoot == routine);
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			Player.StopCoroutines(this, c => c == routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Player.StopCoroutines(this, c => true);
 		}
 	}
 }

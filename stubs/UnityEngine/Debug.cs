@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool Quiet;
-
 		public static void Log(object message)
 		{
 			Write("", message);
@@ -24,10 +22,7 @@ namespace UnityEngine
 
 		static void Write(string kind, object message)
 		{
-			if (!Quiet)
-			{
-				Console.Error.WriteLine(kind + message);
-			}
+			Console.Error.WriteLine(kind + message);
 		}
 	}
 }

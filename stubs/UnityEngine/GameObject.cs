@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal bool mDontDestroyOnLoad;
 		/// <summary>Outside the scene (a loaded prefab, or a clone being built): no messages, not found.</summary>
 		internal bool mIsAsset;
-		internal bool mIsPlaceholder;
 		string mTag = "Untagged";
 
 		public Transform transform { get; private set; }
@@ -167,23 +166,6 @@ namespace UnityEngine
 			return Find(type) ?? Player.AddPlaceholderComponent(this, type);
 		}
 
-		public Component GetComponent(string type)
-		{
-			Type t = Player.FindType(type);
-			if (t == null)
-			{
-				foreach (Component c in mComponents)
-				{
-					if (c.GetType().Name == type)
-					{
-						return c;
-					}
-				}
-				return null;
-			}
-			return GetComponent(t);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -192,19 +174,6 @@ namespace UnityEngine
 				if (c is T)
 				{
 					list.Add((T)(object)c);
-				}
-			}
-			return list.ToArray();
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			foreach (Component c in mComponents)
-			{
-				if (type.IsInstanceOfType(c))
-				{
-					list.Add(c);
 				}
 			}
 			return list.ToArray();
@@ -301,47 +270,6 @@ namespace UnityEngine
 			Player.SendMessage(this, methodName, value, true, options);
 		}
 
-		public void SendMessageUpwards(string methodName)
-		{
-			SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = false;
-			for (Transform t = transform; t != null; t = t.mParent)
-			{
-				received |= Player.SendMessage(t.gameObject, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
-			}
-			Player.NoReceiver(this, methodName, received, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object value)
-		{
-			BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool received = Broadcast(methodName, value);
-			Player.NoReceiver(this, methodName, received, options);
-		}
-
 		bool Broadcast(string methodName, object value)
 		{
 			bool received = Player.SendMessage(this, methodName, value, value != null, SendMessageOptions.DontRequireReceiver);
@@ -378,36 +306,6 @@ namespace UnityEngine
 			string first = path.Substring(0, slash);
 			GameObject root = Player.FindInScene(name[0] == '/' ? "/" + first : first) ?? Player.MakePlaceholder(first, null);
 			return root.transform.Find(path.Substring(slash + 1)).gameObject;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
-		}
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Player.SceneObjects())
-			{
-				if (go.mTag == tag && go.activeInHierarchy)
-				{
-					return go;
-				}
-			}
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Player.SceneObjects())
-			{
-				if (go.mTag == tag && go.activeInHierarchy)
-				{
-					found.Add(go);
-				}
-			}
-			return found.ToArray();
 		}
 	}
 
@@ -529,14 +427,6 @@ namespace UnityEngine
 				}
 			}
 			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray())
-			{
-				child.parent = null;
-			}
 		}
 
 		public IEnumerator GetEnumerator()
@@ -685,19 +575,9 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, mLocalScale.x), Div(v.y, mLocalScale.y), Div(v.z, mLocalScale.z));
 		}
 
-		public Vector3 InverseTransformPoint(float x, float y, float z)
-		{
-			return InverseTransformPoint(new Vector3(x, y, z));
-		}
-
 		public Vector3 TransformDirection(Vector3 direction)
 		{
 			return rotation * direction;
-		}
-
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
 		}
 
 		static float Div(float a, float b)
@@ -715,57 +595,9 @@ namespace UnityEngine
 			position += relativeTo == Space.World ? translation : TransformDirection(translation);
 		}
 
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
-		}
-
-		public void Rotate(Vector3 eulerAngles)
-		{
-			Rotate(eulerAngles, Space.Self);
-		}
-
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self)
-			{
-				mLocalRotation = mLocalRotation * q;
-			}
-			else
-			{
-				rotation = q * rotation;
-			}
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			Rotate(axis, angle, Space.Self);
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
 			if (relativeTo == Space.Self)
 			{
 				mLocalRotation = mLocalRotation * q;
@@ -797,11 +629,6 @@ namespace UnityEngine
 		public void LookAt(Transform target, Vector3 worldUp)
 		{
 			LookAt(target.position, worldUp);
-		}
-
-		public void LookAt(Vector3 worldPosition)
-		{
-			LookAt(worldPosition, Vector3.up);
 		}
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)

@@ -57,15 +57,6 @@ namespace UnityEngine
 		internal override Vector3 LocalSize { get { return size; } }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; } = Vector3.zero;
-		public float radius { get; set; } = 0.5f;
-
-		internal override Vector3 LocalCenter { get { return center; } }
-		internal override Vector3 LocalSize { get { return Vector3.one * (radius * 2f); } }
-	}
-
 	public class CapsuleCollider : Collider
 	{
 		public Vector3 center { get; set; } = Vector3.zero;
@@ -93,9 +84,6 @@ namespace UnityEngine
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
-		public float mass { get; set; } = 1f;
-		public float drag { get; set; }
 	}
 
 	public struct LayerMask
@@ -143,15 +131,6 @@ namespace UnityEngine
 			}
 			return 8 + user;
 		}
-
-		public static string LayerToName(int layer)
-		{
-			if (layer >= 0 && layer < mBuiltIn.Length)
-			{
-				return mBuiltIn[layer];
-			}
-			return layer >= 8 && layer - 8 < mUser.Count ? mUser[layer - 8] : "";
-		}
 	}
 
 	public static class Physics
@@ -182,7 +161,6 @@ namespace UnityEngine
 				go.transform.position += body.velocity * dt;
 			}
 		}
-		public const int AllLayers = -1;
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{

@@ -87,32 +87,12 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static int GetInt(string key)
-		{
-			return Get(key, 0);
-		}
-
 		public static int GetInt(string key, int defaultValue)
 		{
 			return Get(key, defaultValue);
 		}
 
 		public static void SetInt(string key, int value)
-		{
-			Put(key, value);
-		}
-
-		public static float GetFloat(string key)
-		{
-			return Get(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			return Get(key, defaultValue);
-		}
-
-		public static void SetFloat(string key, float value)
 		{
 			Put(key, value);
 		}

@@ -61,7 +61,6 @@ namespace UnityEngine
 				if (!mPrefabs.TryGetValue(path, out prefab) || prefab == null)
 				{
 					prefab = new GameObject(Path.GetFileName(path), true);
-					prefab.mIsPlaceholder = true;
 					mPrefabs[path] = prefab;
 				}
 				return prefab;
