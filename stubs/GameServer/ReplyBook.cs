@@ -26,7 +26,8 @@ namespace GameServer
 	/// A row is an array of cells or an object "column index" → cell (keys starting with "_" are notes). "columns" fixes the width (rows are padded with "fill",
 	/// default ""); without it the width is that of the widest row. "signal" (DataSignal number) defaults to 5 (Normal).
 	/// "match" picks another entry by the value of one request cell (e.g. the type argument), or of a text with placeholders
-	/// ("cell": "{last:90:4}"); a case ">N" takes a number above N; a case may match again; the entry's own rows are the fallback.
+	/// ("cell": "{last:90:4}"); a case ">N" takes a number above N; a case may be a text with placeholders too; a case may match
+	/// again; the entry's own rows are the fallback.
 	/// Fields starting with "_" are notes and ignored.
 	/// Placeholders: {now} (yyyy-MM-dd HH:mm:ss), {unix} (seconds since 1970), {today} (unix time of today 00:00 local),
 	/// {req:N} (cell N of the request), {last:F:N} (cell N of the last request with FuncId F, empty before one came),
@@ -188,7 +189,7 @@ namespace GameServer
 		private string[][] Build(Entry e, string[] request, out int signal, out int columns)
 		{
 			Entry chosen;
-			while (e.MatchOn != null && (chosen = Case(e, Fill(e.MatchOn, request))) != null)
+			while (e.MatchOn != null && (chosen = Case(e, Fill(e.MatchOn, request), request)) != null)
 			{
 				e = chosen;
 			}
@@ -232,8 +233,8 @@ namespace GameServer
 			return rows;
 		}
 
-		// the case of that value, else the first ">N" case whose N the value (a number) is above
-		private static Entry Case(Entry e, string value)
+		// the case of that value, else the first ">N" case whose N the value (a number) is above, or whose placeholders give it
+		private Entry Case(Entry e, string value, string[] request)
 		{
 			Entry chosen;
 			if (e.Cases.TryGetValue(value, out chosen))
@@ -243,6 +244,10 @@ namespace GameServer
 			long n, bound;
 			foreach (KeyValuePair<string, Entry> c in e.Cases)
 			{
+				if (c.Key.IndexOf('{') >= 0 && Fill(c.Key, request) == value)
+				{
+					return c.Value;
+				}
 				if (c.Key.StartsWith(">", StringComparison.Ordinal) && long.TryParse(value, out n)
 					&& long.TryParse(c.Key.Substring(1), out bound) && n > bound)
 				{

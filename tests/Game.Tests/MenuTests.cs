@@ -195,10 +195,12 @@ namespace Game.Tests
 		[Fact]
 		public void AccountBindingAsksToSwitchOrToMoveTheGuestOver()
 		{
-			// an account the server knows: switch to it (cancel stays); a new one: move the guest over, then sign in again
+			// an account the server knows: switch to it (cancel stays); a new one: move the guest over; then the game starts
+			// again and signs in with the sign-in it kept, as that account, with no press and no second question
+			string prefs = Path.Combine(Path.GetTempPath(), "ninja-binding-" + Guid.NewGuid().ToString("N") + ".txt");
 			foreach (var (known, script) in new[] { (true, "CSChangeToYixinDialog"), (false, "CSTransferGuestToYixin") })
 			{
-				using (GameStart g = new GameStart(s => s.SetReplyHandler(38, cells => new[] { new[] { cells[0] == "1" && known ? "0" : "1" } })))
+				using (GameStart g = new GameStart(s => s.SetVar("movedAccount", known ? "yx-7" : "{last:39:2}"), known ? null : prefs))
 				{
 					Assert.True(g.ToMainMenu(), g.Log);
 					g.Press("CSBtnManager.ClickSetting");
@@ -212,9 +214,20 @@ namespace Game.Tests
 					Assert.True(g.RunUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Any(m => m.GetType().Name == script)), g.Log);
 					g.Press(script + ".ClickTransferSure");
 					Assert.True(g.RunUntil(() => Application.loadedLevelName == "Loading"), g.Log);
-					Assert.Equal(!known, g.Server.Requests.Any(r => r.FuncId == 39 && r.Cells[2] == "yx-7"));
+					Assert.True(g.RunUntil(() => g.Server.Requests.Any(r => r.FuncId == 1 && r.Cells[1] == "yx-7")), g.Log);
+					Assert.Equal(known ? 0 : 1, g.Server.Requests.Count(r => r.FuncId == 39 && r.Cells[2] == "yx-7"));
 				}
 			}
+			// the SDK signed in no more: the next start stops at the login buttons and keeps nothing
+			using (GameStart g = new GameStart(prefs: prefs))
+			{
+				Assert.True(g.ToLoginButtons());
+				g.Wait(1f);
+				Assert.NotNull(Shown("Main Camera/TrBtnYixin"));
+				Assert.DoesNotContain(g.Server.Requests, r => r.FuncId == 38 || r.FuncId == 1);
+			}
+			Assert.DoesNotContain(IChannel.KeptSignIn, File.ReadAllText(prefs));
+			File.Delete(prefs);
 		}
 
 		[Fact]

@@ -27,6 +27,9 @@ public abstract class IChannel : MonoBehaviour
 	protected string mSMS_TAG_Play_Telecom = "play_telecom";
 	protected string mSMS_TAG_Wo_App = "wo_app";
 
+	// the sign-in that the channel keeps on the device between starts (PublishChannelHandler.DoPreloading signs in with it again)
+	public const string KeptSignIn = "ChannelSignIn";
+
 	public PublishChannelTypes ChannelType
 	{
 		get { return mChannelType; }
@@ -97,11 +100,14 @@ public abstract class IChannel : MonoBehaviour
 		string accountId = ChannelSdk.SignIn();
 		if (string.IsNullOrEmpty(accountId))
 		{
+			// not signed in (any more): no sign-in is kept
+			ClearLocalSettings();
 			PublishChannelHandler.Singleton.FireLoginProgressCallBack(CCChannelLoginStatus.Status_Failed, "未登录.");
 			return;
 		}
 		mPlayerInfo.ID = accountId;
 		mPlayerInfo.Retrived = true;
+		PlayerPrefs.SetString(KeptSignIn, accountId);
 		// the SDK's session message of the sign-in (its session: the account)
 		ParseSauthMessage(accountId);
 		PublishChannelHandler.Singleton.FireLoginProgressCallBack(CCChannelLoginStatus.Status_OK, string.Empty);
@@ -123,7 +129,7 @@ public abstract class IChannel : MonoBehaviour
 	{
 		mAccessToken = string.Empty;
 		mAID = string.Empty;
-		mPlayerInfo = new CSSocialGuyInfo();
+		PlayerPrefs.DeleteKey(KeptSignIn);
 	}
 
 	public IEnumerator RetrieveProfileIcon(CSSocialGuyInfo guy)

@@ -111,10 +111,14 @@ public class PublishChannelHandler : MonoBehaviour
 		get { return mChannel.NotInGameFriends; }
 	}
 
-	// sign-in with a stored token at start: nothing is stored, the player picks guest or Yixin
+	// at start: a sign-in that the channel kept signs in again with the SDK; without one the player picks guest or Yixin
 	public void DoPreloading()
 	{
-		PublicHolder.Instance.GlobalData.Logger("DoPreloading: " + mChannel.isLoginByYinxin(), false);
+		PublicHolder.Instance.GlobalData.Logger("DoPreloading: " + PlayerPrefs.GetString(IChannel.KeptSignIn, string.Empty), false);
+		if (PlayerPrefs.HasKey(IChannel.KeptSignIn))
+		{
+			GoLoginProgress();
+		}
 	}
 
 	public void GoLoginProgress()
