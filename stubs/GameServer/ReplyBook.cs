@@ -31,7 +31,7 @@ namespace GameServer
 	/// Fields starting with "_" are notes and ignored.
 	/// Placeholders: {now} (yyyy-MM-dd HH:mm:ss), {unix} (seconds since 1970), {today} (unix time of today 00:00 local),
 	/// {req:N} (cell N of the request), {last:F:N} (cell N of the last request with FuncId F, empty before one came),
-	/// {name} (a var; its value may hold placeholders too).
+	/// {name} (a var; its value may hold placeholders too). A cell "=a+b" is the sum of its parts, once filled.
 	/// </summary>
 	internal class ReplyBook
 	{
@@ -227,6 +227,15 @@ namespace GameServer
 					string[] from = source[i] ?? new string[0];
 					string cell = (j < from.Length && from[j] != null) ? from[j] : e.Fill;
 					row[j] = Fill(cell, request);
+					if (cell.StartsWith("=", StringComparison.Ordinal))
+					{
+						long sum = 0;
+						foreach (string part in row[j].Substring(1).Split('+'))
+						{
+							sum += long.Parse(part, CultureInfo.InvariantCulture);
+						}
+						row[j] = sum.ToString(CultureInfo.InvariantCulture);
+					}
 				}
 				rows[i] = row;
 			}

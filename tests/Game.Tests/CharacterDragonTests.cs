@@ -38,6 +38,11 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => Sent(g, 17) != null && Shown(Character) == null), g.Log);
 				Assert.Equal("1", Sent(g, 68).Cells[1]);
 				Assert.Equal("2", Sent(g, 17).Cells[1]);
+				// the server's answer keeps the level reached
+				g.Press("CSBtnManager.ClickCharacter");
+				g.Press("CSCharacterControl.ClickCharacter1");
+				g.Wait(2f);
+				Assert.Equal("2", Text(Character + "/STCharLvOut"));
 			}
 		}
 
@@ -107,7 +112,7 @@ namespace Game.Tests
 				Assert.True(g.ToMainMenu());
 				g.Press("CSBtnManager.ClickDragon");
 				Assert.True(g.RunUntil(() => Shown(Dragon) != null), g.Log);
-				Assert.Equal("1/10", Text(Dragon + "/STDragonLv"));
+				Assert.Equal("1/10", Text(Dragon + "/TrDragonLv/STDragonLv"));
 				Assert.Equal("10%", Text(Dragon + "/txFlyBonusValue"));
 				Assert.Equal("3", Text(Dragon + "/STFeedNumLeft"));
 				g.Press("CSDragonControl.ClickFeedDragon");
@@ -168,7 +173,7 @@ namespace Game.Tests
 				g.Press("CSDragonControl.ClickBeastLevelUp");
 				Assert.True(g.RunUntil(() => GD.DragonList[1].Level == 2), g.Log);
 				Assert.Equal("0", Sent(g, 96).Cells[1]);
-				Assert.Equal("2/10", Text(Dragon + "/STDragonLv"));
+				Assert.Equal("2/10", Text(Dragon + "/TrDragonLv/STDragonLv"));
 				Assert.Equal(50, (int)GD.Treasure.TreasureAmount(TreasureName.Meat));
 				Assert.Null(Shown(Dragon + "/TipDlg(Clone)"));
 			}
