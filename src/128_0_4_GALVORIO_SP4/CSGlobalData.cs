@@ -16,6 +16,10 @@ public partial class CSGlobalData : MonoBehaviour
             BanWeapon right=_right.ToBanWeapon();
             if (PublicHolder.Instance.GlobalData.isNewWeaponGuide)
             {
+                if (_left.instID == _right.instID)
+                {
+                    return 0;
+                }
                 if (_left.instID == PublicHolder.Instance.GlobalData.uNewWeaponGuideInstID)
                 {
                     return -1;
