@@ -867,7 +867,7 @@ public class CSBtnManager : MonoBehaviour
     }
     private void OnStartGame2(bool isSuccess, DataFormat.Table tab)
     {
-        PublicHolder.Instance.GlobalData.Logger(" OnStartGame" + isSuccess.ToString() + "tab is " + tab.ToString());
+        PublicHolder.Instance.GlobalData.Logger(" OnStartGame" + isSuccess.ToString() + "tab is " + tab);
 
         CSCallBackEvent.singleCallBack.isHideWaitCircle = true;
         PublicHolder.Instance.NetworkCallback.Callback_StartGame2_Event -= OnStartGame2;
@@ -3510,10 +3510,10 @@ public class CSBtnManager : MonoBehaviour
     }
     public void hideTheblack()
     {
+        theBlack.SetActive(true);
         iTween.Stop(theBlack);
         iTween.ColorTo(theBlack, iTween.Hash("a", 0, "time", 0.1f, "ignoretimescale", true, 
 		"oncomplete", "EndSceneMenuShow", "oncompletetarget", this.gameObject));
-        theBlack.SetActive(false);
 
     }
 
