@@ -182,9 +182,8 @@ public class CSOnlineNotice : MonoBehaviour
     {
         if (webView == _webView)
         {
-            PublishChannelHandler.Singleton.FireLoginProgressCallBack(CCChannelLoginStatus.Status_WebAuthCancel, "Webview授权取消.");
-            _webView = null;
-            return true;
+            CloseWebView(webView);
+            return false;
         }
         return false;
     }
