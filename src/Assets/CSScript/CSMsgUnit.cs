@@ -22,6 +22,10 @@ public class CSMsgUnit : CCListItem
 	
     public override void SetContent(object content, int dataIdx)
     {
+		if(snID != null && PublishChannelHandler.Singleton != null && PublishChannelHandler.Singleton.InGameFriends != null && PublishChannelHandler.Singleton.InGameFriends.ContainsKey(snID)){
+			PublishChannelHandler.Singleton.InGameFriends[snID].OnIconRetrived -= OnYixinIconRetrievedOver;
+		}
+		snID = null;
         base.SetContent(content, dataIdx);
 		
 		CSGlobalData.MsgUnit msg = mDataHold as CSGlobalData.MsgUnit;
