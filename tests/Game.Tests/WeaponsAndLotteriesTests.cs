@@ -158,6 +158,10 @@ namespace Game.Tests
 				Go(g, "CSLottery.ClickLotteryBtn");
 				Assert.True(g.RunUntil(() => Shown("Main Camera/ObjLotteryResult(Clone)/TrLotteryItem/Item") != null));
 				Assert.Equal("X1", Text("Main Camera/ObjLotteryResult(Clone)/TrLotteryItem/Item/ItemCount"));
+				// the share view moves the result aside; closed, the result stands where it stood
+				Vector3 place = Player.Find("Main Camera/ObjLotteryResult(Clone)").transform.localPosition;
+				Go(g, "CSLotteryResult.ClickShareBtn", "CSShareLogic.ClickCloseShareBtn");
+				Assert.Equal(place, Player.Find("Main Camera/ObjLotteryResult(Clone)").transform.localPosition);
 				Go(g, "CSLotteryResult.ClickAcceptBtn", "CSLottery.Click10LotteryBtn");
 				Assert.True(g.RunUntil(() => Player.Find("Main Camera/ObjLotteryResult(Clone)/Obj10LotterReward(Clone)") != null));
 				Assert.Equal(10, Player.Find("Main Camera/ObjLotteryResult(Clone)").GetComponentsInChildren<CS10LotterRewardItem>().Length);

@@ -20,6 +20,7 @@ public class CSLotteryResult : MonoBehaviour {
     public GameObject Obj10LotterReward;
 
 	private Transform TrParent;
+	private Vector3 vItemParentPos;
 
 	public bool isLotteryResult = false;
 
@@ -149,6 +150,7 @@ public class CSLotteryResult : MonoBehaviour {
 		temObj.GetComponent<CSShareLogic>().TrParent = transform;
 
 		if(isLotteryResult == false) {
+			vItemParentPos = TrLotteryItem.parent.localPosition;
 			TrLotteryItem.parent.localPosition = new Vector3(-75,40,23);
 		}
 
@@ -165,7 +167,9 @@ public class CSLotteryResult : MonoBehaviour {
 	}
 
 	private void OnCloseShareBtn() {
-		TrLotteryItem.localPosition = new Vector3(12,27,-1);
+		if(isLotteryResult == false) {
+			TrLotteryItem.parent.localPosition = vItemParentPos;
+		}
 		TrAcceptBtn.gameObject.SetActive(true);
 
 		if (TrParent != null) {
