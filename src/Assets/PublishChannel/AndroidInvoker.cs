@@ -115,7 +115,7 @@ namespace PlatformInvoker
 		
 		public static bool hasLogin () {
 			PublicHolder.Instance.GlobalData.Logger(string.Format("hasLogin"));
-			return PublishChannelHandler.Singleton.AnrdoidPlguinInstance.Call<bool>("ResetCommonProp");
+			return PublishChannelHandler.Singleton.AnrdoidPlguinInstance.Call<bool>("HasLogin");
 		}
 
 		public static string getChannel () {
