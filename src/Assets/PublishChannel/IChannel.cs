@@ -101,6 +101,8 @@ public abstract class IChannel : MonoBehaviour
 		if (string.IsNullOrEmpty(accountId))
 		{
 			// not signed in (any more): no sign-in is kept
+			mPlayerInfo.ID = string.Empty;
+			mPlayerInfo.Retrived = false;
 			ClearLocalSettings();
 			PublishChannelHandler.Singleton.FireLoginProgressCallBack(CCChannelLoginStatus.Status_Failed, "未登录.");
 			return;
