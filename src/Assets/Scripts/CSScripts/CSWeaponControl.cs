@@ -342,7 +342,7 @@ public class CSWeaponControl : MonoBehaviour {
 	
 	public void ShowSelf(){
 
-		mWeaponOperation = new byte[7];
+		mWeaponOperation = new byte[11];
 		for(int i=0;i<mWeaponOperation.Length;i++){
 			mWeaponOperation[i] = 0;
 		}
@@ -1116,7 +1116,7 @@ public class CSWeaponControl : MonoBehaviour {
 			PublicHolder.Instance.NetworkCallback.Callback_OperateSword_Event += OnOperateSword;
 			CSCallBackEvent.singleCallBack.isShowWaitCircle = true;
 			PublicHolder.Instance.GlobalData.client.OperateSword(PublicHolder.Instance.GlobalData.myId, mWeaponOperation[0],mWeaponOperation[1],mWeaponOperation[2],mWeaponOperation[3],
-				mWeaponOperation[4],mWeaponOperation[5],mWeaponOperation[6], 0,0,0,0, true);
+				mWeaponOperation[4],mWeaponOperation[5],mWeaponOperation[6], mWeaponOperation[7],mWeaponOperation[8],mWeaponOperation[9],mWeaponOperation[10], true);
 		}else{
 			iLackMoneyHint = -1;
 		}
