@@ -244,12 +244,15 @@ namespace Game.Tests
 			{
 				s.SetVar("jades", "500");
 				s.SetReply(114, reply);
+				// a gold key, which the ten-draw spends (the reply's gold keys: 0)
+				s.SetReply(104, new[] { "201", "{hammers}" }, new[] { "108", "{silverKeys}" }, new[] { "109", "1" });
 			}))
 			{
 				Assert.True(g.ToMainMenu());
 				Go(g, "CSBtnManager.ClickNewWeapon", "BanWeaponSystem.BtnCat", "CSWeaponLotteryInterface.ClickJadeLottery10");
 				Assert.True(g.RunUntil(() => Shown(Lottery + "HammerReward") != null));
 				Assert.Equal(3, PublicHolder.Instance.GlobalData.Treasure.TreasureAmount(TreasureName.Hammer_Wind));
+				Assert.Equal(0, PublicHolder.Instance.GlobalData.Treasure.TreasureAmount(TreasureName.Key_Gold));
 				Go(g, "CSWeaponLotteryInterface.ClickHammerAcceptBtn");
 				Assert.True(g.RunUntil(() => Shown(Lottery + "BtnOncemore") != null));
 				Assert.Equal(Enumerable.Range(2001, 10).Select(i => (ulong)i), Weapons.Where(w => w.id == 517).Select(w => w.instID).OrderBy(i => i));

@@ -573,6 +573,18 @@ public class CSWeaponLotteryInterface : MonoBehaviour {
                 PublicHolder.Instance.GlobalData.Bank.ResetJade(tab.Value[0][1], true);
 
 
+                PublicHolder.Instance.GlobalData.Treasure.Reset(TreasureName.Key_Gold, tab.Value[0][2]);
+                if (PublicHolder.Instance.GlobalData.Treasure.TreasureAmount(TreasureName.Key_Gold) > 0)
+                {
+                    STMyGoldKey.Text = PublicHolder.Instance.GlobalData.Treasure.TreasureAmount(TreasureName.Key_Gold).ToString();
+                }
+                else
+                {
+                    TrJadeBuy1.localScale = Vector3.one;
+                    TrGoldKeyBuy1.localScale = Vector3.zero;
+                }
+                RefreshKeyCount();
+
                 TrOnceMoreGoldKey.localScale = Vector3.zero;
                 TrOnceMoreSliverKey.localScale = Vector3.zero;
                 TrJadeCoinBuy.localScale = Vector3.one;
