@@ -296,9 +296,8 @@ public class CSI_Dragon1: MonoBehaviour {
                 isAttackingSmall = true;
                 return true;
             }
-            return false;
         }
-        if (isGoldDragon && PublicHolder.Instance.GlobalData.AllCoins.Count > 0) {
+        else if (isGoldDragon && PublicHolder.Instance.GlobalData.AllCoins.Count > 0) {
             for (int k = 0; k < PublicHolder.Instance.GlobalData.AllCoins.Count; k++) {
                 if (!(PublicHolder.Instance.GlobalData.AllCoins[k] != null) || PublicHolder.Instance.GlobalData.AllCoins[k].GetComponent<CSCoin>().isToNinja || !PublicHolder.Instance.GlobalData.AllCoins[k].activeSelf || !(PublicHolder.Instance.GlobalData.AllCoins[k].transform.position.x > Camera.mainCamera.transform.position.x - 250f) || !(PublicHolder.Instance.GlobalData.AllCoins[k].transform.position.x < Camera.mainCamera.transform.position.x + 250f)) {
                     continue;
