@@ -911,6 +911,12 @@ public partial class CSGlobalData : MonoBehaviour
 
             mActivityId = activityid;
 
+            DateTime endValid;
+            if (!DateTime.TryParse(_endValid, out endValid))
+                endValid = default(DateTime);
+
+            mEndValid = endValid;
+
             mActivityTitle = _msgTitle;
 
             mActivityContent = _msgContent;
@@ -1127,7 +1133,7 @@ public partial class CSGlobalData : MonoBehaviour
                 {
                     int iPerTotal = (int)CSNinja.singleNinja.Score_Total;
 
-                    if (iPerTotal >= mcurrentAmount)
+                    if (iPerTotal >= target)
                     {
                         return true;
                     }
@@ -1135,7 +1141,7 @@ public partial class CSGlobalData : MonoBehaviour
                 }
                 else
                 {
-                    if (CSNinja.singleNinja.flDistance >= mcurrentAmount)
+                    if (CSNinja.singleNinja.flDistance >= target)
                     {
                         return true;
                     }
