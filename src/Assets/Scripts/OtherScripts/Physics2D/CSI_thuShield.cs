@@ -140,7 +140,7 @@ public class CSI_thuShield : MonoBehaviour {
                     Vector3 pos = Camera.main.transform.position + ThunderSecondStage[iSecondStage];
                     CSNinja.singleNinja.transform.position = new Vector3(pos.x, pos.y, vOriginal.z);
 
-                    GameObject o = Instantiate(thuLine, CSNinja.singleNinja.transform.position, Quaternion.identity) as GameObject;
+                    GameObject o = Instantiate(thuLine, (CSNinja.singleNinja.transform.position + vOriginal) / 2, Quaternion.identity) as GameObject;
                     o.transform.localEulerAngles = new Vector3(0, 0, Mathf.Atan2(CSNinja.singleNinja.transform.position.y - vOriginal.y, CSNinja.singleNinja.transform.position.x - vOriginal.x) * Mathf.Rad2Deg);
                     o.GetComponent<BoxCollider>().size = new Vector3((CSNinja.singleNinja.transform.position - vOriginal).magnitude + 160, 50, 10);
                     o.GetComponent<LineRenderer>().SetPosition(0, vOriginal);
