@@ -81,7 +81,9 @@ public class RedUICamera : MonoBehaviour
 	RedUILisener HitListener(Vector3 mousePosition)
 	{
 		Ray ray = GetComponent<Camera>().ScreenPointToRay(mousePosition);
-		foreach (RaycastHit hit in Physics.RaycastAll(ray, float.PositiveInfinity))
+		RaycastHit[] hits = Physics.RaycastAll(ray, float.PositiveInfinity);
+		System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
+		foreach (RaycastHit hit in hits)
 		{
 			foreach (RedUILisener listener in hit.collider.GetComponents<RedUILisener>())
 			{
