@@ -204,7 +204,7 @@ public class CCListItem : UIButton
                 isClipped = true;
                 ClippingRect = this.clippingRect;
             }
-            else if (isClipped)
+            else if (!value && isClipped)
             {
                 Unclip();
             }
@@ -215,6 +215,7 @@ public class CCListItem : UIButton
     public void Unclip()
     {
         isClipped = false;
+        mLastClippingRect = null;
         for (int i = 0; i < mUiObjs.Count; i++)
         {
             mUiObjs[i].Unclip();
