@@ -293,7 +293,7 @@ public class CSNinjaWars : MonoBehaviour {
     void OnPvPMatchEntry(bool isSuccess, Table tab) {
         CancelInvoke("PvpMatchCancel");
         PublicHolder.Instance.NetworkCallback.Callback_ApplyForPvp_Event -= OnPvPMatchEntry;
-        Debug.LogWarning(tab.ToString());
+        Debug.LogWarning(tab != null ? tab.ToString() : "null");
         TryGetReadyPvpInfo(false);
     }
 
