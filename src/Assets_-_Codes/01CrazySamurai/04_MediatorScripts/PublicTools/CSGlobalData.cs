@@ -601,9 +601,9 @@ public partial class CSGlobalData : MonoBehaviour
             {
                 return false;
             }
-            if (iHavePiece + iPiece >= iUnlockCost)
+            if (iHavePiece + iPiece >= UnlockCost)
             {
-                iHavePiece = iUnlockCost;
+                iHavePiece = UnlockCost;
                 Unlock();
                 return true;
             }
@@ -913,7 +913,7 @@ public partial class CSGlobalData : MonoBehaviour
                         CSBtnManager.singleBtnManager.InitPurchaseHint(0);
                         break;
                     case UnlockType.ByPiece:
-                        return np.IsLocked;
+                        return HavePiece >= UnlockCost;
                     default:
                         break;
                 }
