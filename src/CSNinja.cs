@@ -151,7 +151,7 @@ public partial class CSNinja : MonoBehaviour
     void OnCheckSnAccount(bool isSuccess, DataFormat.Table tab)
     {
         PublicHolder.Instance.GlobalData.Logger("AJMD   POS8", false);
-        PublicHolder.Instance.GlobalData.Logger("AJMD        on check sn account 1" + isSuccess.ToString() + " tab is " + tab.ToString(), false);
+        PublicHolder.Instance.GlobalData.Logger("AJMD        on check sn account 1" + isSuccess.ToString() + " tab is " + (tab != null ? tab.ToString() : "null"), false);
         PublicHolder.Instance.NetworkCallback.Callback_CheckAccount_Event -= new CSNetWorkCallBack.CallbackDelegate(OnCheckSnAccount);
         
         CSCallBackEvent.singleCallBack.isHideWaitCircle = true;
