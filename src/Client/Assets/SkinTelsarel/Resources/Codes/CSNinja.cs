@@ -311,8 +311,8 @@ public partial class CSNinja : MonoBehaviour
     private void AddScoreToTotalScore()
     {
         #region 显示分数
-        iTween.ValueTo(this.gameObject, iTween.Hash("from", Score_Base, "to", Score_Total, "time", 2f, "delay", 0.5f, "onupdate", "UpdateScore"));
-        iTween.ValueTo(this.gameObject, iTween.Hash("from", Score_Total - Score_Base, "to", 0, "time", 2f, "delay", 0.5f, "onupdate", "UpdateAddScore", "oncomplete", "ShowPerformAnim", "oncompletetarget", this.gameObject));
+        iTween.ValueTo(this.gameObject, iTween.Hash("from", Score_Base, "to", Score_Total, "time", 2f, "delay", 0.5f, "onupdate", "UpdateScoreValue"));
+        iTween.ValueTo(this.gameObject, iTween.Hash("from", Score_Total - Score_Base, "to", 0, "time", 2f, "delay", 0.5f, "onupdate", "UpdateAddScoreValue", "oncomplete", "ShowPerformAnim", "oncompletetarget", this.gameObject));
         #endregion
 
         Invoke("PlayResultGetScore", 0.5f);
@@ -332,6 +332,16 @@ public partial class CSNinja : MonoBehaviour
     private void UpdateAddScore(int iNewScore)
     {
         STScoreAdd.Text = iNewScore.ToString();
+    }
+
+    private void UpdateScoreValue(float flNewScore)
+    {
+        UpdateScore((int)flNewScore);
+    }
+
+    private void UpdateAddScoreValue(float flNewScore)
+    {
+        UpdateAddScore((int)flNewScore);
     }
 
     /// <summary>
