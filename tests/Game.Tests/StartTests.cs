@@ -110,6 +110,12 @@ namespace Game.Tests
 				Assert.Equal(3, Player.Find("Energy/TrEnergy").GetComponentsInChildren<Renderer>().Count(r => r.enabled));
 				Assert.Matches("^\\d\\d:\\d\\d$", Text("Energy/TrText"));
 			}
+			// a failed login reward (no rows): the load goes on with the activities
+			using (GameStart g = new GameStart(s => s.SetReply(43, 0, 18)))
+			{
+				Assert.True(g.ToMainMenu());
+				Assert.Contains(g.Server.Requests, r => r.FuncId == 74);
+			}
 		}
 
 		[Fact]

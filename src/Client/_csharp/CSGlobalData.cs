@@ -735,7 +735,7 @@ public partial class CSGlobalData : MonoBehaviour
         }
         else
         {
-            Logger(" fail on get login reward" + tab.Value[0][0], true);
+            Logger(" fail on get login reward" + ((tab != null && tab.Value != null && tab.Value.Count > 0 && tab.Value[0].Length > 0) ? tab.Value[0][0] : string.Empty), true);
         }
 
         if (mIsSystemLoading)
