@@ -1317,11 +1317,16 @@ namespace ClientProvider
                 IPAddress[] ipAdds = Dns.GetHostAddresses(_ip);
                 if (ipAdds != null)
                 {
+                    IPAddress target = ipAdds[0];
                     foreach (IPAddress ip in ipAdds)
                     {
                         Logger(ip.ToString());
+                        if (target.AddressFamily != AddressFamily.InterNetwork && ip.AddressFamily == AddressFamily.InterNetwork)
+                        {
+                            target = ip;
+                        }
                     }
-                    _endPoint = new IPEndPoint(ipAdds[0], _port);
+                    _endPoint = new IPEndPoint(target, _port);
                     return true;
                 }
                 _endPoint = null;
