@@ -3,6 +3,7 @@ using System.Xml;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace MobileClient
 {
@@ -47,24 +48,24 @@ namespace MobileClient
 				WeaponPropertyAddition data = new WeaponPropertyAddition();
 
 				data.Type = Convert.ToByte(nodeRow.Attributes["Type"].Value);
-				data.ScoreBonus_1 = float.Parse(nodeRow.Attributes["ScoreBonus_1"].Value);
-				data.ScoreBonus_2 = float.Parse(nodeRow.Attributes["ScoreBonus_2"].Value);
-				data.ScoreBonus_3 = float.Parse(nodeRow.Attributes["ScoreBonus_3"].Value);
-				data.ScoreBonus_4 = float.Parse(nodeRow.Attributes["ScoreBonus_4"].Value);
-				data.ScoreBonus_5 = float.Parse(nodeRow.Attributes["ScoreBonus_5"].Value);
-				data.ScoreBonus_6 = float.Parse(nodeRow.Attributes["ScoreBonus_6"].Value);
-				data.ScoreBonus_7 = float.Parse(nodeRow.Attributes["ScoreBonus_7"].Value);
-				data.ScoreBonus_8 = float.Parse(nodeRow.Attributes["ScoreBonus_8"].Value);
-				data.ScoreBonus_9 = float.Parse(nodeRow.Attributes["ScoreBonus_9"].Value);
-				data.CritRate_1 = float.Parse(nodeRow.Attributes["CritRate_1"].Value);
-				data.CritRate_2 = float.Parse(nodeRow.Attributes["CritRate_2"].Value);
-				data.CritRate_3 = float.Parse(nodeRow.Attributes["CritRate_3"].Value);
-				data.CritRate_4 = float.Parse(nodeRow.Attributes["CritRate_4"].Value);
-				data.CritRate_5 = float.Parse(nodeRow.Attributes["CritRate_5"].Value);
-				data.CritRate_6 = float.Parse(nodeRow.Attributes["CritRate_6"].Value);
-				data.CritRate_7 = float.Parse(nodeRow.Attributes["CritRate_7"].Value);
-				data.CritRate_8 = float.Parse(nodeRow.Attributes["CritRate_8"].Value);
-				data.CritRate_9 = float.Parse(nodeRow.Attributes["CritRate_9"].Value);
+				data.ScoreBonus_1 = float.Parse(nodeRow.Attributes["ScoreBonus_1"].Value, CultureInfo.InvariantCulture);
+				data.ScoreBonus_2 = float.Parse(nodeRow.Attributes["ScoreBonus_2"].Value, CultureInfo.InvariantCulture);
+				data.ScoreBonus_3 = float.Parse(nodeRow.Attributes["ScoreBonus_3"].Value, CultureInfo.InvariantCulture);
+				data.ScoreBonus_4 = float.Parse(nodeRow.Attributes["ScoreBonus_4"].Value, CultureInfo.InvariantCulture);
+				data.ScoreBonus_5 = float.Parse(nodeRow.Attributes["ScoreBonus_5"].Value, CultureInfo.InvariantCulture);
+				data.ScoreBonus_6 = float.Parse(nodeRow.Attributes["ScoreBonus_6"].Value, CultureInfo.InvariantCulture);
+				data.ScoreBonus_7 = float.Parse(nodeRow.Attributes["ScoreBonus_7"].Value, CultureInfo.InvariantCulture);
+				data.ScoreBonus_8 = float.Parse(nodeRow.Attributes["ScoreBonus_8"].Value, CultureInfo.InvariantCulture);
+				data.ScoreBonus_9 = float.Parse(nodeRow.Attributes["ScoreBonus_9"].Value, CultureInfo.InvariantCulture);
+				data.CritRate_1 = float.Parse(nodeRow.Attributes["CritRate_1"].Value, CultureInfo.InvariantCulture);
+				data.CritRate_2 = float.Parse(nodeRow.Attributes["CritRate_2"].Value, CultureInfo.InvariantCulture);
+				data.CritRate_3 = float.Parse(nodeRow.Attributes["CritRate_3"].Value, CultureInfo.InvariantCulture);
+				data.CritRate_4 = float.Parse(nodeRow.Attributes["CritRate_4"].Value, CultureInfo.InvariantCulture);
+				data.CritRate_5 = float.Parse(nodeRow.Attributes["CritRate_5"].Value, CultureInfo.InvariantCulture);
+				data.CritRate_6 = float.Parse(nodeRow.Attributes["CritRate_6"].Value, CultureInfo.InvariantCulture);
+				data.CritRate_7 = float.Parse(nodeRow.Attributes["CritRate_7"].Value, CultureInfo.InvariantCulture);
+				data.CritRate_8 = float.Parse(nodeRow.Attributes["CritRate_8"].Value, CultureInfo.InvariantCulture);
+				data.CritRate_9 = float.Parse(nodeRow.Attributes["CritRate_9"].Value, CultureInfo.InvariantCulture);
 
 				m_vecData.Add(data);
 		        m_mapKeyValues[data.Type] = data;
