@@ -93,7 +93,8 @@ namespace MobileClient
 
 	    public WeaponTenthProbability GetRecordByKey(uint key1)
 	    {
-	        return m_mapKeyValues[key1] as WeaponTenthProbability;
+	        WeaponTenthProbability value;
+	        return m_mapKeyValues.TryGetValue(key1, out value) ? value : null;
 	    }
 			}
 }
