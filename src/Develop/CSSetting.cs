@@ -317,7 +317,8 @@ public class CSSetting : MonoBehaviour
 
     private void ClickCloseSetting()
     {
-        if (preFanTuanRemin != PublicHolder.Instance.GlobalData.isFanTuanRemindOn)
+        if (preFanTuanRemin != PublicHolder.Instance.GlobalData.isFanTuanRemindOn &&
+            PublicHolder.Instance.GlobalData.client != null)
         {
             PublicHolder.Instance.GlobalData.client.HintWhenEnergyFull(
                 PublicHolder.Instance.GlobalData.myId, (byte)PublicHolder.Instance.GlobalData.isFanTuanRemindOn, false);
