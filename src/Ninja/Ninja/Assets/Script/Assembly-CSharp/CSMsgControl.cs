@@ -477,10 +477,13 @@ public class CSMsgControl : MonoBehaviour
     void OnExecSysMessage(bool isSuccess, Table tab)
     {
         print("on exec message");
-        print(tab.Value[0][0]);
         CSCallBackEvent.singleCallBack.isHideWaitCircle = true;
         PublicHolder.Instance.NetworkCallback.Callback_ExecMessage_Event -= OnExecSysMessage;
-        if (isSuccess && tab != null && tab.Value[0][0].Trim().Equals("0"))
+        if (tab != null && tab.Value != null && tab.Value.Count > 0)
+        {
+            print(tab.Value[0][0]);
+        }
+        if (isSuccess && tab != null && tab.Value != null && tab.Value.Count > 0 && tab.Value[0][0].Trim().Equals("0"))
         {
             isExeMsgSuccess = true;
         }
