@@ -504,7 +504,7 @@ public partial class CSNinja : MonoBehaviour {
 		}
 		else
 			iScoreTotal = 0;
-		if(!CheckIfBaifaInSkill())
+		if(!CheckIfBaifaInSkill() || iScoreSimple == 0)
 			AddScoreBase(iScoreTotal);
 		else
 			AddScoreBase(iScoreSimple);
