@@ -151,6 +151,16 @@ namespace Game.Tests
 				Assert.Contains("2030-01-01 08:00:00", Text(Dialog + "FrozenAccount/STUnFreezeTime"));
 				Assert.NotEmpty(Text(Dialog + "FrozenAccount/STFreezeReason"));
 			}
+			// the player's game data fails to load (the last step of the sign-in chain): the lost-connection dialog, which
+			// brings the login buttons back
+			using (GameStart g = new GameStart(s => s.SetReply(91, 0, 2)))
+			{
+				Assert.True(g.ToLoginButtons() && g.LoginAsGuest());
+				Assert.True(g.RunUntil(() => Shown(Dialog + "NotNetAfterMaintenance") != null));
+				Assert.Equal("Loading", Application.loadedLevelName);
+				g.Press("CSLoading.ClickHideDialog");
+				Assert.True(g.RunUntil(() => Shown("Main Camera/TrBtnGuest") != null));
+			}
 			using (GameStart g = new GameStart(noServer: true))
 			{
 				Assert.True(g.RunUntil(() => Shown(Dialog + "NotNetBeforeMaintenance") != null));

@@ -790,6 +790,8 @@ public class CSLoading : MonoBehaviour
         else
         {
             PublicHolder.Instance.GlobalData.Logger("Load Game From Server Failed!", true);
+            theDialogType = DialogType.NotNetAfterMaintenance;
+            isCheckDialogType = true;
         }
     }
 
