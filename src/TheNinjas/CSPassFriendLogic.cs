@@ -331,6 +331,10 @@ public class CSPassFriendLogic : MonoBehaviour
 	
 	void OnDestroy()
 	{
+		if(fpFriend != null && PublishChannelHandler.Singleton != null && PublishChannelHandler.Singleton.InGameFriends != null && PublishChannelHandler.Singleton.InGameFriends.ContainsKey(fpFriend.SnID))
+		{
+			PublishChannelHandler.Singleton.InGameFriends[fpFriend.SnID].OnIconRetrived -= OnYixinIconRetrievedOver;
+		}
 		CSNinja.singleNinja.ShowBackMenuBtn();
 	}
 	
