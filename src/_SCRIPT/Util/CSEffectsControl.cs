@@ -83,6 +83,11 @@ public class CSEffectsControl : MonoBehaviour {
 	public void Play()
 	{
 		playAutomatically = true;
+		foreach(EffectControl effect in effects)
+		{
+			if((effect.delay + effect.duration) > loopTime)
+				loopTime = effect.delay + effect.duration;
+		}
 		ShowAllEffects();
 	}
 		
