@@ -33,9 +33,22 @@ public class CSFriend : CCListItem {
 
 	protected CSGlobalData.FriendProperty mLastData = null;
 
+	private CSGlobalData.FriendProperty mIconPendingData = null;
+
+	private void DetachPendingIcon(){
+		if(mIconPendingData == null)
+			return;
+		if(PublishChannelHandler.Singleton != null && PublishChannelHandler.Singleton.InGameFriends != null && PublishChannelHandler.Singleton.InGameFriends.ContainsKey(mIconPendingData.SnID)){
+			PublishChannelHandler.Singleton.InGameFriends[mIconPendingData.SnID].OnIconRetrived -= OnYixinIconRetrievedOver;
+		}
+		mIconPendingData = null;
+	}
+
 	public override void SetContent( object content , int dataIdx )
 	{
 		base.SetContent (content,dataIdx);
+
+		DetachPendingIcon();
 
 		//yixinhead
 		CSGlobalData.FriendProperty data = mDataHold as CSGlobalData.FriendProperty;
@@ -59,6 +72,7 @@ public class CSFriend : CCListItem {
 				}else{
 					TrYixinHead.renderer.enabled = false;
 					PublishChannelHandler.Singleton.InGameFriends[data.SnID].OnIconRetrived += OnYixinIconRetrievedOver;
+					mIconPendingData = data;
 					PublishChannelHandler.Singleton.StartRetriveGuyProfileIcon(PublishChannelHandler.Singleton.InGameFriends[data.SnID], 64, 64);
 				}
 			}else{
@@ -77,10 +91,11 @@ public class CSFriend : CCListItem {
 			TrYixinHead.renderer.enabled = false;
 		}
 		
-		CSGlobalData.FriendProperty data = mDataHold as CSGlobalData.FriendProperty;
+		CSGlobalData.FriendProperty data = mIconPendingData;
 		
-		if(data == null)
+		if(data == null || !PublishChannelHandler.Singleton.InGameFriends.ContainsKey(data.SnID))
 			return;
+		mIconPendingData = null;
 		PublishChannelHandler.Singleton.InGameFriends[data.SnID].OnIconRetrived -= OnYixinIconRetrievedOver ;
 		PublishChannelHandler.Singleton.InGameFriends[data.SnID].IsGetIcon = true ;
 	}
