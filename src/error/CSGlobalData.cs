@@ -68,7 +68,7 @@ public partial class CSGlobalData : MonoBehaviour {
         if(isSuccess && tab != null && tab.Value.Count > 0 && tab.FieldCount >= 2) {
             Energy.Reset(tab.Value[0][0], tab.Value[0][1]);
         }else {
-            Logger(" on get energy info failed " + isSuccess.ToString() + tab.ToString(), false);
+            Logger(" on get energy info failed " + isSuccess.ToString() + (tab != null ? tab.ToString() : "null"), false);
         }
     }
     
