@@ -54,19 +54,19 @@ public class CCAndroidOptimization
         Debug.Log ("Final FPS: " + mFps.ToString ());
         if (mFps <= Level03Fps)
         {
-            Screen.SetResolution ((int)Level03Resolution.y, (int)Level03Resolution.x, true);
+            Screen.SetResolution ((int)Level03Resolution.x, (int)Level03Resolution.y, true);
             Debug.Log ("Android Use Resolution: " + Level03Resolution.ToString ());
         }
         else
         if (mFps <= Level02Fps && mFps > Level03Fps)
         {
-            Screen.SetResolution ((int)Level02Resolution.y, (int)Level02Resolution.x, true);  
+            Screen.SetResolution ((int)Level02Resolution.x, (int)Level02Resolution.y, true);  
             Debug.Log ("Android Use Resolution: " + Level02Resolution.ToString ());
         }
         else
         if (mFps <= Level01Fps && mFps > Level02Fps)
         {
-            Screen.SetResolution ((int)Level01Resolution.y, (int)Level01Resolution.x, true);   
+            Screen.SetResolution ((int)Level01Resolution.x, (int)Level01Resolution.y, true);   
             Debug.Log ("Android Use Resolution: " + Level01Resolution.ToString ());
         }
         else
