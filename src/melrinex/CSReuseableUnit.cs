@@ -38,6 +38,7 @@ public class CSReuseableUnit : MonoBehaviour {
 		if(theUnit != null)
 		{
             Destroy(theUnit);
+            theUnit = null;
 			
 		}
         
