@@ -14,6 +14,9 @@ public class CSFriend_Invite : CCListItem
 
 	public override void SetContent (object content, int dataIdx)
 	{
+		CSSocialGuyInfo oldData=mDataHold as CSSocialGuyInfo;
+		if(oldData!=null)
+			oldData.OnIconRetrived-=OnYixinIconRetrievedOver;
 		base.SetContent (content, dataIdx);
 		
 		CSSocialGuyInfo tmpData=mDataHold as CSSocialGuyInfo;
