@@ -400,7 +400,7 @@ public partial class CSGlobalData : MonoBehaviour {
                 Logger("player account is frozen: " + tab.Value[0][1], true);
             }
         }else {
-            Logger("Login Failed:" + tab.Value[0][0], true);
+            Logger("Login Failed:" + (tab.Value.Count > 0 ? tab.Value[0][0] : string.Empty), true);
         }
     }
     
