@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace MobileClient
@@ -36,8 +37,8 @@ namespace MobileClient
 				refData.WeaponID = System.Convert.ToUInt32(node.Attributes["WeaponID"].Value);
 				refData.Ability_1 = System.Convert.ToString(node.Attributes["Ability_1"].Value);
 				refData.Ability_2 = System.Convert.ToString(node.Attributes["Ability_2"].Value);
-				refData.Figure_1 = float.Parse(node.Attributes["Figure_1"].Value);
-				refData.Figure_2 = float.Parse(node.Attributes["Figure_2"].Value);
+				refData.Figure_1 = float.Parse(node.Attributes["Figure_1"].Value, CultureInfo.InvariantCulture);
+				refData.Figure_2 = float.Parse(node.Attributes["Figure_2"].Value, CultureInfo.InvariantCulture);
 
 				m_vecData.Add( refData );
 				m_mapKeyValues[refData.WeaponID] = refData;

@@ -2,6 +2,7 @@ using System;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace MobileClient
@@ -41,8 +42,8 @@ namespace MobileClient
 				refData.Type = System.Convert.ToByte(node.Attributes["Type"].Value);
 				refData.SkillName = System.Convert.ToString(node.Attributes["SkillName"].Value);
 				refData.SkillLevel = System.Convert.ToByte(node.Attributes["SkillLevel"].Value);
-				refData.SkillTime = float.Parse(node.Attributes["SkillTime"].Value);
-				refData.Count = float.Parse(node.Attributes["Count"].Value);
+				refData.SkillTime = float.Parse(node.Attributes["SkillTime"].Value, CultureInfo.InvariantCulture);
+				refData.Count = float.Parse(node.Attributes["Count"].Value, CultureInfo.InvariantCulture);
 				refData.Description = System.Convert.ToString(node.Attributes["Description"].Value);
 				refData.CountDescription = System.Convert.ToString(node.Attributes["CountDescription"].Value);
 				refData.MinSkillUsed = System.Convert.ToUInt32(node.Attributes["MinSkillUsed"].Value);
