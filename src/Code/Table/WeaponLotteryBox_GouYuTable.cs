@@ -93,7 +93,8 @@ namespace MobileClient
 
 	    public WeaponLotteryBox_GouYu GetRecordByKey(uint key1)
 	    {
-	        return m_mapKeyValues[key1] as WeaponLotteryBox_GouYu;
+	        WeaponLotteryBox_GouYu value;
+	        return m_mapKeyValues.TryGetValue(key1, out value) ? value : null;
 	    }
 			}
 }

@@ -93,7 +93,8 @@ namespace MobileClient
 
 	    public WeaponLotteryBox_RenBi GetRecordByKey(uint key1)
 	    {
-	        return m_mapKeyValues[key1] as WeaponLotteryBox_RenBi;
+	        WeaponLotteryBox_RenBi value;
+	        return m_mapKeyValues.TryGetValue(key1, out value) ? value : null;
 	    }
 			}
 }
