@@ -24,6 +24,9 @@ public class CSBlackCover : MonoBehaviour {
     void OnDisable()
     {
         if (theBlack != null)
+        {
             Destroy(theBlack);
+            theBlack = null;
+        }
     }
 }
