@@ -5,7 +5,7 @@ using static Game.Tests.GameStart;
 
 namespace Game.Tests
 {
-	// The ninja and dragon screens (issue 14), opened from the main menu's buttons as a player does, against the server stand-in.
+	// The ninja and dragon screens, opened from the main menu's buttons as a player does, against the server stand-in.
 	public class CharacterDragonTests
 	{
 		const string Character = "Main Camera/ObjCharacter(Clone)";

@@ -7,7 +7,7 @@ using static Game.Tests.GameStart;
 
 namespace Game.Tests
 {
-	// Friends, rank, leagues and sharing (issue 11): each job from the main menu as the player reaches it, against the
+	// Friends, rank, leagues and sharing: each job from the main menu as the player reaches it, against the
 	// server stand-in (stubs/GameServer/replies.json) and the SDK stand-in (not signed in, share cancelled).
 	public class FriendsAndRankTests
 	{

@@ -6,7 +6,7 @@ using static Game.Tests.GameStart;
 
 namespace Game.Tests
 {
-	// The run (issue 7): from the menu's play button through the spawner's level, the dragon, pause, death and continue
+	// The run: from the menu's play button through the spawner's level, the dragon, pause, death and continue
 	// to the submitted result and its board, as a player does it from the host's scenes against the server stand-in.
 	public class RunTests
 	{

@@ -7,7 +7,7 @@ using static Game.Tests.GameStart;
 
 namespace Game.Tests
 {
-	// Titles, level-ups, title exams and missions, Ninja School and its tutorials (issue 10), as a player reaches them
+	// Titles, level-ups, title exams and missions, Ninja School and its tutorials, as a player reaches them
 	// from the main menu of the host's scenes against the server stand-in.
 	public class TitlesAndSchoolTests
 	{
