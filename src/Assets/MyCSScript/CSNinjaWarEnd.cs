@@ -266,15 +266,15 @@ public class CSNinjaWarEnd : MonoBehaviour {
                 {
                     cost1 = 0;
                 }
+                int rank1 = 0;
+                if (!int.TryParse(tab.Value[0][11 + iZero], out rank1))
+                {
+                    rank1 = 0;
+                }
                 int title1 = 0;
-                if (!int.TryParse(tab.Value[0][11 + iZero], out title1))
+                if (!int.TryParse(tab.Value[0][12 + iZero], out title1))
                 {
                     title1 = 0;
-                }
-                int autoFly1 = 0;
-                if (!int.TryParse(tab.Value[0][12 + iZero], out autoFly1))
-                {
-                    autoFly1 = 0;
                 }
                 int godCount1 = 0;
                 if (!int.TryParse(tab.Value[0][13 + iZero], out godCount1))
@@ -323,15 +323,15 @@ public class CSNinjaWarEnd : MonoBehaviour {
                 {
                     cost2 = 0;
                 }
+                int rank2 = 0;
+                if (!int.TryParse(tab.Value[0][11 + iOne], out rank2))
+                {
+                    rank2 = 0;
+                }
                 int title2 = 0;
-                if (!int.TryParse(tab.Value[0][11 + iOne], out title2))
+                if (!int.TryParse(tab.Value[0][12 + iOne], out title2))
                 {
                     title2 = 0;
-                }
-                int autoFly2 = 0;
-                if (!int.TryParse(tab.Value[0][12 + iOne], out autoFly2))
-                {
-                    autoFly2 = 0;
                 }
                 int godCount2 = 0;
                 if (!int.TryParse(tab.Value[0][13 + iOne], out godCount2))
@@ -386,7 +386,7 @@ public class CSNinjaWarEnd : MonoBehaviour {
                 MyData.pvpDistance = dist1;
                 MyData.ninjaIndex = (uint)nnidx1;
                 MyData.godDresses = (uint)dress1;
-                MyData.title = (uint)autoFly1;
+                MyData.title = (uint)title1;
 
                 CoData.roleId = (iOne == 0) ? player1 : player2;
                 CoData.pvpMode = (uint)(PublicHolder.Instance.GlobalData.isSpeedMode ? 0 : 1);
@@ -395,7 +395,7 @@ public class CSNinjaWarEnd : MonoBehaviour {
                 CoData.pvpDistance = dist2;
                 CoData.ninjaIndex = (uint)nnidx2;
                 CoData.godDresses = (uint)dress2;
-                CoData.title = (uint)autoFly2;
+                CoData.title = (uint)title2;
 
                 CoNickName = System.Text.Encoding.UTF8.GetBytes(nickName2);
                 coID = CoData.roleId;
