@@ -530,7 +530,7 @@ public class CSBtnManager : MonoBehaviour
         TrBuyOpenItemFree.localScale = Vector3.one * (theGD.BuyOpenItemIndex == 0 ? 1 : 0);
         TrBuyOpenItemMoney.localScale = Vector3.one * (theGD.BuyOpenItemIndex == 0 ? 0 : 1);
 
-        STBuyOpenItemCost.Text = theGD.buyOpenItemCost[(int)theGD.BuyOpenItemIndex].ToString();
+        STBuyOpenItemCost.Text = theGD.buyOpenItemCost[theGD.BuyOpenItemIndex].ToString();
     }
 
     private void Update()
@@ -2171,7 +2171,7 @@ public class CSBtnManager : MonoBehaviour
         DisableBtn(5f);
 
         CSGlobalData theGD = PublicHolder.Instance.GlobalData;
-        miracleCost = theGD.buyOpenItemCost[(int)theGD.BuyOpenItemIndex];
+        miracleCost = theGD.buyOpenItemCost[theGD.BuyOpenItemIndex];
         // 判断是否钱够了
         if (theGD.Bank.Coins >= (ulong)miracleCost)
         {

@@ -194,7 +194,7 @@ public partial class CSNinja : MonoBehaviour
 		}
 		else
 		{
-			ulong continuePrice = (ulong)this.GetContinuePrice();
+			ulong continuePrice = this.GetContinuePrice();
 			if (PublicHolder.Instance.GlobalData.Bank.Jades >= continuePrice)
 			{
 				int iCharIndex = this.listOfOurCharacter[iChar];
@@ -296,7 +296,7 @@ public partial class CSNinja : MonoBehaviour
 		this.NinjaDataInGame();
 		if (this.iContinueNum >= 1 && this.iContinueNum <= 6)
 		{
-			this.ControlID[this.iContinueNum - 1] = (int)((byte)PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName);
+			this.ControlID[this.iContinueNum - 1] = (byte)PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName;
 		}
 		this.ClearScreen(false);
 		Shader.SetGlobalFloat("_NotColor_GreyFactor", -1f);

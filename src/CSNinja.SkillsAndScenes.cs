@@ -656,7 +656,7 @@ public partial class CSNinja : MonoBehaviour {
 	}
 	
 	void OnApplicationPause() {				
-		if ((int)PublicHolder.Instance.GlobalData.theGameMode == 0 && Time.timeScale != 0 && PublicHolder.Instance.GlobalData.theGameState == GameState.Gaming) {
+		if (PublicHolder.Instance.GlobalData.theGameMode == 0 && Time.timeScale != 0 && PublicHolder.Instance.GlobalData.theGameState == GameState.Gaming) {
 			CSBtnManager.singleBtnManager.ClickPauseBtn();			
 		}
 	}	

@@ -331,7 +331,7 @@ public class CSNinjaTitle : MonoBehaviour
 
         if (isSuccess)
         {
-            if ((int)CSNinja.singleNinja.SelectedTP.State == (int)TutorialState.Locked)
+            if (CSNinja.singleNinja.SelectedTP.State == (int)TutorialState.Locked)
             {
                 PublicHolder.Instance.GlobalData.Title.UnlockTitleExam();
             }

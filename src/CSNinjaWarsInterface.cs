@@ -483,7 +483,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 					if (!uint.TryParse(tab.Value[index][1], out ninjaLv)) {
 						ninjaLv = 0 ;
 					}
-					string roleName = tab.Value[index][2] as string ;
+					string roleName = tab.Value[index][2] ;
 					NinjaName priKind = NinjaName.XiaoHei ;
 					int ninjaKind = -1;
 					if (int.TryParse(tab.Value[index][3], out ninjaKind) 
@@ -746,19 +746,19 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 						if (!uint.TryParse(tab.Value[index][0], out roleId)) {
 							continue;
 						}
-						string roleName = tab.Value[index][2] as string;
+						string roleName = tab.Value[index][2];
 						uint ninjaLv = 0;
-						if (!uint.TryParse(tab.Value[index][3] as string, out ninjaLv)) {
+						if (!uint.TryParse(tab.Value[index][3], out ninjaLv)) {
 							continue;
 						}
-						string priDomain = tab.Value[index][4] as string ;
+						string priDomain = tab.Value[index][4] ;
 						uint cup = 0;
-						if (!uint.TryParse(tab.Value[index][5] as string, out cup)) {
+						if (!uint.TryParse(tab.Value[index][5], out cup)) {
 							cup = 0;
 						}
 						NinjaName priKind = NinjaName.XiaoHei ;
 						int ninjaKind = -1;
-						if (int.TryParse(tab.Value[index][6] as string, out ninjaKind) 
+						if (int.TryParse(tab.Value[index][6], out ninjaKind) 
 							&& ninjaKind >= 0 && ninjaKind < PublicHolder.Instance.GlobalData.NinjaKind) {
 							priKind = (NinjaName)ninjaKind ;
 						} 
@@ -878,17 +878,17 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 			int weaponPlus = 0 ;
 			//init ninja	
 			for (int i = 0 ; i < PublicHolder.Instance.GlobalData.NinjaKind; i++){
-				if (!uint.TryParse(tab.Value[0][i * 4] as string, out lv)) {//此为等级
+				if (!uint.TryParse(tab.Value[0][i * 4], out lv)) {//此为等级
 					lv = 0 ;
 				}
 				if (lv > 0) {
-					if (!int.TryParse(tab.Value[0][i * 4 + 1] as string, out pus)) {//此为加成
+					if (!int.TryParse(tab.Value[0][i * 4 + 1], out pus)) {//此为加成
 						pus = 0 ;
 					}
-					if (!uint.TryParse(tab.Value[0][i * 4 + 2] as string, out weaponID)) {
+					if (!uint.TryParse(tab.Value[0][i * 4 + 2], out weaponID)) {
 						weaponID = (uint) PublicHolder.Instance.GlobalData.weaponTemp_Default.id ;
 					}
-					if (!uint.TryParse(tab.Value[0][i * 4 + 3] as string, out rank)) {//等级
+					if (!uint.TryParse(tab.Value[0][i * 4 + 3], out rank)) {//等级
 						rank = 1 ;
 					}
 					wb = wtbl.GetRecordByKey(weaponID);
@@ -901,7 +901,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 			//init dragon
 			uint gods_lv = 0;
 			for (int i = 0 ; i < PublicHolder.Instance.GlobalData.DragonKind - 1; i++){
-				if (!uint.TryParse(tab.Value[0][28 + i] as string, out gods_lv)) {//此为等级
+				if (!uint.TryParse(tab.Value[0][28 + i], out gods_lv)) {//此为等级
 					gods_lv = 0 ;
 				}
 				
@@ -912,7 +912,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 					dragon.Add(temp);
 				}
 			}
-			if (!uint.TryParse(tab.Value[0][33] as string, out gods)) {//神技
+			if (!uint.TryParse(tab.Value[0][33], out gods)) {//神技
 				gods = 0 ;
 			}
 			
@@ -1146,7 +1146,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 				if (!int.TryParse(tab.Value[index][14 + tempMyself], out skin)) {
 					skin = 0;
 				}
-				string nickName = tab.Value[index][15 + tempMyself] as string;
+				string nickName = tab.Value[index][15 + tempMyself];
 
 				int tempPhysicalIndex = 0;
 				if (!int.TryParse(tab.Value[index][4 + tempCompetitor], out tempPhysicalIndex)) {
@@ -1192,7 +1192,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 				if (!int.TryParse(tab.Value[index][14 + tempCompetitor], out tempSkin)) {
 					tempSkin = 0;
 				}
-				string tempNickName = tab.Value[index][15 + tempCompetitor] as string;
+				string tempNickName = tab.Value[index][15 + tempCompetitor];
 				
 				bool isMatched = (tempEndTime > 0) || (serverTime >= expire);
 				if (isMatched) {
@@ -1278,7 +1278,7 @@ public class CSNinjaWarsInterface : MonoBehaviour {
 					}
 					myWinCup = CSBtnManager.singleBtnManager.CalcWinCup(MyData.cupCount, CoData.cupCount);
 					HistoryList.Add(new CSGlobalData.NinjaWarHistoryDetail(CoData.roleId, (uint)myWinFish,
-						(uint)CoData.pvpDistance, CoData.pvpMode, CoData.Result, (uint)myWinCoinJade, 
+						CoData.pvpDistance, CoData.pvpMode, CoData.Result, (uint)myWinCoinJade, 
 						myWinCup, CoData.score, CoData.ninjaIndex, CoData.title, CoData.costMode, CoNickName,
 						MyData.score, (int)CoData.godDresses));
 				}

@@ -610,7 +610,7 @@ namespace ClientProvider
                         realOffset++;
                     }
 
-                    Buffer.SetByte(mAnswerBuffer, 0, (byte)0x04);//结果先默认为不相同
+                    Buffer.SetByte(mAnswerBuffer, 0, 0x04);//结果先默认为不相同
                     using (DESCryptoServiceProvider des = new DESCryptoServiceProvider())
                     {
 	                    using (MemoryStream ms = new MemoryStream())
@@ -628,7 +628,7 @@ namespace ClientProvider
 						                Buffer.BlockCopy(ms.GetBuffer(), 0, mAnswerBuffer, 1, (int)ms.Length);
 						                for(int i = (int)ms.Length; i < mAnswerBytesLength; i++)
 						                {
-						                Buffer.SetByte(mAnswerBuffer, 1 + i, (byte)0x00);
+						                Buffer.SetByte(mAnswerBuffer, 1 + i, 0x00);
 						                }
 					                }
 				                }

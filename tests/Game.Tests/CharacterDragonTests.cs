@@ -23,7 +23,7 @@ namespace Game.Tests
 				g.Press("CSCharacterControl.ClickUpgradeNinja");
 				g.Wait(2f);
 				Assert.Equal("2", Text(Character + "/STCharLvOut"));
-				Assert.Equal(49950UL, (ulong)GD.Bank.Coins);
+				Assert.Equal(49950UL, GD.Bank.Coins);
 				g.Press("CSCharacterControl.ClickNinjaDetail");
 				Assert.Equal("忍者村落年轻的新忍，特征是红围巾。", Text(Character + "/ObjCharacterDetail(Clone)/STNinjaDescribe"));
 				// the third ninja (TieJia) costs 30000 coins: bought, it is the ninja in use; closing tells the server
@@ -97,7 +97,7 @@ namespace Game.Tests
 				g.Press("CSCharacterControl.ClickNinjaSkin");
 				Assert.True(g.RunUntil(() => GD.NinjaList[0].IsSkinUnlock(1)), g.Log);
 				Assert.Equal("1", Sent(g, 92).Cells[2]);
-				Assert.Equal(10, (int)GD.Treasure.TreasureAmount(TreasureName.ZhiHunShi));
+				Assert.Equal(10, GD.Treasure.TreasureAmount(TreasureName.ZhiHunShi));
 				g.Press("CSCharacterControl.ClickNinjaSkin");
 				Assert.True(g.RunUntil(() => GD.NinjaList[0].SkinIndex == 1), g.Log);
 				Assert.Null(Shown(Character + "/Items/UpDress/TrTreasures"));
@@ -174,7 +174,7 @@ namespace Game.Tests
 				Assert.True(g.RunUntil(() => GD.DragonList[1].Level == 2), g.Log);
 				Assert.Equal("0", Sent(g, 96).Cells[1]);
 				Assert.Equal("2/10", Text(Dragon + "/TrDragonLv/STDragonLv"));
-				Assert.Equal(50, (int)GD.Treasure.TreasureAmount(TreasureName.Meat));
+				Assert.Equal(50, GD.Treasure.TreasureAmount(TreasureName.Meat));
 				Assert.Null(Shown(Dragon + "/TipDlg(Clone)"));
 			}
 		}

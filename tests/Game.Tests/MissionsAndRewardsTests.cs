@@ -58,7 +58,7 @@ namespace Game.Tests
 				g.Press("CSContinueNinjaLogic.ClickSkipBtn");
 				Assert.True(g.RunUntil(() => GameStart.Shown("Main Camera/TrFinalBoard") != null, 30f), g.Log);
 				CSGlobalData.DailyUnit mission = GD.CurrentDailyMission;
-				Assert.Equal((2, 300u, Sent(g, 90).Cells[3]), ((int)mission.MissionIndex, mission.Target, mission.CurrentAmount.ToString()));
+				Assert.Equal((2, 300u, Sent(g, 90).Cells[3]), (mission.MissionIndex, mission.Target, mission.CurrentAmount.ToString()));
 			}
 		}
 

@@ -47,7 +47,7 @@ public class CSLotteryResult : MonoBehaviour {
                     TrLotteryItem.gameObject.SetActive(true);
                     if (_lotteryitemdata[0].itemId > 0 && _lotteryitemdata[0].itemId < 300 || _lotteryitemdata[0].itemId > 1000)
                     {
-                        LotteryItem = (Item)item_table.GetRecordByKey(_lotteryitemdata[0].itemId);
+                        LotteryItem = item_table.GetRecordByKey(_lotteryitemdata[0].itemId);
                         LotteryItem1[0].DoAnim(LotteryItem.PictrueID, false);
                         if (_lotteryitemdata[0].itemId > 201)
                         {
@@ -62,7 +62,7 @@ public class CSLotteryResult : MonoBehaviour {
                     }
                     else if (_lotteryitemdata[0].itemId > 400 && _lotteryitemdata[0].itemId < 500)
                     {
-                        LotteryItem = (Item)item_table.GetRecordByKey(_lotteryitemdata[0].itemId);
+                        LotteryItem = item_table.GetRecordByKey(_lotteryitemdata[0].itemId);
                         LotteryItem1[1].DoAnim(LotteryItem.PictrueID, false);
                         LotteryItem1Name[1].DoAnim(LotteryItem.NamePictrue, false);
                         LotteryItem1[1].gameObject.SetActive(true);
@@ -71,7 +71,7 @@ public class CSLotteryResult : MonoBehaviour {
                     }
                     else
                     {
-                        LotteryItem = (Item)item_table.GetRecordByKey(_lotteryitemdata[0].itemId);
+                        LotteryItem = item_table.GetRecordByKey(_lotteryitemdata[0].itemId);
                         LotteryItem1[2].DoAnim(LotteryItem.PictrueID, false);
                         LotteryItem1Name[2].DoAnim(LotteryItem.NamePictrue, false);
                         LotteryItem1[2].gameObject.SetActive(true);
@@ -108,7 +108,7 @@ public class CSLotteryResult : MonoBehaviour {
         TrLotteryItem.gameObject.SetActive(true);
         if (_itemId > 0 && _itemId < 300 || _itemId > 1000)
         {
-            LotteryItem = (Item)item_table.GetRecordByKey(_itemId);
+            LotteryItem = item_table.GetRecordByKey(_itemId);
             LotteryItem1[0].DoAnim(LotteryItem.PictrueID, false);
             LotteryItem1[0].gameObject.SetActive(true);
             if (_itemId > 201)
@@ -123,14 +123,14 @@ public class CSLotteryResult : MonoBehaviour {
         }
         else if (_itemId > 400 && _itemId < 500)
         {
-            LotteryItem = (Item)item_table.GetRecordByKey(_itemId);
+            LotteryItem = item_table.GetRecordByKey(_itemId);
             LotteryItem1[1].DoAnim(LotteryItem.PictrueID, false);
             LotteryItem1Name[1].DoAnim(LotteryItem.NamePictrue, false);
             LotteryItem1[1].gameObject.SetActive(true);
         }
         else
         {
-            LotteryItem = (Item)item_table.GetRecordByKey(_itemId);
+            LotteryItem = item_table.GetRecordByKey(_itemId);
             LotteryItem1[2].DoAnim(LotteryItem.PictrueID, false);
             LotteryItem1Name[2].DoAnim(LotteryItem.NamePictrue, false);
             LotteryItem1[2].gameObject.SetActive(true);

@@ -134,7 +134,7 @@ public partial class CSNinja : MonoBehaviour
 
 		#region 是否是第一次玩
 		PublicHolder.Instance.GlobalData.Tutorial.InitTutorialSystem ();		
-		SelectedTP = (CSGlobalData.TutorialProperty)PublicHolder.Instance.GlobalData.Tutorial.ListOfTutorials [0];		
+		SelectedTP = PublicHolder.Instance.GlobalData.Tutorial.ListOfTutorials [0];		
 		isFirstPlayGame = SelectedTP.State == TutorialState.Passed ? false : true;
 
 

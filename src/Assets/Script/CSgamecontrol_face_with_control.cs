@@ -292,7 +292,7 @@ public partial class CSNinja : MonoBehaviour
         }
 
         AddScoreBase(coinValue * 30);
-        CoinScore += (int)(coinValue * 30);
+        CoinScore += coinValue * 30;
 
         if (!PublicHolder.Instance.GlobalData.isPauseCollectSkill)
         {

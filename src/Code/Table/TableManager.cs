@@ -37,7 +37,7 @@ namespace MobileClient
 
             if (pTable != null && pTable.Load(table.bytes))
             {
-                return pTable as T;
+                return pTable;
             }
 
             return null;
@@ -97,7 +97,7 @@ namespace MobileClient
         {
             if (!m_dicTables.ContainsKey(typeof(T).Name))
             {
-                m_dicTables[typeof(T).Name] = (IBaseTable)refTable;
+                m_dicTables[typeof(T).Name] = refTable;
             }
             else
             {

@@ -97,7 +97,7 @@ namespace MobileClient
 	    {
 	        if( m_mapKeyValues.ContainsKey(key1) )
 	        {
-	            return m_mapKeyValues[key1] as WeaponExp;
+	            return m_mapKeyValues[key1];
 	        }
 	        return null;
 	    }

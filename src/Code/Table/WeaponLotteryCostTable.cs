@@ -98,7 +98,7 @@ namespace MobileClient
 	        ComplexKey2<int,int> cKey = new ComplexKey2<int,int>(key1,key2);
 	        if( m_mapKeyValues.ContainsKey(cKey) )
 	        {
-	            return m_mapKeyValues[cKey] as WeaponLotteryCost;
+	            return m_mapKeyValues[cKey];
 	        }
 	        return null;
 	    }

@@ -130,7 +130,7 @@ namespace MobileClient
 	    {
 	        if( m_mapKeyValues.ContainsKey(key1) )
 	        {
-	            return m_mapKeyValues[key1] as WeaponPropertyAddition;
+	            return m_mapKeyValues[key1];
 	        }
 	        return null;
 	    }

@@ -113,7 +113,7 @@ namespace MobileClient
 	    {
 	        if( m_mapKeyValues.ContainsKey(key1) )
 	        {
-	            return m_mapKeyValues[key1] as Weapon;
+	            return m_mapKeyValues[key1];
 	        }
 	        return null;
 	    }

@@ -104,7 +104,7 @@ public class CSFriend_CountryBest : CCListItem
 			PublicHolder.Instance.NetworkCallback.Callback_GetPlayerDetailInfo_Event -=OnClickFriendBtn;
 			PublicHolder.Instance.NetworkCallback.Callback_GetPlayerDetailInfo_Event +=OnClickFriendBtn;
 			CSCallBackEvent.singleCallBack.isShowWaitCircle=true;
-			PublicHolder.Instance.GlobalData.client.GetPlayerDetailInfo((uint)(DomainProperty.ID),true);
+			PublicHolder.Instance.GlobalData.client.GetPlayerDetailInfo(DomainProperty.ID,true);
 			
 		}
 	}

@@ -104,7 +104,7 @@ namespace MobileClient
 		{
 			if ( m_mapKeyValues.ContainsKey( key1 ) )
 			{
-				return (BanString)m_mapKeyValues[key1];
+				return m_mapKeyValues[key1];
 			}
 
 			return null;

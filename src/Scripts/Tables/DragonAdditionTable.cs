@@ -122,7 +122,7 @@ namespace MobileClient
 		{
 			if ( m_mapKeyValues.ContainsKey( key1 ) )
 			{
-				return (DragonAddition)m_mapKeyValues[key1];
+				return m_mapKeyValues[key1];
 			}
 
 			return null;

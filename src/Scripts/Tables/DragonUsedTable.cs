@@ -120,7 +120,7 @@ namespace MobileClient
 		{
 			if ( m_mapKeyValues.ContainsKey( key1 ) )
 			{
-				return (DragonUsed)m_mapKeyValues[key1];
+				return m_mapKeyValues[key1];
 			}
 
 			return null;

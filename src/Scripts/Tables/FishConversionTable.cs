@@ -110,7 +110,7 @@ namespace MobileClient
 		{
 			if ( m_mapKeyValues.ContainsKey( key1 ) )
 			{
-				return (FishConversion)m_mapKeyValues[key1];
+				return m_mapKeyValues[key1];
 			}
 
 			return null;

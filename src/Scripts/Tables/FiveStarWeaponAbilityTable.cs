@@ -119,7 +119,7 @@ namespace MobileClient
 
 		public FiveStarWeaponAbility GetRecordByKey( uint key1 )
 		{
-			return (FiveStarWeaponAbility)m_mapKeyValues[key1];
+			return m_mapKeyValues[key1];
 		}
 
 		Dictionary< uint, FiveStarWeaponAbility > m_mapKeyValues = new Dictionary<uint, FiveStarWeaponAbility>();

@@ -112,7 +112,7 @@ namespace MobileClient
 		{
 			if ( m_mapKeyValues.ContainsKey( key1 ) )
 			{
-				return (Item)m_mapKeyValues[key1];
+				return m_mapKeyValues[key1];
 			}
 
 			return null;

@@ -110,7 +110,7 @@ namespace MobileClient
 		{
 			if ( m_mapKeyValues.ContainsKey( key1 ) )
 			{
-				return (NumPeopleRandom)m_mapKeyValues[key1];
+				return m_mapKeyValues[key1];
 			}
 
 			return null;

@@ -108,7 +108,7 @@ namespace MobileClient
 		{
 			if ( m_mapKeyValues.ContainsKey( key1 ) )
 			{
-				return (PvpCost)m_mapKeyValues[key1];
+				return m_mapKeyValues[key1];
 			}
 
 			return null;

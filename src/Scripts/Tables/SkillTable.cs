@@ -119,7 +119,7 @@ namespace MobileClient
 		{
 			if ( m_mapKeyValues.ContainsKey( key1 ) )
 			{
-				return (Skill)m_mapKeyValues[key1];
+				return m_mapKeyValues[key1];
 			}
 
 			return null;

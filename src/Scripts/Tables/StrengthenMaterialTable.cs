@@ -106,7 +106,7 @@ namespace MobileClient
 		{
 			if ( m_mapKeyValues.ContainsKey( key1 ) )
 			{
-				return (StrengthenMaterial)m_mapKeyValues[key1];
+				return m_mapKeyValues[key1];
 			}
 
 			return null;

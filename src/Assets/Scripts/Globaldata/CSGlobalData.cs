@@ -352,7 +352,7 @@ public partial class CSGlobalData : MonoBehaviour
 
             this.Fame = fame;
 
-            int iCurLevel = (int)PublicHolder.Instance.GlobalData.GetLevelByFame(fame);
+            int iCurLevel = PublicHolder.Instance.GlobalData.GetLevelByFame(fame);
 
             if (this.mCurrentLevelIndex == iCurLevel)
                 this.Title = (TitleName)title;

@@ -1373,7 +1373,7 @@ public class CSCharacterControl : MonoBehaviour
                     {
                         _weaponExp = 0;
                     }
-                    BanWeaponTemp _newWeaponTemp = new BanWeaponTemp((int)_weaponID, _weaponLevel, ((ulong)_weaponInstID));
+                    BanWeaponTemp _newWeaponTemp = new BanWeaponTemp((int)_weaponID, _weaponLevel, _weaponInstID);
                     _newWeaponTemp.curExp = _weaponExp;
                     _newWeaponTemp.owner = (int)PublicHolder.Instance.GlobalData.ninjaInUse.NinjaName;
                     PublicHolder.Instance.GlobalData.list_BanWeaponTemp.Add(_newWeaponTemp);

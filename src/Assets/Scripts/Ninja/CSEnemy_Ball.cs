@@ -108,7 +108,7 @@ public class CSEnemy_Ball : MonoBehaviour {
 				RemoveFromList();
 			}
 		}
-		if((int)PublicHolder.Instance.GlobalData.theGameState==0)
+		if(PublicHolder.Instance.GlobalData.theGameState==0)
 		{
 			RemoveFromList();
 		}

@@ -193,7 +193,7 @@ public class CSEnemy_Blade : MonoBehaviour {
 			}
 		}
 		
-		if((int)PublicHolder.Instance.GlobalData.theGameState==0)
+		if(PublicHolder.Instance.GlobalData.theGameState==0)
 		{
 			RemoveFromList();
 		}

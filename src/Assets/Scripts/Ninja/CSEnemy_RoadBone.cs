@@ -70,7 +70,7 @@ public class CSEnemy_RoadBone : MonoBehaviour {
 				RemoveFromList();
 			}
 		}
-		if((int)PublicHolder.Instance.GlobalData.theGameState==0)
+		if(PublicHolder.Instance.GlobalData.theGameState==0)
 		{
 			RemoveFromList();
 		}

@@ -37,7 +37,7 @@ public class CSEnemy_RoadMark : MonoBehaviour {
 
 	void CheckGameState()
 	{
-		if((int)PublicHolder.Instance.GlobalData.theGameState==0)
+		if(PublicHolder.Instance.GlobalData.theGameState==0)
 		{
 			Destroy(gameObject);
 		}

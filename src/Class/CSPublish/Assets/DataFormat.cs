@@ -30,7 +30,7 @@ namespace DataFormat
             mBuffer = _buffer;
             mMaxLength = _length;
             mCharSize = 2;
-            mCharBuffer = new char[(int)(_length / mCharSize)];
+            mCharBuffer = new char[_length / mCharSize];
         }
 
 		/// <summary>

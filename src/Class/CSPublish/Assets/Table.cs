@@ -209,17 +209,17 @@ namespace DataFormat
 						{
 							return tab;
 						}
-	                    char[] buff = new char[(int)(length / charSize)];
+	                    char[] buff = new char[length / charSize];
 	                    try
 	                    {
-	                        Buffer.BlockCopy(_bytes, index, buff, 0 , (int)(length / charSize) * charSize);
+	                        Buffer.BlockCopy(_bytes, index, buff, 0 , (length / charSize) * charSize);
 	                    }
 	                    catch
 	                    {
 	                        return tab;
 	                    }
 	                    index += length;
-	                    tab.SetFieldName(i , new string(buff , 0 , (int)(length / charSize)));
+	                    tab.SetFieldName(i , new string(buff , 0 , length / charSize));
 					}
                 }
             }
@@ -253,17 +253,17 @@ namespace DataFormat
 						{
 							return tab;
 						}
-	                    char[] buff = new char[(int)(length / charSize)];
+	                    char[] buff = new char[length / charSize];
 						try
 						{
-		                    Buffer.BlockCopy(_bytes, index, buff, 0 , (int)(length / charSize) * charSize);
+		                    Buffer.BlockCopy(_bytes, index, buff, 0 , (length / charSize) * charSize);
 						}
 						catch
 	                    {
 	                        return tab;
 	                    }
 	                    index += length;
-	                    item[j] = new string(buff , 0 , (int)(length / charSize));
+	                    item[j] = new string(buff , 0 , length / charSize);
 					}
                 }
                 tab.AddRecord(item);

@@ -316,7 +316,7 @@ public class CSFriend : CCListItem {
 			uint ads=0;
 			uint weaponPlus;
 			
-            for (int i = 0; i < (int)PublicHolder.Instance.GlobalData.NinjaKind; i++)
+            for (int i = 0; i < PublicHolder.Instance.GlobalData.NinjaKind; i++)
             {
                 if (!uint.TryParse(tab.Value[0][i * 4 + 0], out ninjaId))
                 {
@@ -338,7 +338,7 @@ public class CSFriend : CCListItem {
                     }
                     wr = wt.GetRecordByKey(weaponid);
                     
-					weaponRank = (uint)wr.Star ;
+					weaponRank = wr.Star ;
 					
 					fds.Add(new CSGlobalData.FriendDetail((uint)i, ninjaId,ninjaPoint, weaponid,weaponLevel, (int)weaponRank));
                 }

@@ -227,7 +227,7 @@ public partial class CSGlobalData : MonoBehaviour{
     }
     public int intSkillIndex;
     private float mflCurSkill = 0f; //当前刚玉值(神器能量值)   
-    private int mIntBaseSkill = (int)0;//存储当前技能的刚玉碎片(神器)的基本刚玉值
+    private int mIntBaseSkill = 0;//存储当前技能的刚玉碎片(神器)的基本刚玉值
     #endregion
 
 
@@ -307,7 +307,7 @@ public partial class CSGlobalData : MonoBehaviour{
             this.mGameToken = value ^ myuintSecretor;
         }
     }
-    private uint mGameToken = (uint)0;
+    private uint mGameToken = 0;
     #endregion
 
 
@@ -591,7 +591,7 @@ public partial class CSGlobalData : MonoBehaviour{
     public uint ScreenHeight;
     public uint ScreenWeight;
     public string OperatingSystem;
-    public ulong PvpMathchId = (ulong)0;
+    public ulong PvpMathchId = 0;
     #region UnionId_DeviceCode
     public string IDFA;
     #endregion
@@ -642,8 +642,8 @@ public partial class CSGlobalData : MonoBehaviour{
     public CSGlobalData.MonthlyCard TheMonthlyCard;
     #endregion
     #region Get Static VIP
-    public byte iRankIndex = (byte)0;
-    public uint iRankScore = (uint)0;
+    public byte iRankIndex = 0;
+    public uint iRankScore = 0;
     #endregion
 
 

@@ -48,13 +48,13 @@ public class CSDragonControl : MonoBehaviour
 			PublicHolder.Instance.GlobalData.Logger("tableMgr == null", true);
 		}
 		
-		this.dragonAddTable = manager.GetTable<DragonAdditionTable>() as DragonAdditionTable;
+		this.dragonAddTable = manager.GetTable<DragonAdditionTable>();
 		if (this.dragonAddTable == null)
 		{
 			PublicHolder.Instance.GlobalData.Logger("DragonAdditionTable == null", true);
 		}
 		
-		this.dragonUsedTable = manager.GetTable<DragonUsedTable>() as DragonUsedTable;
+		this.dragonUsedTable = manager.GetTable<DragonUsedTable>();
 		if (this.dragonUsedTable == null)
 		{
 			PublicHolder.Instance.GlobalData.Logger("DragonUsedTable == null", true);
@@ -66,7 +66,7 @@ public class CSDragonControl : MonoBehaviour
 	private void Update()
 	{
 	
-		if ((int)PublicHolder.Instance.GlobalData.theGameState == 0
+		if (PublicHolder.Instance.GlobalData.theGameState == 0
 			&& isShowingSelf)
 		{
 			if (isFindingTreasure)
@@ -678,7 +678,7 @@ public class CSDragonControl : MonoBehaviour
 				PublicHolder.Instance.GlobalData.DragonInuse = PublicHolder.Instance.GlobalData.dragonHandler.Name;
 				
 				GameObject upObj = (GameObject)Instantiate(ObjUpEffect_Dragon);
-				upObj.transform.parent = Camera.mainCamera.transform as Transform;
+				upObj.transform.parent = Camera.mainCamera.transform;
 				upObj.transform.localPosition = new Vector3(-130, 0, 20);
 				CSNinja.singleNinja.AnimTransporter[state].animation.Play("lvlup");
 				ShowDragon(state, true);
@@ -1403,7 +1403,7 @@ public class CSDragonControl : MonoBehaviour
 		}
 		else
 		{
-		    GameObject tipDlgObj = (GameObject)Instantiate(this.TipDlg) as GameObject;
+		    GameObject tipDlgObj = (GameObject)Instantiate(this.TipDlg);
 		    tipDlgObj.transform.parent = this.transform;
 		    tipDlgObj.transform.localPosition = new Vector3(0, 0, -50);
 		    BeastLackMaterialProcess tipScript = tipDlgObj.GetComponent<BeastLackMaterialProcess>();
@@ -1481,7 +1481,7 @@ public class CSDragonControl : MonoBehaviour
 					CSAudioControl.singleAudio.PlayAu_UpgradeDragon();
 					
 					GameObject upObj = (GameObject)Instantiate(ObjUpEffect_Dragon);
-					upObj.transform.parent = Camera.mainCamera.transform as Transform;
+					upObj.transform.parent = Camera.mainCamera.transform;
 					upObj.transform.localPosition = new Vector3(-130, 0, 20);
 					CSNinja.singleNinja.AnimTransporter[this.m_nBeastPos].animation.Play("lvlup");
 					break;
@@ -1610,7 +1610,7 @@ public class CSDragonControl : MonoBehaviour
 
 	public void CheckDragonLockState()
 	{
-		if((int)PublicHolder.Instance.GlobalData.ninjaInUse.DragonName == 0)
+		if(PublicHolder.Instance.GlobalData.ninjaInUse.DragonName == 0)
 		{
 			PublicHolder.Instance.GlobalData.ninjaInUse.ChangeDragon(DragonName.BlackDragon);
 		}

@@ -64,7 +64,7 @@ namespace GameProto
             get { return _errCode; }
             set { _errCode = value; }
         }
-        private uint _lotterymodel = (uint)1;
+        private uint _lotterymodel = 1;
 
         [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name = "lotterymodel", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
         [global::System.ComponentModel.DefaultValue((uint)1)]
