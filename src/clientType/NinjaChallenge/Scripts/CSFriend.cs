@@ -33,22 +33,12 @@ public class CSFriend : CCListItem {
 
 	protected CSGlobalData.FriendProperty mLastData = null;
 
-	private CSGlobalData.FriendProperty mIconPendingData = null;
-
-	private void DetachPendingIcon(){
-		if(mIconPendingData == null)
-			return;
-		if(PublishChannelHandler.Singleton != null && PublishChannelHandler.Singleton.InGameFriends != null && PublishChannelHandler.Singleton.InGameFriends.ContainsKey(mIconPendingData.SnID)){
-			PublishChannelHandler.Singleton.InGameFriends[mIconPendingData.SnID].OnIconRetrived -= OnYixinIconRetrievedOver;
-		}
-		mIconPendingData = null;
-	}
-
 	public override void SetContent( object content , int dataIdx )
 	{
+		CSGlobalData.FriendProperty oldData = mDataHold as CSGlobalData.FriendProperty;
+		if(oldData != null && PublishChannelHandler.Singleton != null && PublishChannelHandler.Singleton.InGameFriends != null && PublishChannelHandler.Singleton.InGameFriends.ContainsKey(oldData.SnID))
+			PublishChannelHandler.Singleton.InGameFriends[oldData.SnID].OnIconRetrived -= OnYixinIconRetrievedOver;
 		base.SetContent (content,dataIdx);
-
-		DetachPendingIcon();
 
 		//yixinhead
 		CSGlobalData.FriendProperty data = mDataHold as CSGlobalData.FriendProperty;
@@ -72,7 +62,6 @@ public class CSFriend : CCListItem {
 				}else{
 					TrYixinHead.renderer.enabled = false;
 					PublishChannelHandler.Singleton.InGameFriends[data.SnID].OnIconRetrived += OnYixinIconRetrievedOver;
-					mIconPendingData = data;
 					PublishChannelHandler.Singleton.StartRetriveGuyProfileIcon(PublishChannelHandler.Singleton.InGameFriends[data.SnID], 64, 64);
 				}
 			}else{
@@ -91,11 +80,10 @@ public class CSFriend : CCListItem {
 			TrYixinHead.renderer.enabled = false;
 		}
 		
-		CSGlobalData.FriendProperty data = mIconPendingData;
+		CSGlobalData.FriendProperty data = mDataHold as CSGlobalData.FriendProperty;
 		
-		if(data == null || !PublishChannelHandler.Singleton.InGameFriends.ContainsKey(data.SnID))
+		if(data == null)
 			return;
-		mIconPendingData = null;
 		PublishChannelHandler.Singleton.InGameFriends[data.SnID].OnIconRetrived -= OnYixinIconRetrievedOver ;
 		PublishChannelHandler.Singleton.InGameFriends[data.SnID].IsGetIcon = true ;
 	}
