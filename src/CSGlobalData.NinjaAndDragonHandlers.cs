@@ -1273,6 +1273,7 @@ public partial class CSGlobalData : MonoBehaviour
 
             if (UseJade2(from, "7"))
             {
+                PublicHolder.Instance.GlobalData.Energy.AddEnergy(to);
                 return true;
             }
             return false;
