@@ -353,6 +353,7 @@ public class CSContinueNinjaLogic : MonoBehaviour
 	
 	void OnContinueCharacter()
 	{
+		CSNinja.singleNinja.isContinueForCoin = true;
 		if(PublicHolder.Instance.GlobalData.theGameMode == GameMode.Tutorial && (!PublicHolder.Instance.GlobalData.Tutorial.CheckIfTutorial() || PublicHolder.Instance.GlobalData.isTitleExam))
 		{
 			if(!PublicHolder.Instance.GlobalData.client.HeartBeat())
@@ -371,8 +372,6 @@ public class CSContinueNinjaLogic : MonoBehaviour
 		{
 			AfterContinueCharacter();
 		}
-		
-		CSNinja.singleNinja.isContinueForCoin = true;
 	}
 	
 	void BeforeContinueCharacter(bool isSuccess)

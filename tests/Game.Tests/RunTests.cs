@@ -260,6 +260,7 @@ namespace Game.Tests
 				g.Press("CSContinueNinjaLogic.ClickCtuCharacter1");
 				Assert.Equal(4900UL, GD.Bank.Coins);
 				Assert.Equal(1f, Time.timeScale);
+				Assert.False(Ninja.isContinueForCoin);
 				g.Wait(2f);
 				Assert.False(Ninja.isDying);
 				Assert.Equal(GameState.Gaming, GD.theGameState);
