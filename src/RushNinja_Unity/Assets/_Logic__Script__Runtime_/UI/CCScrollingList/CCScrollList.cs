@@ -511,7 +511,6 @@ public class CCScrollList : MonoBehaviour {
             return null;
         }
         StopAllItemTween();
-        this.Invoke("onPopItemScaleBackComplete", 4.0f);
         mIsDockUpperMode = false;
         mIsDockLowerMode = false;
 
@@ -521,6 +520,7 @@ public class CCScrollList : MonoBehaviour {
         if (toIdx >= mDataSource.Count || toIdx < 0) {
             return null;
         }
+        this.Invoke("onPopItemScaleBackComplete", 4.0f);
         mCurrentPopupItem = null;
         int rectShowItemCount = this.getRectShowItemCount();
         mPopFromBottom = (mDataSource.Count - 1 - fromIdx) < rectShowItemCount;
